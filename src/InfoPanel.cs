@@ -1,0 +1,2290 @@
+using UnityEngine.UI;
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Sfs2X.Entities.Data;
+using LitJson;
+using System.Linq;
+using Galnevio;
+using GameUtil;
+
+public class InfoPanel : MonoBehaviour
+{
+
+    public static InfoPanel instance;
+
+
+    public GameObject rulesTab;
+    public GameObject payCheckTab;
+    public GameObject historyTab;
+    public GameObject reportTab;
+    public GameObject ResultTab;
+    public GameObject betDetailsTab;
+    ///Calenders
+
+    [Header("Calenders")]
+    public CalendarController resultCalendar;
+    public CalendarController gameHistory0;
+    public CalendarController gameHistory1;
+    List<ResultHistory> resulthistory = new List<ResultHistory>();
+    [Space]
+    public Button resultViewBtn;
+    public Button historyViewBtn;
+    /// <Prefabs>
+
+
+    [Header("Prefabs")]
+    public GameObject paySlipSlotPrefab;
+    public GameObject gameHistoryPrefab;
+    public GameObject resultPrefab;
+    public GameObject BetDetailsItem;
+
+
+    /// <Contants>
+
+    [Space]
+    [Header("Contants")]
+    public GameObject singlePaySlipCont;
+    public GameObject doublePaySlipCont;
+    public GameObject triplePaySlipCont;
+    public GameObject resultCont;
+    public GameObject gameHistoryCont;
+    public GameObject betDetailsConstant;
+    /// </Contants>
+
+    /// <Buttons>
+
+    [Space]
+    [Header("Buttons")]
+    public Button rulesBtn;
+    public Button historyBtn;
+    public Button payBtn;
+    public Button ReportBtn;
+    public Button ResultBtn;
+
+    //Game history buttons claim, cancel and allclaim
+    [Space]
+    [Header("Game History Buttons")]
+    public Button claimButtonGH;
+    public Button cancelButtonGH;
+    public Button allClaimButtonGH;
+    public Button detailsButtonGH;
+
+    //Result Loading Panel
+    [Space]
+    [Header("Loading Panels")]
+    public GameObject resultLoadingPanel;
+    public GameObject gameHistoryLoadingPanel;
+
+    [Space]
+    public Sprite TabPressedSprite;
+    public Sprite TabNormalSprite;
+
+    /// </Buttons>
+
+
+    public string selectedTicket;
+
+    string data;
+    public Toggle claimPrintT, cancelPrintT,allHistory;
+
+    public bool showAllHistory;
+    public int[] tempI;
+
+
+    /// <Pagination>
+
+    public int totalPages;
+
+    public int currentpageNumber;
+
+    public int totalCurrentEntry;
+
+    public int currentOffset;
+
+    /// </Pagination>
+
+
+    private long ticketLong;
+    public Text playTotalT, wonTotalT, endPTotalT, commTotalTxt;
+    private int playTotal;
+    private int wonTotal;
+    private int endPTotal;
+    private double commTotal;
+
+    //For JJ Results
+    public Sprite[] resultImages;
+    void Start()
+    {
+        showAllHistory = true;
+        allHistory.gameObject.SetActive(false);
+        instance = this;
+
+        resultLoadingPanel.SetActive(false);
+    }
+
+    public void Init()
+    {
+        gameObject.SetActive(false);
+    }
+
+    internal void GHClicked(string a)
+    {
+        selectedTicket = a;
+        if (!string.IsNullOrEmpty(a))
+        {
+            GameController gc = GameController.Instance;
+            foreach (GameHistory history in gc.gameHistory)
+            {
+                if (history.ticketId == (int.Parse(a)))
+                {
+                    if (history.luckyNo == string.Empty)
+                    {
+                        claimButtonGH.interactable = false;
+                        cancelButtonGH.interactable = true;
+                    }
+                    else
+                    {
+                        claimButtonGH.interactable = false;
+                        cancelButtonGH.interactable = false;
+                    }
+
+                    if (history.winChips > 0 && !history.claimed && !history.cancelled)
+                    {
+                        claimButtonGH.interactable = true;
+                        cancelButtonGH.interactable = false;
+                    }
+                    else if (history.winChips > 0 && history.claimed && !history.cancelled)
+                    {
+                        claimButtonGH.interactable = false;
+                        cancelButtonGH.interactable = false;
+                    }
+                }
+            }
+        }
+    }
+
+    public void OnRulesPressed()
+    {
+        switch (UIManager.Instance.gameType)
+        {
+            case GameType.GameS2W2:
+                AudioManager.Instance.PlayEffects(Effects.BUTTON_STW);
+                rulesBtn.GetComponent<Image>().sprite = TabPressedSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                break;
+        }
+
+        ReportBtn.interactable = true;
+        rulesBtn.GetComponent<Image>().sprite = TabPressedSprite;
+        payBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        gameObject.SetActive(true);
+        TabsActivate(true, false, false, false, false);
+    }
+
+    public void ClaimPrint()
+    {
+        UIManager.Instance.claimPrint = claimPrintT.isOn;
+    }
+
+    public void CancelPrint()
+    {
+        UIManager.Instance.cancelPrint = cancelPrintT.isOn;
+    }
+
+    public void AllHistory()
+    {
+        showAllHistory = allHistory.isOn;
+    }
+
+    public void OnPayCheckPressed()
+    {
+        ReportBtn.interactable = true;
+        payBtn.GetComponent<Image>().sprite = TabPressedSprite;
+        rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        gameObject.SetActive(true);
+        TabsActivate(false, true, false, false, false);
+    }
+
+
+
+    string jsonData(WWW url)
+    {
+        if (url.isDone)
+            return url.text;
+        else
+            return "not loaded";
+    }
+
+    IEnumerator loadData(WWW url)
+    {
+        Debug.Log(url.url);
+
+        while (!url.isDone)
+            yield return null;
+
+
+        data = jsonData(url);
+        JsonData dataJson = JsonMapper.ToObject(data);
+
+        //clear game history before adding the loaded data
+        GameController.Instance.gameHistory.Clear();
+        totalCurrentEntry = 0;
+
+        JsonData jdataInner = dataJson["data"];
+
+        int totalEntrys = (int)dataJson["totalCount"];
+        totalPages = 0;
+
+        while (totalEntrys > 200)
+        {
+            totalPages += 1;
+            totalEntrys = totalEntrys - 200;
+        }
+        if (totalEntrys > 0)
+        {
+            totalPages += 1;
+        }
+
+        for (int i = 0; i < jdataInner.Count; i++)
+        {
+            int tId = (int)jdataInner[i]["ticketId"];
+            int pCs = (int)jdataInner[i]["playedChips"];
+            int wCs = (int)jdataInner[i]["winChips"];
+            bool claimedd = (bool)jdataInner[i]["claimed"];
+            int gameIdd = (int)jdataInner[i]["gameId"];
+            double comm = (double)jdataInner[i]["stokezPoints"];
+
+            string LN = (string)jdataInner[i]["luckyNo"];
+            int PSV = (int)jdataInner[i]["bonusSpinVal"];
+            string drawTime = (string)jdataInner[i]["spinTime"];
+            string ticketTime = (string)jdataInner[i]["ticketTime"];
+            bool canceled = (bool)jdataInner[i]["cancelled"];
+            bool hasBonus = (bool)jdataInner[i]["bonusSpin"];
+
+            List<Bets> single = new List<Bets>();
+            List<Bets> dule = new List<Bets>();
+            List<Bets> tipuru = new List<Bets>();
+
+            string gameID = gameIdd.ToString();
+
+            //bet loop
+            for (int j = 0; j < jdataInner[i]["bets"].Count; j++)
+            {
+
+                string seatNo = (string)jdataInner[i]["bets"][j]["seatNo"];
+                int chips = (int)jdataInner[i]["bets"][j]["chips"];
+                double prize = (double)jdataInner[i]["bets"][j]["prize"];
+
+                Bets bet = new Bets(seatNo, chips, prize);
+                if (seatNo.Length == 1)
+                {
+                    single.Add(bet);
+                }
+                else if (seatNo.Length == 2)
+                {
+                    dule.Add(bet);
+                }
+                else if (seatNo.Length == 3)
+                {
+                    tipuru.Add(bet);
+                }
+            }
+            switch(UIManager.Instance.gameType)
+            {
+                case GameType.DC_AB1:
+                    single.Sort((x, y) => x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)));
+                    dule.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
+                    tipuru.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
+                    break;
+                default:
+                    sort(single);
+                    sort(dule);
+                    sort(tipuru);
+                    break;
+            }
+            
+           
+
+            //group bet for JJ and 16C
+            List<GroupBets> GroupB = new List<GroupBets>();
+
+            for (int j = 0; j < jdataInner[i]["groupBets"].Count; j++)
+            {
+                string gReal = (string)jdataInner[i]["groupBets"][j]["group"];
+                string seatNo = (string)jdataInner[i]["groupBets"][j]["seatNo"];
+                int chips = (int)jdataInner[i]["groupBets"][j]["chips"];
+                double prize = (double)jdataInner[i]["groupBets"][j]["prize"];
+
+                GroupBets groupBet = new GroupBets(gReal,seatNo, chips, prize);
+                GroupB.Add(groupBet);
+            }
+
+
+            GameHistory tPushed = new GameHistory(gameID, pCs, wCs, claimedd, tId, single, dule, tipuru, LN, PSV, drawTime, ticketTime, canceled, comm, GroupB, hasBonus);
+            GameController.Instance.gameHistory.Add(tPushed);
+        }
+
+        PrepareGameHistory();
+
+        historyViewBtn.interactable = true;
+
+    }
+
+
+    string addGameIDSeperator(string gID)
+    {
+
+        string foo = gID;
+
+        switch (UIManager.Instance.gameType)
+        {
+            case GameType.TC1:
+            default:
+                {
+                    int halfLength = foo.Length / 2;
+                    string secondh = foo.Substring(0, halfLength);
+                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                    foo = secondh + "TC" + firsth;
+                    break;
+                }
+            case GameType.GameS2W1:
+            case GameType.GameS2W2:
+            {
+                int halfLength = foo.Length / 2;
+                string secondh = foo.Substring(0, halfLength);
+                string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                foo = secondh + "SW" + firsth;
+                break;
+            }
+            case GameType.DOUBLE_CHANCE:
+                {
+                    int halfLength = foo.Length / 2;
+                    string secondh = foo.Substring(0, halfLength);
+                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                    foo = secondh + "DC" + firsth;
+                    break;
+                }
+            case GameType.GameJJ1:
+            case GameType.GameJJ2:
+            case GameType.GameSOLRIVAN:
+                {
+                    int halfLength = foo.Length / 2;
+                    string secondh = foo.Substring(0, halfLength);
+                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                    foo = secondh + "JJ" + firsth;
+                    break;
+                }
+            case GameType.Game16C:
+                {
+                    int halfLength = foo.Length / 2;
+                    string secondh = foo.Substring(0, halfLength);
+                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                    foo = secondh + "SC" + firsth;
+                    break;
+                }
+            case GameType.RT1:
+                {
+                    int halfLength = foo.Length / 2;
+                    string secondh = foo.Substring(0, halfLength);
+                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
+                    foo = secondh + "RT" + firsth;
+                    break;
+                }
+        }
+
+
+        return foo;
+
+
+    }
+
+
+    public List<Bets> sort(List<Bets> a)
+    {
+        for (int i = 1; i <= a.Count; i++)
+        {
+            for (int j = 0; j < a.Count - i; j++)
+            {
+                if (System.Int32.Parse(a[j].seatNo) > System.Int32.Parse(a[j + 1].seatNo))
+                {
+                    Bets temp = a[j];
+                    a[j] = a[j + 1];
+                    a[j + 1] = temp;
+                }
+            }
+        }
+
+        return a;
+
+
+    }
+
+
+
+
+    public int[] bubblesort(int[] a)
+    {
+        for (int i = 1; i <= a.Length; i++)
+        {
+            for (int j = 0; j < a.Length - i; j++)
+            {
+                if (a[j] > a[j + 1])
+                {
+                    int temp = a[j];
+                    a[j] = a[j + 1];
+                    a[j + 1] = temp;
+                }
+            }
+        }
+
+        return a;
+
+
+    }
+    #region GameHistory
+
+    public void OnHistoryPressed(bool useDate = false)
+    {
+        gameHistory0.Reset();
+        gameHistory1.Reset();
+        
+        ///Disable view btn to not make user spam the view button
+        /// it will be enable after its complete the loadData coroutine
+		historyViewBtn.interactable = false;
+		gameObject.SetActive (true);
+        if (ReportBtn)
+        {
+            ReportBtn.interactable = true;
+        }
+
+
+        DateTime intialDate = new DateTime(1970, 1, 1);
+        DateTime fromDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+        TimeSpan span = fromDate - intialDate;
+
+
+
+        if (UIManager.Instance.claimPrint)
+        {
+            claimPrintT.isOn = true;
+        }
+        else
+        {
+            claimPrintT.isOn = false;
+        }
+
+        if (UIManager.Instance.cancelPrint)
+        {
+            cancelPrintT.isOn = true;
+        }
+        else
+        {
+            cancelPrintT.isOn = false;
+        }
+
+
+        string gH0 = span.TotalMilliseconds.ToString("####");
+        string gH1 = span.TotalMilliseconds.ToString("####");
+
+        if (useDate)
+        {
+            gH0 = gameHistory0.date;
+            gH1 = gameHistory1.date;
+        }
+
+        if (gH0 == string.Empty)
+        {
+            gH0 = span.TotalMilliseconds.ToString("####");
+        }
+
+        if (gH1 == string.Empty)
+        {
+            gH1 = span.TotalMilliseconds.ToString("####");
+        }
+
+        Debug.Log(gH0 + " " + gH1);
+
+
+        //Activate loading panel
+        gameHistoryLoadingPanel.SetActive(true);
+
+
+
+        //time parameter in the url is today's date in milliseconds. It is just a time parameter to defeat a caching mechanism for url calls.
+        string time = span.TotalMilliseconds.ToString("####");
+        string DATA_URL;
+
+        switch (UIManager.Instance.gameType)
+        {
+            case GameType.GameS2W1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.GameS2W2:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.DOUBLE_CHANCE:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.GameJJ1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.GameJJ2:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.GameSOLRIVAN:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.Game16C:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.RT1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.ABC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.TFC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.HR1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+            case GameType.DC_AB1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+
+
+                break;
+            default:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                break;
+        }
+        showAllHistory = true;
+
+
+        WWW www = new WWW(DATA_URL);
+        StartCoroutine(loadData(www));
+
+
+
+
+
+        historyBtn.GetComponent<Image>().sprite = TabPressedSprite;
+        payBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        TabsActivate(false, false, true, false, false);
+    }
+    #endregion
+
+
+    #region ResultHistory
+
+    public void viewResultPressed(bool history)
+    {
+        if (history)
+        {
+            historyViewBtn.interactable = false;
+            gameHistoryLoadingPanel.SetActive(true);
+
+            gameHistory0.transform.GetChild(0).gameObject.SetActive(false);
+            gameHistory1.transform.GetChild(0).gameObject.SetActive(false);
+
+            string historyDate0 = gameHistory0.date;
+            string historyDate1 = gameHistory1.date;
+
+            string DATA_URL;
+
+            //time parameter in the url is today's date in milliseconds. It is just a time parameter to defeat a caching mechanism for url calls.
+            DateTime intialDate = new DateTime(1970, 1, 1);
+            DateTime fromDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            TimeSpan span = fromDate - intialDate;
+            string time = span.TotalMilliseconds.ToString("####");
+            switch (UIManager.Instance.gameType)
+            {
+                default:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.GameS2W1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.GameS2W2:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.DOUBLE_CHANCE:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.GameJJ1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.GameJJ2:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.GameSOLRIVAN:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.Game16C:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+                case GameType.RT1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    break;
+            }
+            showAllHistory = true;
+            WWW www = new WWW(DATA_URL);
+            StartCoroutine(loadData(www));
+        }
+        else
+        {
+            ///Disable view btn to not make user spam the view button
+            /// it will be enable after its complete the loadData coroutine
+            resultViewBtn.interactable = false;
+
+            resultLoadingPanel.SetActive(true);
+            string resultDate = resultCalendar.date;
+            resultCalendar.transform.GetChild(0).gameObject.SetActive(false);
+
+            //time parameter in the url is today's date in milliseconds. It is just a time parameter to defeat a caching mechanism for url calls.
+            DateTime intialDate = new DateTime(1970, 1, 1);
+            DateTime fromDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+            TimeSpan span = fromDate - intialDate;
+
+            string time = span.TotalMilliseconds.ToString("####");
+
+            string DATA_URL;
+            switch (UIManager.Instance.gameType)
+            {
+                default:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.GameS2W1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.GameS2W2:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.DOUBLE_CHANCE:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.GameJJ1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.GameJJ2:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.GameSOLRIVAN:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.RT1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+            }
+
+
+            WWW www = new WWW(DATA_URL);
+            StartCoroutine(loadResult(www));
+        }
+
+    }
+    #endregion
+
+    IEnumerator loadResult(WWW url)
+    {
+        while (!url.isDone)
+            yield return null;
+
+        Debug.Log(url.url);
+        resulthistory.Clear();
+        data = jsonData(url);
+        JsonData dataJson = JsonMapper.ToObject(data);
+        for (int i = 0; i < dataJson.Count; i++)
+        {
+            string drawTime = (string)dataJson[i]["spinTime"];
+            string LN = (string)dataJson[i]["luckyNo"];
+            int PSV = (int)dataJson[i]["bonusSpinVal"];
+            string PV;
+
+            if (PSV == 1)
+                PV = "N";
+            else
+                PV = PSV + "X";
+            ResultHistory addToResult = new ResultHistory(drawTime, LN, PV);
+            resulthistory.Add(addToResult);
+
+        }
+
+        PrepareResultHistory();
+
+        resultViewBtn.interactable = true;
+
+    }
+
+
+
+    public void OnResultPressed()
+    {
+        resultCalendar.Reset();
+
+        
+        resultViewBtn.interactable = false;
+        ReportBtn.interactable = true;
+
+        resultLoadingPanel.SetActive(true);
+        TabsActivate(false, false, false, false, true);
+        string DATA_URL;
+        DateTime intialDate = new DateTime(1970, 1, 1);
+        DateTime fromDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+        TimeSpan span = fromDate - intialDate;
+        string time = span.TotalMilliseconds.ToString("####");
+        switch (UIManager.Instance.gameType)
+        {
+            default:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TC1" + "&time=" + time;
+                break;
+            case GameType.GameS2W1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&time=" + time;
+                break;
+            case GameType.GameS2W2:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=STW1" + "&time=" + time;
+                break;
+            case GameType.DOUBLE_CHANCE:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=DC1" + "&time=" + time;
+                break;
+            case GameType.GameJJ1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ1" + "&time=" + time;
+                break;
+            case GameType.GameJJ2:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=JJ2" + "&time=" + time;
+                break;
+            case GameType.GameSOLRIVAN:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&time=" + time;
+                break;
+            case GameType.RT1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + time;
+                break;
+        }
+        WWW www = new WWW(DATA_URL);
+        StartCoroutine(loadResult(www));
+
+
+
+
+        payBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ResultBtn.GetComponent<Image>().sprite = TabPressedSprite;
+        ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+
+    }
+
+
+    public void ClaimTicket()
+    {
+        if (!string.IsNullOrEmpty(selectedTicket))
+        {
+            GameController gc = GameController.Instance;
+            foreach (GameHistory history in gc.gameHistory)
+            {
+                if (history.ticketId == (int.Parse(selectedTicket)))
+                {
+                    if (history.gameId != gc.spinID)
+                    {
+                        if (history.winChips > 0 && !history.claimed && !history.cancelled)
+                        {
+                            string a = history.ticketId.ToString();
+                            SFSObject claimSFS = new SFSObject();
+                            claimSFS.PutUtfString("cmd", "claim_ticket");
+                            claimSFS.PutLong("ticket_id", System.Convert.ToInt64(a));
+                            SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", claimSFS);
+                        }
+                        else if (history.luckyNo == string.Empty)
+                        {
+                            UIManager.Instance.UpdateStatusMsg(Constants.NO_RESULT);
+                        }
+                        else
+                            UIManager.Instance.UpdateStatusMsg(Constants.INVALID_CLAIM);
+                    }
+                    else
+                    {
+                        UIManager.Instance.UpdateStatusMsg(Constants.LAST_SPIN_CANT_CLAIM);
+                    }
+                }
+            }
+        }
+    }
+
+    public void AllClaimTicket()
+    {
+        GameController gc = GameController.Instance;
+        gc.allClaimTickets.Clear();
+        foreach (GameHistory history in gc.gameHistory)
+        {
+            if (history.winChips > 0 && !history.claimed && !history.cancelled)
+            {
+                gc.allClaimTickets.Add(history.ticketId);
+            }
+        }
+        Debug.Log(gc.allClaimTickets.Count + " all claim length");
+
+        long gh0, gh1;
+
+        gh0 = long.Parse(gameHistory0.date);
+        gh1 = long.Parse(gameHistory1.date);
+
+        Debug.Log(gh0 + " " + gh1);
+
+        //Data passing for claiming all tickets
+        SFSObject allClaimSFS = new SFSObject();
+        allClaimSFS.PutUtfString("cmd", "claim_today_tickets");
+        allClaimSFS.PutLong("from_date", gh0);
+        allClaimSFS.PutLong("to_date", gh1);
+        SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TODAY_TICKETS", allClaimSFS);
+    }
+
+    public void PrintTicket()
+    {
+        if (!string.IsNullOrEmpty(selectedTicket))
+        {
+
+            if (UIManager.Instance.Print)
+            {
+                if (GameController.Instance.gameHistory.Count > 0)
+                {
+                    foreach (GameHistory history in GameController.Instance.gameHistory)
+                    {
+                        if (history.ticketId == (int.Parse(selectedTicket)))
+                        {
+                            UIManager.Instance.printJob.CreateData(history, PrinterComponents.PrintType.REPRINT, 0);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+
+    public static float Normalize(float current, float min, float max)
+    {
+        return (((current - min) / (max - min)));
+    }
+
+    public void DeleteTicket()
+    {
+        if (!string.IsNullOrEmpty(selectedTicket))
+        {
+            SFSObject data = new SFSObject();
+            GameController gc = GameController.Instance;
+            foreach (GameHistory history in GameController.Instance.gameHistory)
+            {
+                if (history.ticketId == (int.Parse(selectedTicket)))
+                {
+                    if (history.gameId == GameController.Instance.spinID)
+                    {
+                        long.TryParse(history.ticketId.ToString(), out ticketLong);
+                    }
+                    else UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                }
+            }
+            data.PutLong("ticket_id", ticketLong);
+            data.PutUtfString("cmd", "delete");
+
+            SFSConnect.Instance.SendExtensionRequest("PRINTER_DELETE", data);
+        }
+    }
+
+    #region OnInfoPressed
+
+    public void OnInfoPressed()
+    {
+        //Activates Information Panel on Press and Populates data
+        allHistory.isOn = false;
+        ReportBtn.interactable = true;
+        switch (UIManager.Instance.gameType)
+        {
+            case GameType.TC1:
+            default:
+                payBtn.GetComponent<Image>().sprite = TabPressedSprite;
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                if (UIManager.Instance.game != null)
+                {
+                    UIManager.Instance.game.GetComponent<Game>().infoTextMsg.text = string.Empty;
+                }
+                gameObject.SetActive(true);
+                TabsActivate(false, false, true, false, false);
+                betDetailsTab.SetActive(false);
+                OnHistoryPressed();
+                break;
+
+            case GameType.GameJJ1:
+            case GameType.GameJJ2:
+            case GameType.GameSOLRIVAN:
+            case GameType.DOUBLE_CHANCE:
+            case GameType.GameS2W1:
+            case GameType.GameS2W2:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabPressedSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                showAllHistory = true;
+
+                gameObject.SetActive(true);
+                TabsActivate(false, false, true, false, false);
+                betDetailsTab.SetActive(false);
+                OnHistoryPressed();
+                break;
+
+            case GameType.Game16C:
+            case GameType.RT1:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                gameObject.SetActive(true);
+                TabsActivate(false, false, false, false, true);
+                betDetailsTab.SetActive(false);
+                showAllHistory = true;
+                OnHistoryPressed();
+                break;
+
+            case GameType.ABC1:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                gameObject.SetActive(true);
+
+                TabsActivate(false, false, false, false, true);
+                betDetailsTab.SetActive(false);
+                showAllHistory = true;
+                OnHistoryPressed();
+                break;
+
+            case GameType.TFC1:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                gameObject.SetActive(true);
+
+                TabsActivate(false, false, false, false, true);
+                betDetailsTab.SetActive(false);
+                showAllHistory = true;
+                OnHistoryPressed();
+                break;
+            case GameType.HR1:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                gameObject.SetActive(true);
+
+                TabsActivate(false, false, false, false, true);
+                betDetailsTab.SetActive(false);
+                showAllHistory = true;
+                OnHistoryPressed();
+                break;
+            case GameType.DC_AB1:
+                rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                ReportBtn.GetComponent<Image>().sprite = TabNormalSprite;
+                gameObject.SetActive(true);
+
+                TabsActivate(false, false, false, false, true);
+                betDetailsTab.SetActive(false);
+                showAllHistory = true;
+                OnHistoryPressed();
+                break;
+        }
+    }
+    #endregion
+
+
+    public void OnCloseInfoDialog()
+    {
+        if (UIManager.Instance.claimPrint)
+        {
+            PlayerPrefs.SetInt("NPLPGDcl", 1);
+        }
+        else PlayerPrefs.SetInt("NPLPGDcl", 0);
+
+        if (UIManager.Instance.cancelPrint)
+        {
+            PlayerPrefs.SetInt("NPLPGDccl", 1);
+        }
+        else PlayerPrefs.SetInt("NPLPGDccl", 0);
+
+
+
+        gameObject.SetActive(false);
+    }
+
+
+    #region PaySlipPreparation
+
+    private void PreparePayslip()
+    {
+
+        ClearPayslip(singlePaySlipCont);
+        ClearPayslip(doublePaySlipCont);
+        ClearPayslip(triplePaySlipCont);
+
+        LinkedList<PayslipSlot> singleSection = new LinkedList<PayslipSlot>();
+        LinkedList<PayslipSlot> doubleSection = new LinkedList<PayslipSlot>();
+        LinkedList<PayslipSlot> tripleSection = new LinkedList<PayslipSlot>();
+        GameController gc = GameController.Instance;
+        Dictionary<string, int> data = UIManager.Instance.seatBetDict;
+
+        foreach (string key in data.Keys)
+        {
+            int chips = data[key];
+            int betPrice = gc.betPriceMap[key.Length];
+            int totalPrize = chips * betPrice;
+
+
+            PayslipSlot payslipSlot = new PayslipSlot(key, chips, totalPrize);
+
+            switch (key.Length)
+            {
+                case 1:
+                    singleSection.AddLast(payslipSlot);
+                    break;
+                case 2:
+                    doubleSection.AddLast(payslipSlot);
+                    break;
+                case 3:
+                    tripleSection.AddLast(payslipSlot);
+                    break;
+            }
+        }
+
+        List<PayslipSlot> sortedsingleSection = singleSection.OrderBy(t => Convert.ToInt32(t.seat)).ToList();
+        List<PayslipSlot> sorteddoubleSection = doubleSection.OrderBy(t => Convert.ToInt32(t.seat)).ToList();
+        List<PayslipSlot> sortedtripleSection = tripleSection.OrderBy(t => Convert.ToInt32(t.seat)).ToList();
+
+        PopulatePaySlip(sortedsingleSection, 1);
+        PopulatePaySlip(sorteddoubleSection, 2);
+        PopulatePaySlip(sortedtripleSection, 3);
+    }
+    private void TabsActivate(bool rules, bool payCheck, bool history, bool report, bool result)
+    {
+        rulesTab.SetActive(rules);
+        payCheckTab.SetActive(payCheck);
+        historyTab.SetActive(history);
+        ResultTab.SetActive(result);
+        reportTab.SetActive(report);
+    }
+
+    private void ClearPayslip(GameObject payslipContainer)
+    {
+        foreach (Transform child in payslipContainer.transform.GetChild(0).GetChild(0))
+        {
+            Destroy(child.gameObject);
+        }
+    }
+
+    private void PrepareResultHistory()
+    {
+
+        ClearResultHistory(resultCont);
+        PopulateResultHistory(resulthistory);
+    }
+
+    private void ClearResultHistory(GameObject resultConstant)
+    {
+        foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0))
+        {
+            Destroy(child.gameObject);
+        }
+    }
+
+    #endregion
+    #region GameHistoryPrepare
+
+    private void PrepareGameHistory()
+    {
+        ClearGameHistory(gameHistoryCont);
+        PopulateGameHistory(GameController.Instance.gameHistory);
+    }
+
+    private void ClearGameHistory(GameObject gameHistoryContainer)
+    {
+        foreach (Transform child in gameHistoryContainer.transform.GetChild(0).GetChild(0))
+        {
+            Destroy(child.gameObject);
+        }
+    }
+
+
+    #endregion
+
+
+
+
+    public void DetailsPressed()
+    {
+        betDetailsTab.SetActive(true);
+
+        ClearGameHistory(betDetailsConstant);
+
+        GameHistory sing = null;
+
+        foreach (GameHistory history in GameController.Instance.gameHistory)
+        {
+            if (history.ticketId == (int.Parse(selectedTicket)))
+            {
+                sing = history;
+            }
+        }
+
+
+        int j = 0;
+
+        Vector2 dataSize = new Vector2(644, 50);
+
+        List<GameObject> listD = new List<GameObject>();
+
+        //Size Constant
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * (sing.BetS.Count + sing.BetS.Count * 35 + (sing.GroupBs.Count + sing.GroupBs.Count * 35)));
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+
+        //Single Bet
+
+        foreach (Bets single in sing.BetS)
+        {
+            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+
+            //Rearrange and Populate
+            string playerChoice = string.Empty;
+
+            if (single.seatNo.Length == 1)
+            {
+                playerChoice = "Single : ";
+            }
+            else if (single.seatNo.Length == 2)
+            {
+                playerChoice = "Double : ";
+            }
+            else if (single.seatNo.Length == 3)
+            {
+                playerChoice = "Triple :";
+            }
+
+            go.transform.GetChild(0).GetComponent<Text>().text = playerChoice + single.seatNo;
+            go.transform.GetChild(1).GetComponent<Text>().text = single.chips.ToString();
+            go.transform.GetChild(2).GetComponent<Text>().text = single.prize.ToString();
+
+            go.name = single.seatNo + "D";
+            listD.Add(go);
+
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(322, -(j * go.GetComponent<RectTransform>().sizeDelta.y + (j * 10) + 20), 0);
+            j++;
+
+        }
+
+
+        //Dule Bet
+        foreach (Bets dule in sing.BetD)
+        {
+            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+
+            //Rearrange and Populate
+            string playerChoice = string.Empty;
+
+            if (dule.seatNo.Length == 1)
+            {
+                playerChoice = "Single : ";
+            }
+            else if (dule.seatNo.Length == 2)
+            {
+                playerChoice = "Double : ";
+            }
+            else if (dule.seatNo.Length == 3)
+            {
+                playerChoice = "Triple :";
+            }
+
+
+            go.transform.GetChild(0).GetComponent<Text>().text = playerChoice + dule.seatNo;
+            go.transform.GetChild(1).GetComponent<Text>().text = dule.chips.ToString();
+            go.transform.GetChild(2).GetComponent<Text>().text = dule.prize.ToString();
+
+            go.name = dule.seatNo + "D";
+            listD.Add(go);
+
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(322, -(j * go.GetComponent<RectTransform>().sizeDelta.y + (j * 10) + 20), 0);
+            j++;
+
+        }
+
+
+        //Tipuru Bet
+        foreach (Bets tipuru in sing.BetT)
+        {
+            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+
+            //Rearrange and Populate
+            string playerChoice = string.Empty;
+
+            if (tipuru.seatNo.Length == 1)
+            {
+                playerChoice = "Single : ";
+            }
+            else if (tipuru.seatNo.Length == 2)
+            {
+                playerChoice = "Double : ";
+            }
+            else if (tipuru.seatNo.Length == 3)
+            {
+                playerChoice = "Triple :";
+            }
+
+
+            go.transform.GetChild(0).GetComponent<Text>().text = playerChoice + tipuru.seatNo;
+            go.transform.GetChild(1).GetComponent<Text>().text = tipuru.chips.ToString();
+            go.transform.GetChild(2).GetComponent<Text>().text = tipuru.prize.ToString();
+
+            go.name = tipuru.seatNo + "D";
+            listD.Add(go);
+
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(322, -(j * go.GetComponent<RectTransform>().sizeDelta.y + (j * 10) + 20), 0);
+            j++;
+
+        }
+
+        //Group Bets
+        foreach (GroupBets groupBet in sing.GroupBs)
+        {
+            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+
+            switch (UIManager.Instance.gameType)
+            {
+                case GameType.GameJJ1:
+                case GameType.GameJJ2:
+                case GameType.GameSOLRIVAN:
+                    go.transform.GetChild(0).GetComponent<Text>().text = JJResultProcessTxt(groupBet.seatNo);
+                    break;
+                case GameType.RT1:
+                    go.transform.GetChild(0).GetComponent<Text>().text = RouletteGroupsName(groupBet.groupID, groupBet.seatNo);
+                    break;
+            }
+
+            go.transform.GetChild(1).GetComponent<Text>().text = groupBet.chips.ToString();
+            go.transform.GetChild(2).GetComponent<Text>().text = groupBet.prize.ToString();
+
+            go.name = groupBet.seatNo + "D";
+            listD.Add(go);
+
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(322, -(j * go.GetComponent<RectTransform>().sizeDelta.y + (j * 10) + 20), 0);
+            j++;
+        }
+
+
+
+    }
+
+    string RouletteGroupsName(string groupID, string seatNo)
+    {
+        string data = seatNo;
+        switch (groupID)
+        {
+            default:
+                string[] temps = seatNo.Split(',');
+                for (int i = 0; i < temps.Length; i++)
+                {
+                    if (temps[i] == "37") temps[i] = "00";
+                }
+                data = string.Join(",", temps);
+                break;
+            case "R_GRP1":
+                data = seatNo == "37" ? "00" : seatNo;
+                break;
+            case "R_GRPC12":
+                data = seatNo;
+                break;
+            case "R_GRPR12":
+                data = seatNo;
+                break;
+            case "R_GRP1-18":
+                data = "1 - 18";
+                break;
+            case "R_GRP19-36":
+                data = "19 - 36";
+                break;
+            case "R_GRPR":
+                data = "RED";
+                break;
+            case "R_GRPB":
+                data = "BLACK";
+                break;
+            case "R_GRPO":
+                data = "ODD";
+                break;
+            case "R_GRPE":
+                data = "EVEN";
+                break;
+        }
+        return data;
+    }
+    public void PopulatePaySlip(List<PayslipSlot> payslipSlots, int section)
+    {
+        int i = 0;
+        Vector2 dataSize = new Vector2(89, 69);
+        switch (section)
+        {
+            case 1:
+                singlePaySlipCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x * payslipSlots.Count, dataSize.y);
+                break;
+            case 2:
+                doublePaySlipCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x * payslipSlots.Count, dataSize.y);
+                break;
+            case 3:
+                triplePaySlipCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x * payslipSlots.Count, dataSize.y);
+                break;
+        }
+        foreach (PayslipSlot payslipSlot in payslipSlots)
+        {
+            GameObject go = null;
+            switch (section)
+            {
+                case 1:
+                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go.transform.SetParent(singlePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+                    break;
+                case 2:
+                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go.transform.SetParent(doublePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+                    break;
+                case 3:
+                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go.transform.SetParent(triplePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
+                    break;
+            }
+
+            go.transform.Find("NumberTxt").GetComponent<Text>().text = payslipSlot.seat;
+            go.transform.Find("BetTxt").GetComponent<Text>().text = payslipSlot.chip.ToString();
+            go.transform.Find("PrizeTxt").GetComponent<Text>().text = payslipSlot.winPrize.ToString();
+
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(20 + i * go.GetComponent<RectTransform>().sizeDelta.x + (i * 10), -50, 0);
+            i++;
+        }
+    }
+
+    #region Results Tab
+
+    public void OnReportPressed()
+    {
+        GameType gameIdentifier = UIManager.Instance.gameType;
+
+        switch (gameIdentifier)
+        {
+            case GameType.GameS2W2:
+
+                AudioManager.Instance.PlayEffects(Effects.BUTTON_STW);
+
+                break;
+        }
+
+        reportTab.GetComponent<Report>().OnReportPressed();
+
+        payBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        rulesBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        historyBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
+        ReportBtn.GetComponent<Image>().sprite = TabPressedSprite;
+        TabsActivate(false, false, false, true, false);
+    }
+
+
+
+    #endregion
+    private void PopulateGameHistory(List<GameHistory> gameHistoryList)
+    {
+        int i = 0;
+        int playedPrice = 0;
+        int winningAmt = 0;
+        playTotal = 0;
+        wonTotal = 0;
+        endPTotal = 0;
+        commTotal = 0;
+
+        if (gameHistoryList.Count == 0)
+        {
+            this.allClaimButtonGH.interactable = false;
+            this.claimButtonGH.interactable = false;
+            this.detailsButtonGH.interactable = false;
+            this.cancelButtonGH.interactable = false;
+        }
+
+        Vector2 dataSize = new Vector2(743, 70);
+        Debug.Log("count: " + gameHistoryList.Count);
+        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * gameHistoryList.Count);
+        gameHistoryCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        GameController gc = GameController.Instance;
+
+        this.allClaimButtonGH.interactable = false;
+        detailsButtonGH.interactable = false;
+
+        if(gameHistoryList.Count > 0)
+        {
+            detailsButtonGH.interactable = true;
+        }
+        foreach (GameHistory history in gameHistoryList)
+        {
+            if ((history.gameId == GameController.Instance.spinID && !history.cancelled) || (!history.claimed && !history.cancelled && (history.winChips != 0) || showAllHistory))
+            {
+                GameObject go = Instantiate(gameHistoryPrefab) as GameObject;
+                go.transform.SetParent(gameHistoryCont.transform.GetChild(0).GetChild(0), false); //make measureCanvas a parent
+                go.transform.Find("TicketID").GetComponent<Text>().text = history.ticketId.ToString();
+                go.transform.Find("BetTxt").GetComponent<Text>().text = history.playedChips.ToString();
+
+                switch (UIManager.Instance.gameType)
+                {
+                    case GameType.TC1:
+                    case GameType.HR1:
+                    case GameType.DC_AB1:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = addGameIDSeperator(history.gameId);
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.DOUBLE_CHANCE:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.GameS2W1:
+                    case GameType.GameS2W2:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = string.Empty;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            playedPrice = history.playedChips;
+                            winningAmt = history.winChips;
+                            int endP = playedPrice - winningAmt;
+                            endPTotal += endP;
+                            if (!history.cancelled)
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = history.luckyNo + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.GameJJ1:
+                    case GameType.GameJJ2:
+                    case GameType.GameSOLRIVAN:
+                    case GameType.Game16C:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.ABC1:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = ABCResultProcessTxt(history.luckyNo) + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = ABCResultProcessTxt(history.luckyNo) + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = ABCResultProcessTxt(history.luckyNo) + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.TFC1:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = JJResultProcessTxt(history.luckyNo) + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                    case GameType.RT1:
+                        go.transform.Find("GameIdTxt").GetComponent<Text>().text = history.gameId;
+                        if (history.gameId == gc.spinID)
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("EndPTxt").GetComponent<Text>().text = string.Empty;
+                            if (history.cancelled)
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+                            else
+                            {
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = string.Empty;
+                            }
+                            go.transform.Find("ResultTxt").GetComponent<Text>().text = string.Empty;
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        else
+                        {
+                            go.transform.Find("WonTxt").GetComponent<Text>().text = history.winChips.ToString();
+                            if (!history.cancelled)
+                            {
+                                playTotal += history.playedChips;
+                                commTotal += history.comm;
+                                go.transform.Find("CommTxt").GetComponent<Text>().text = history.comm.ToString();
+                            }
+
+                            if (history.winChips > 0 && !history.cancelled)
+                            {
+                                wonTotal += history.winChips;
+                            }
+
+                            if (!history.cancelled)
+                            {
+
+                                playedPrice = history.playedChips;
+                                winningAmt = history.winChips;
+                                int endP = playedPrice - winningAmt;
+                                endPTotal = endPTotal + endP;
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
+                                if (history.winChips == 0)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "NO WIN";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.yellow;
+                                }
+                                else if (history.claimed)
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "DONE";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.green;
+                                }
+                                else
+                                {
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().text = "PENDING";
+                                    go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.blue;
+                                    this.allClaimButtonGH.interactable = true;
+                                }
+                            }
+                            else
+                            {
+                                go.transform.Find("EndPTxt").GetComponent<Text>().text = "0";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().text = "CANCELLED";
+                                go.transform.Find("ClaimTxt").GetComponent<Text>().color = Color.red;
+                            }
+
+                            if (history.bonusSpinVal == 1)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = (history.luckyNo == "37" ? "00" : history.luckyNo) + " -N";
+                            else if (history.hasBonus)
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = (history.luckyNo == "37" ? "00" : history.luckyNo) + " -" + history.bonusSpinVal + "X";
+                            else
+                                go.transform.Find("ResultTxt").GetComponent<Text>().text = (history.luckyNo == "37" ? "00" : history.luckyNo) + " -N";
+                            go.transform.Find("DrawTimeTxt").GetComponent<Text>().text = history.DrawTime;
+                        }
+                        break;
+                }
+                go.transform.Find("TicketTimeTxt").GetComponent<Text>().text = history.ticketTime;
+
+                go.name = "" + history.ticketId;
+                go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+                go.transform.localPosition = new Vector3(0, -(i * go.GetComponent<RectTransform>().sizeDelta.y + (i * 10)), 0);
+                i++;
+            }
+
+        }
+
+        playTotalT.text = playTotal.ToString();
+        wonTotalT.text = wonTotal.ToString();
+        endPTotalT.text = endPTotal.ToString();
+        commTotalTxt.text = commTotal.ToString();
+        gameHistoryLoadingPanel.SetActive(false);
+    }
+
+    
+    string ABCResultProcessTxt(string data)
+    {
+
+        string suit = string.Empty, cardN = string.Empty, side = string.Empty;
+
+        int sideTemp = int.Parse(data.Substring(0, 1));
+        string suitTemp = data.Substring(1, 1);
+        string cardNtemp = data.Substring(2, 1);
+
+        switch (sideTemp)
+        {
+            case 0:
+                side = "ANDAR";
+                break;
+            case 1:
+                side = "BAHAR";
+                break;
+            default:
+                break;
+        }
+
+        if (data.Length == 4)
+        {
+            cardNtemp = data.Substring(2, 2);
+        }
+
+
+        switch (suitTemp)
+        {
+            case "0":
+                suit = "H";
+                break;
+            case "1":
+                suit = "S";
+                break;
+            case "2":
+                suit = "D";
+                break;
+            case "3":
+                suit = "C";
+                break;
+        }
+
+        switch (cardNtemp)
+        {
+            case "0":
+                cardN = "A";
+                break;
+            default:
+                cardN = cardNtemp;
+                break;
+            case "10":
+                cardN = "J";
+                break;
+            case "11":
+                cardN = "Q";
+                break;
+            case "12":
+                cardN = "K";
+                break;
+        }
+        return side + " " + suit + string.Empty + cardN;
+    }
+
+    string JJResultProcessTxt(string data)
+    {
+
+        string colorType = string.Empty;
+        string suitType = string.Empty;
+
+        switch (UIManager.Instance.gameType)
+        {
+            case GameType.GameJJ1:
+            case GameType.GameJJ2:
+            case GameType.GameSOLRIVAN:
+                switch (data.Substring(0, 1))
+                {
+                    case "0":
+                        colorType = "J";
+                        break;
+                    case "1":
+                        colorType = "Q";
+                        break;
+                    case "2":
+                        colorType = "K";
+                        break;
+                }
+                break;
+            case GameType.Game16C:
+                switch (data.Substring(0, 1))
+                {
+                    case "0":
+                        colorType = "A";
+                        break;
+                    case "1":
+                        colorType = "J";
+                        break;
+                    case "2":
+                        colorType = "Q";
+                        break;
+                    case "3":
+                        colorType = "K";
+                        break;
+                }
+                break;
+            case GameType.TFC1:
+                switch (data.Substring(0, 1))
+                {
+                    case "0":
+                        colorType = "A";
+                        break;
+                    case "1":
+                        colorType = "K";
+                        break;
+                    case "2":
+                        colorType = "Q";
+                        break;
+                    case "3":
+                        colorType = "J";
+                        break;
+                    case "4":
+                        colorType = "10";
+                        break;
+                    case "5":
+                        colorType = "9";
+                        break;
+                }
+                break;
+        }
+
+
+        switch (data.Substring(1, 1))
+        {
+            case "0":
+                suitType = "H";
+                break;
+            case "1":
+                suitType = "S";
+                break;
+            case "2":
+                suitType = "D";
+                break;
+            case "3":
+                suitType = "C";
+                break;
+        }
+        return colorType + suitType;
+    }
+    Sprite JJResultProcess(string resultData)
+    {
+        Sprite sprite = null;
+
+        if (resultData.Length == 2)
+        {
+            string colorType = string.Empty;
+            string suitType = string.Empty;
+
+            switch (UIManager.Instance.gameType)
+            {
+                case GameType.GameJJ1:
+                case GameType.GameJJ2:
+                case GameType.GameSOLRIVAN:
+                    switch (resultData.Substring(0, 1))
+                    {
+                        case "0":
+                            colorType = "J";
+                            break;
+                        case "1":
+                            colorType = "Q";
+                            break;
+                        case "2":
+                            colorType = "K";
+                            break;
+                    }
+                    break;
+                case GameType.Game16C:
+                    switch (resultData.Substring(0, 1))
+                    {
+                        case "0":
+                            colorType = "A";
+                            break;
+                        case "1":
+                            colorType = "J";
+                            break;
+                        case "2":
+                            colorType = "Q";
+                            break;
+                        case "3":
+                            colorType = "K";
+                            break;
+                    }
+                    break;
+            }
+
+
+            switch (resultData.Substring(1, 1))
+            {
+                case "0":
+                    suitType = "H";
+                    break;
+                case "1":
+                    suitType = "S";
+                    break;
+                case "2":
+                    suitType = "D";
+                    break;
+                case "3":
+                    suitType = "C";
+                    break;
+            }
+
+            foreach (Sprite img in resultImages)
+            {
+
+                if (img.name == colorType + suitType)
+                {
+                    sprite = img;
+                }
+            }
+        }
+
+        return sprite;
+    }
+
+
+    public string timeTxtDivider(string data)
+    {
+        string holder = data;
+        string firstPart = holder.Substring(0, 9);
+        string secondPart = holder.Substring(10, 5);
+        holder = firstPart + "\n" + secondPart;
+        return holder;
+    }
+
+    private void PopulateResultHistory(List<ResultHistory> resultHis)
+    {
+        int i = 0;
+        Vector2 dataSize = new Vector2(743, 70);
+        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * resultHis.Count);
+        resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
+        foreach (ResultHistory results in resultHis)
+        {
+            GameObject go = Instantiate(resultPrefab) as GameObject;
+            go.transform.SetParent(resultCont.transform.GetChild(0).GetChild(0), false); //make measureCanvas a parent
+            go.transform.Find("Time").GetComponent<Text>().text = results.date;
+            switch (UIManager.Instance.gameType)
+            {
+                default:
+                    go.transform.Find("Result").GetComponent<Text>().text = results.result;
+                    break;
+                case GameType.GameJJ1:
+                case GameType.GameJJ2:
+                case GameType.GameSOLRIVAN:
+                    go.transform.Find("Result").GetChild(0).GetComponent<Image>().sprite = JJResultProcess(results.result);
+                    go.transform.Find("Result").GetChild(1).GetComponent<Text>().text = string.Empty;
+                    break;
+            }
+
+            go.name = "" + i + "R";
+            go.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+            go.transform.localPosition = new Vector3(0, -(i * go.GetComponent<RectTransform>().sizeDelta.y + (i * 10)), 0);
+            i++;
+        }
+        resultLoadingPanel.SetActive(false);
+    }
+
+    //Resets the calendars when the panel is deactivated.
+    void OnDisable()
+    {
+        gameHistory0.Reset();
+        gameHistory1.Reset();
+    }
+
+    void OnDestroy()
+    {
+        ClearPayslip(singlePaySlipCont);
+        ClearPayslip(doublePaySlipCont);
+        ClearPayslip(triplePaySlipCont);
+        ClearGameHistory(gameHistoryCont);
+    }
+
+    internal void EnablePanel(bool v)
+    {
+        gameObject.SetActive(v);
+    }
+}
