@@ -702,4 +702,112 @@ public partial class Game : MonoBehaviour, GameCentre
         UIManager.Instance.ResetHighlight();
         StartWheelRotation(lucky, win, singleW, doubleW, tripleW);
     }
+
+    public void StartWheelRotation(string luckyNo, int totalWon, int single, int doubleW, int triple)
+    {
+        wheel.GetComponent<Wheel>().CancelTweens();
+        // One digit per wheel from positions 0, 1 and 2. luckyNo must be at least three digits,
+        // or int.Parse or Substring throws.
+        int c1 = int.Parse(luckyNo.Substring(0, 1));
+        int c2 = int.Parse(luckyNo.Substring(1, 1));
+        int c3 = int.Parse(luckyNo.Substring(2, 1));
+
+        GameController.Instance.wheelSpinSound.Play();           //play spin sfx
+        UIManager.Instance.GetResultTxt().text = string.Empty;
+        spinScriptCS.temp = c1;
+        spinScriptCS2.temp = c2;
+        spinScriptCS3.temp = c3;
+        ShowResultTxt(luckyNo, totalWon);
+        spinScriptCS.startRotation(c1.ToString(), 1);
+        spinScriptCS2.startRotation(c2.ToString(), 2);
+        spinScriptCS3.startRotation(c3.ToString(), 3);
+
+        if (GameController.Instance.playerBonus)
+        {
+            wheel.GetComponent<Wheel>().StartCenterWheelRotation("twoxthreexanim_g2");
+        }
+        else
+        {
+            wheel.GetComponent<Wheel>().StopCenterWheelRotation("wheelinneranimationidle");
+        }
+
+        StartCoroutine(Highlight(c1.ToString(), c2.ToString(), c3.ToString(), totalWon, single, doubleW, triple));
+    }
+
+    /// <summary>
+    /// Stakes curChip on `chip` distinct random seats of a section (section 3: the 100 seats of
+    /// the current triple tab), replacing the section's earlier bets. Errors go to onError.
+    /// </summary>
+    public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError)
+    {
+        int totalAmt = 0;
+        ISFSArray arrayObj = new SFSArray();
+        int curTotBetAmt = 0;
+        // Spendable amount: the balance plus what the section already holds, taken before the
+        // request below changes the balance.
+        int funds = balance;
+        try
+        {
+            ValidateRandBet(section, chip);
+            List<string> slotsList = null;
+            List<string> generateRandSlots = new List<string>();
+            switch (section)
+            {
+                case 1: slotsList = new List<string>(section1Slots); break;
+                case 2: slotsList = new List<string>(section2Slots); break;
+                case 3: slotsList = section3Slots.GetRange(tripleBetTabIndex * 100, 100); break;
+                case 4: slotsList = new List<string>(section4Slots); break;
+                case 5: slotsList = new List<string>(section5Slots); break;
+                case 6: slotsList = new List<string>(section6Slots); break;
+            }
+            // Seats of the section that already hold a bet; their stake is refunded by the
+            // request, so it counts as available funds.
+            List<string> randBetSlotList = new List<string>();
+            foreach (var seat in slotsList)
+            {
+                if (seatBetDict.ContainsKey(seat))
+                {
+                    curTotBetAmt += seatBetDict[seat];
+                    randBetSlotList.Add(seat);
+                }
+            }
+            funds = balance + curTotBetAmt;
+            for (int index = 0; index < chip; index++)
+            {
+                // Each pick is removed from slotsList, so one call never picks the same seat twice.
+                string rand = slotsList[UnityEngine.Random.Range(0, slotsList.Count)];
+                generateRandSlots.Add(rand);
+                slotsList.Remove(rand);
+            }
+            foreach (var item in generateRandSlots)
+            {
+                totalAmt += curChip;
+                if (totalAmt <= funds)
+                {
+                    ISFSObject obj = new SFSObject();
+                    obj.PutText("seat", item);
+                    obj.PutInt("bet", curChip);
+                    arrayObj.AddSFSObject(obj);
+                }
+            }
+            SendRandomBetRequest(section, arrayObj, tripleBetTabIndex, curTotBetAmt, randBetSlotList, totalAmt, curTotBetAmt);
+        }
+        catch (Exception ex)
+        {
+            onError(ex);
+            return RandomBet.NONE;
+        }
+
+        // FULL: every pick fitted; PARTIAL: some were sent; NONE: none were.
+        if (totalAmt <= funds)
+        {
+            return RandomBet.FULL;
+        }
+        else if (arrayObj.Count > 0)
+        {
+            return RandomBet.PARTIAL;
+        }
+
+        return RandomBet.NONE;
+    }
 }

@@ -9,6 +9,48 @@ using Sfs2X.Entities.Data;
 
 public partial class Game : MonoBehaviour, GameCentre
 {
+    /// <summary>
+    /// Reveals the spin result on a fixed timeline: about 5 seconds for the wheels, then the
+    /// outer, mid and inner digits, the won seats, the power-spin display and the history.
+    /// </summary>
+    IEnumerator Highlight(string outer, string mid, string inner, int totalWon, int single, int doubleW, int triple)
+    {
+        yield return new WaitForSeconds(5.0f);
+        highlight.GetComponent<Highlight>().outerHighlight.SetActive(true);
+        highlight.GetComponent<Highlight>().outerHighlight.transform.GetChild(0).GetComponent<Text>().text = outer;
+        yield return new WaitForSeconds(1.0f);
+
+        highlight.GetComponent<Highlight>().midHighlight.SetActive(true);
+        highlight.GetComponent<Highlight>().midHighlight.transform.GetChild(0).GetComponent<Text>().text = mid;
+        ScalePowerModeOnSpin(powerSpinMode, powerSpinValue);
+
+        yield return new WaitForSeconds(1.6f);
+
+        highlight.GetComponent<Highlight>().innerHighlight.SetActive(true);
+        highlight.GetComponent<Highlight>().innerHighlight.transform.GetChild(0).GetComponent<Text>().text = inner;
+        highlight.GetComponent<Highlight>().frame.SetActive(true);
+        Galnevio.GameController.Instance.wheelSpinSound.Stop();
+        HighlightWonNumber(outer + mid + inner, totalWon, single, doubleW, triple);
+        wheel.GetComponent<Wheel>().StopCenterWheelRotation("wheelinneranimationidle");
+        EnableWinLabel(true);
+        ShowPowerModeAfterSpin(powerSpinMode, powerSpinValue);
+        frameSparkle.Play("FrameWin");
+        highSparkle.Play("HighSparkle");
+        ShowSpinHistory();
+    }
+
+    /// <summary>
+    /// Hides the result text and sets it, then starts Res to reveal it and clear bets after a
+    /// delay.
+    /// </summary>
+    void ShowResultTxt(string number, int totalWin)
+    {
+        UIManager.Instance.GetResultTxt().gameObject.SetActive(false);
+        UIManager.Instance.GetResultTxt().text = number;
+        EnableWinLabel(false);
+        StartCoroutine(Res(number, totalWin));
+    }
+
     IEnumerator Res(string number,int totalWin)
     {
         

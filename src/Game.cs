@@ -16,6 +16,39 @@ using UnityEngine.UI;
 
 public partial class Game : MonoBehaviour, GameCentre
 {
+    // scene references (inspector)
+    public GameObject wheel, highlight, infoPanel, rightPanel;
+    public GameObject spinWheelCtrl, spinWheelCtrl2, spinWheelCtrl3;
+    public SpinWheelnew spinScriptCS, spinScriptCS2, spinScriptCS3;
+    public GameObject singleBetContainer, doubleBetContainer, tripleBetContainer;
+    public GameObject ButtonBlocker, ButtonBlocker2, balAnimPanel, winDialog, windialog2X;
+    public GameObject betSlotInfoUI, betSlotInfoRUI, totalPlayInfoUI, totalPlayInfoRUI, insuffBalanceBox, insuffBalanceBoxR;
+    public GameObject winSingleBetSlotInfoUI, winDoubleBetSlotInfoUI, winTripleBetSlotInfoRUI;
+    public GameObject[] selectedChip;
+    public Text Result, winTxt, txtTimer, txtRoomID, txtInPlay, txtMsg, infoTextMsg, txtDrawTime;
+    public Text[] gamePlayHis;
+    public Image leftTxt;
+    public Image[] hisBonusImg;
+    public Button clearBtn, doubleUpBtn, infoBtn, rebetBtn, betBtn;
+    public Sprite clearBtnEnabled, doubleUpBtnEnabled, infoBtnEnabled, rebetBtnEnabled, betBtnEnabled;
+    public Sprite redImg, greenImg, redSelectedImg, greenSelectedImg, myNumberWonImg, wonImg;
+    public Animator infoAnimator, blinkAnimator, frameSparkle, highSparkle;
+    public Toggle autoClaimToggle;
+    // seat names per random-bet section (filled by InitSlotInfo: 1 = "0".."9", 2 = "00".."99", 3 = "000".."999")
+    public List<string> section1Slots = new List<string>(), section2Slots = new List<string>(), section3Slots = new List<string>();
+    public List<string> section4Slots = new List<string>(), section5Slots = new List<string>(), section6Slots = new List<string>();
+
+    // round state
+    [HideInInspector]
+    public bool playstatus, gameStarted;
+    [HideInInspector]
+    public int singleBetLimit, doubleBetLimit, tripleBetLimit;
+    [HideInInspector]
+    public int singleBetWinChips, doubleBetWinChips, tripleBetWinChips, totalBetWinChips;
+    [HideInInspector]
+    public Dictionary<int, SpinHistory> spinHistoryDict = new Dictionary<int, SpinHistory>();
+    private IEnumerator countdownTimerCo, waitForGame;
+    private object lock_ = new object();
 
     private int balance
     {
@@ -448,6 +481,12 @@ public partial class Game : MonoBehaviour, GameCentre
         Destroy(totalPlayInfoUI);
         Destroy(betSlotInfoRUI);
         Destroy(totalPlayInfoRUI);
+    }
+
+    public void UpdateBalance(int data)
+    {
+        // TC1 has no balance label of its own; the header shows it.
+        UIManager.Instance.UpdateBalance(data);
     }
 
     public void UpdateRoomID(string roomid)
@@ -965,5 +1004,86 @@ public partial class Game : MonoBehaviour, GameCentre
     public void UpdateBonusResponse(bool powerMode, int powerValue)
     {
         
+    }
+
+    /// <summary>
+    /// Starts a new round: a fresh countdown, this round's bets kept as the previous bet for
+    /// repeat, the table reset and betting opened again.
+    /// </summary>
+    public void UpdateResetResponse(ResetData rData)
+    {
+        // The old countdown is stopped before it is replaced, so two timers never tick at once.
+        if (countdownTimerCo != null)
+        {
+            StopCoroutine(countdownTimerCo);
+        }
+        countdownTimerCo = StartCountdown();
+        // ResetData brings no balance, so the stored one is shown.
+        UpdateBalance(balance);
+        UIManager.Instance.header.EnableCloseGameBtn(true);
+        inPlay = 0;
+        // The previous bet is replaced only when a bet was placed; an empty round keeps the older
+        // repeat data.
+        if (seatBetDict.Count > 0)
+        {
+            EnablePlayButton(ButtonType.REPEAT, true);
+            previousBet.Clear();
+            foreach (KeyValuePair<string, int> kvp in seatBetDict)
+            {
+                previousBet.Add(kvp.Key, kvp.Value);
+            }
+        }
+
+        playstatus = true;
+        UpdateMsg(playstatus);
+        ShowPowerModeOnReset(powerSpinMode, powerSpinValue);
+        frameSparkle.Play("IdleFrameSparkle");
+        highSparkle.Play("HighSparkleIdle");
+        clrAction(false, false);
+        winSingleBetSlotInfoUI.SetActive(false);
+        winDoubleBetSlotInfoUI.SetActive(false);
+        winTripleBetSlotInfoRUI.SetActive(false);
+        rightPanel.GetComponent<tripleNumberPanelSwitch>().Reset();
+        UIManager.Instance.UpdateTxtColor(leftTxt, new Color32(255, 255, 255, 255));
+        UIManager.Instance.UpdateRoomID(rData.spinNo);
+        gameStarted = true;
+        gameTime = rData.gameTime;
+
+        UpdateTimer(gameTime);
+        GameController.Instance.lagProcessed = false;
+        EnableInfoAnimation(true);
+        highlight.GetComponent<Highlight>().StopHighlightAnim();
+        seatBetDict.Clear();
+        CloseWinDialog();
+        UpdatePlayForChips(inPlay);
+        StartCoroutine(countdownTimerCo);
+    }
+
+    /// <summary>
+    /// A ticketID of "0" means the save failed. Any other value is shown and, if printing is on,
+    /// printed.
+    /// </summary>
+    public void UpdateBetSavedResponse(GameHistory ticketData, int balance, string ticketID, string nextSpinHis)
+    {
+        // Repeat is turned back on if any earlier seat or group bet exists.
+        if (previousBet.Count > 0 || previousGroupBet.Count > 0)
+        {
+            EnablePlayButton(ButtonType.REPEAT, true);
+        }
+        Debug.Log(ticketID + " bet saved");
+        if (ticketID == "0")
+        {
+            UpdateStatusMsg(Constants.TICKET_SAVED_FAILED);
+        }
+        else
+        {
+            UpdateStatusMsg(Constants.TICKET_SAVED + ticketID);
+            if (UIManager.Instance.Print)
+            {
+                UIManager.Instance.printJob.CreateData(ticketData, PrinterComponents.PrintType.BETSAVED, 0);
+            }
+        }
+        this.balance = balance;
+        UpdateBalance(balance);
     }
 }

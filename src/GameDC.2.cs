@@ -813,4 +813,95 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
         return RandomBet.NONE;
     }
+
+    /// <summary>
+    /// Routes an undo to the seat's own control, found by its name.
+    /// </summary>
+    private void OnUndo(string seatNo, int chip)
+    {
+        UISetup UIBets = GetSeatBySeatNo(seatNo).GetComponent<UISetup>();
+        if (UIBets)
+        {
+            UIBets.OnUndo(chip);
+        }
+    }
+
+    /// <summary>
+    /// Empties the seat bets before clrAction, so its total comes out 0 and CLEAR and DOUBLE get
+    /// disabled.
+    /// </summary>
+    public void Clear(bool timeOver = false)
+    {
+        seatBetDict.Clear();
+        clrAction(timeOver);
+    }
+
+    /// <summary>
+    /// Shows a chip change on a seat. The win label is hidden first so stale winnings never sit
+    /// beside a new bet.
+    /// </summary>
+    private void UpdateChipsOnSeat(string seatNo, int chip)
+    {
+        EnableWinLabel(false);
+        UISetup UIBets = GetSeatBySeatNo(seatNo).GetComponent<UISetup>();
+        if (UIBets)
+        {
+            UIBets.valueUpdates(chip);
+        }
+    }
+
+    /// <summary>
+    /// Clears every seat and the random-bet buttons. totBets only counts seats that have a slot in
+    /// the clear list.
+    /// </summary>
+    public void clrAction(bool timeOver = false, bool dontChangeBg = false)
+    {
+        int totBets = 0;
+        foreach (UISetup clit in GameManager.clearbtn)
+        {
+            clit.clear(dontChangeBg);
+            if (seatBetDict.ContainsKey(clit.seat))
+            {
+                totBets += seatBetDict[clit.seat];
+            }
+        }
+        OnClearLeftRandom();
+        if (totBets <= 0)
+        {
+            EnablePlayButton(ButtonType.CLEAR, false);
+            EnablePlayButton(ButtonType.DOUBLE, false);
+        }
+        EnablePlayButton(ButtonType.INFO, true);
+    }
+
+    // the JJ buttons' play state (reached only from the card-game branches)
+    public void DisablePlay(bool enable)
+    {
+        foreach (var clit in GameManager.clearbtnJJ)
+        {
+            clit.clearPlay(enable);
+        }
+        foreach (var clit in GameManager.clearbtnCJJ)
+        {
+            clit.clearPlay(enable);
+        }
+    }
+
+    /// <summary>
+    /// Applies a server bet reply (bet, seatno, balance, inplay); the seat's entry is replaced.
+    /// </summary>
+    public void UIUpdate(ISFSObject dt)
+    {
+        int value = dt.GetInt("bet");
+        string seatNo = dt.GetText("seatno");
+        balance = dt.GetInt("balance");
+        UpdateBalance(balance);
+        UpdatePlayForChips(dt.GetInt("inplay"));
+        seatBetDict[seatNo] = value;
+        UISetup UIBets = GetSeatBySeatNo(seatNo).GetComponent<UISetup>();
+        if (UIBets)
+        {
+            UIBets.valueUpdates(value);
+        }
+    }
 }

@@ -22,6 +22,35 @@ public partial class GameDC : MonoBehaviour , GameCentre
 	public bool powerSpinMode {get;set;}
 	public int powerSpinValue {get;set;}
 
+	//scene objects and assets (inspector)
+	public GameObject wheel, highlight, infoPanel, ButtonBlocker, ButtonBlocker2;
+	public GameObject spinWheelCtrl2, spinWheelCtrl3;
+	public SpinWheelnew spinScriptCS2, spinScriptCS3;
+	public Text txtTimer, txtRoomID, txtInPlay, txtMsg, infoTextMsg, txtDrawTime, balanceTxt, winTxt, Result;
+	public Image timerBar, leftTxt;
+	public Text[] gamePlayHis; //history slots: 0-5 both digits, 6-11 the last digit
+	public Image[] hisBonusImg;
+	public Toggle autoClaimToggle;
+	public Button clearBtn, doubleUpBtn, infoBtn, rebetBtn, betBtn;
+	public Sprite clearBtnEnabled, doubleUpBtnEnabled, infoBtnEnabled, rebetBtnEnabled, betBtnEnabled;
+	public Animator infoAnimator, blinkAnimator;
+	public GameObject balAnimPanel, winDialog, windialog2X, chipHighLight;
+	public GameObject betSlotInfoUI, betSlotInfoRUI, totalPlayInfoUI, totalPlayInfoRUI, insuffBalanceBox, insuffBalanceBoxR;
+	public GameObject winSingleBetSlotInfoUI, winDoubleBetSlotInfoUI;
+	public GameObject[] selectedChip;
+	public Sprite redImg, greenImg, redSelectedImg, greenSelectedImg, myNumberWonImg, wonImg;
+	//seat names per random-bet section, filled by InitSlotInfo: 1 = "0".."9", 2 = "00".."99"; DC has no 3-6
+	public List<string> section1Slots = new List<string> (), section2Slots = new List<string> (), section3Slots = new List<string> ();
+	public List<string> section4Slots = new List<string> (), section5Slots = new List<string> (), section6Slots = new List<string> ();
+
+	//round state
+	private Dictionary<int, SpinHistory> spinHistoryDict = new Dictionary<int, SpinHistory> ();
+	private bool playstatus, gameStarted; //playstatus: bets may be placed
+	private int singleBetLimit, doubleBetLimit, tripleBetLimit; //seat total limits by name length
+	private readonly object lock_ = new object ();
+	private System.Collections.IEnumerator countdownTimerCo, waitForGame;
+	private Button leftRandomBtn; //random-bet button last used, taken until the table is cleared
+
 	public void ShowPowerModeBeforeSpin( bool powerSpinMode , int powerSpinValue){
 		wheel.GetComponent<WheelDC> ().ShowPowerModeBeforeSpin (powerSpinValue,powerSpinMode);
 	}
@@ -866,5 +895,235 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		string str = System.DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
 		this.balance = balance;
 		UpdateBalance (balance);
+	}
+
+	//Highlight Wining numbers
+	public void HighlightWonNumber (string number, int totalWin, int s, int d, int t)
+	{
+		int multiplier = 1;
+		if (powerSpinMode) {
+			multiplier = powerSpinValue;
+		}
+		// The wheels pass the first digit twice before the second, so "38" arrives as "338":
+		// characters 1-2 name the double seat and character 2 the single seat.
+		string doubleNum = number.Substring (1, 2);
+		string singleNum = number.Substring (2, 1);
+		ShowSeatWin (singleNum, s, winSingleBetSlotInfoUI, 1);
+		ShowSeatWin (doubleNum, d, winDoubleBetSlotInfoUI, 2);
+
+		if (totalWin > 0) {
+			ShowStartAnimPanel ();
+			UpdateStatusMsg (Constants.YOU_WIN);
+			if (totalWin < 900) {
+				AudioManager.Instance.PlayEffects (Effects.WIN);
+			}
+			Blink ();
+			ShowWinDialog ();
+			if (multiplier > 1) {
+				windialog2X.GetComponent<Windialog2X> ().SetWinData (totalWin.ToString (), multiplier);
+			} else {
+				winDialog.GetComponent<WinDialog> ().SetWinData (totalWin.ToString (), s.ToString (), d.ToString (), t.ToString ());
+			}
+		}
+		ButtonBlocker2.gameObject.SetActive (false);
+		UIManager.Instance.header.EnableCloseGameBtn (true);
+		EnablePlayButton (ButtonType.INFO, true);
+	}
+
+	/// <summary>
+	/// Marks the won seat. Its stake comes from seatBetDict, or from previousBet once the ticket
+	/// went out (the Bet button and the 5 s close empty seatBetDict).
+	/// </summary>
+	void ShowSeatWin (string seat, int won, GameObject infoUI, int index)
+	{
+		GameObject seatObj = GetSeatBySeatNo (seat);
+		if (won <= 0) {
+			seatObj.GetComponent<Image> ().sprite = wonImg;
+			return;
+		}
+		int playFor;
+		if (!seatBetDict.TryGetValue (seat, out playFor)) {
+			previousBet.TryGetValue (seat, out playFor);
+		}
+		seatObj.GetComponent<Image> ().sprite = myNumberWonImg;
+		if (Galnevio.GameController.Instance.betPriceMap.ContainsKey (seat.Length)) {
+			infoUI.SetActive (true);
+			infoUI.transform.position = seatObj.transform.position + new Vector3 (.5f, .7f, 0f);
+			infoUI.transform.Find ("NumberTxt").GetComponent<Text> ().text = seat;
+			infoUI.transform.Find ("PlayForTxt").GetComponent<Text> ().text = playFor.ToString ();
+			infoUI.transform.Find ("WinTxt").GetComponent<Text> ().text = won.ToString ();
+		}
+		UIManager.Instance.PlayWinPS (seatObj.transform, index);
+	}
+
+	void ShowStartAnimPanel ()
+	{
+		balAnimPanel.SetActive (true);
+		balAnimPanel.transform.GetChild (0).GetComponent<Animator> ().Play ("BalanceAnim");
+		Invoke (nameof (DisableStartAnimPanel), 1.25f);
+	}
+
+	void DisableStartAnimPanel ()
+	{
+		balAnimPanel.SetActive (false);
+	}
+
+	public void ShowWinDialog ()
+	{
+		if (powerSpinValue > 1) {
+			windialog2X.GetComponent<Windialog2X> ().EnableDialog (true);
+			Invoke ("CloseWinDialog", 4);
+		}
+	}
+
+	public void CloseWinDialog ()
+	{
+		if (powerSpinValue > 1) {
+			windialog2X.GetComponent<Windialog2X> ().EnableDialog (false);
+		} else {
+			winDialog.GetComponent<WinDialog> ().EnableDialog (false);
+		}
+	}
+
+	public void UpdateResult (string data)
+	{
+		Result.text = data;
+	}
+
+	public void EnablePlayButton (ButtonType bttonType, bool enable)
+	{
+		// DC has the five table buttons only; other types are ignored.
+		Button btn = null;
+		Sprite enabledSprite = null;
+		switch (bttonType) {
+		case ButtonType.CLEAR: btn = clearBtn; enabledSprite = clearBtnEnabled; break;
+		case ButtonType.DOUBLE: btn = doubleUpBtn; enabledSprite = doubleUpBtnEnabled; break;
+		case ButtonType.INFO: btn = infoBtn; enabledSprite = infoBtnEnabled; break;
+		case ButtonType.REPEAT: btn = rebetBtn; enabledSprite = rebetBtnEnabled; break;
+		case ButtonType.BET: btn = betBtn; enabledSprite = betBtnEnabled; break;
+		default: return;
+		}
+		if (enable) {
+			btn.GetComponent<Image> ().sprite = enabledSprite;
+		}
+		btn.interactable = enable;
+	}
+
+	public void EnableInfoAnimation (bool enable)
+	{
+		if (enable)
+			infoAnimator.CrossFade ("InfoBtnAnimation", 0f);
+		else
+			infoAnimator.CrossFade ("InfoIdleAnimation", 0f);
+	}
+
+	public void EnableWinLabel (bool enable)
+	{
+		winTxt.gameObject.SetActive (enable);
+	}
+
+	public void UpdateGamePlayHistory (int index, string data, int bonus, string drawTime)
+	{
+		if (index < gamePlayHis.Length) {
+			gamePlayHis [index].text = data;
+		}
+		if (index < hisBonusImg.Length) {
+			// A bonus above 1 shows its multiplier badge, sprite bonus-1.
+			Sprite[] powerValSprite = wheel.GetComponent<WheelDC> ().powerValSprite;
+			if (bonus > 1 && bonus - 1 < powerValSprite.Length) {
+				hisBonusImg [index].gameObject.SetActive (true);
+				hisBonusImg [index].sprite = powerValSprite [bonus - 1];
+			} else {
+				hisBonusImg [index].gameObject.SetActive (false);
+			}
+		}
+	}
+
+	public void UpdatePlayForChips (int chips)
+	{
+		txtInPlay.text = chips.ToString ();
+	}
+
+	public void UpdateWonChips (string chips)
+	{
+		winTxt.text = chips;
+	}
+
+	public void ClearBtnPressed ()
+	{
+		SendClearRequest (false);
+	}
+
+	public void RepeatBtnPressed ()
+	{
+		SendRebetRequest (OnError);
+	}
+
+	public void InfoBtnPressed ()
+	{
+		OnInfoPressed ();
+	}
+
+	public void BetBtnPressed ()
+	{
+		// The ticket goes out first; the staged chips are then cleared without a refund.
+		SendAllBetRequest ();
+		SendClearRequest (true);
+	}
+
+	public void DoubleBtnPressed ()
+	{
+		SendDoubleRequest (OnError);
+	}
+
+	public void OnHistoryPressed (bool useDate = false)
+	{
+		infoPanel.GetComponent<InfoPanel> ().OnHistoryPressed (useDate);
+	}
+
+	public void OnInfoPressed ()
+	{
+		infoPanel.GetComponent<InfoPanel> ().OnInfoPressed ();
+	}
+
+	public void OnCloseInfoDialog ()
+	{
+		infoPanel.GetComponent<InfoPanel> ().OnCloseInfoDialog ();
+	}
+
+	// WheelScript methods
+
+	public void CancelTweens ()
+	{
+		wheel.GetComponent<WheelDC> ().CancelTweens ();
+	}
+
+	public void ShowPowerModeAfterSpin (bool powerSpinMode, int powerSpinValue)
+	{
+		wheel.GetComponent<WheelDC> ().ShowPowerModeAfterSpin (powerSpinValue, powerSpinMode);
+	}
+
+	public void ShowPowerModeOnReset (bool powerSpinMode, int powerSpinValue)
+	{
+		wheel.GetComponent<WheelDC> ().ShowPowerModeOnReset (powerSpinValue, powerSpinMode);
+	}
+
+	public void UpdateStatusMsg (string msg)
+	{
+		txtMsg.text = msg;
+		Invoke ("hideMsg", 3.0f);
+		infoTextMsg.text = msg;
+		Blink ();
+	}
+
+	void hideMsg ()
+	{
+		txtMsg.text = string.Empty;
+	}
+
+	public void Blink ()
+	{
+		blinkAnimator.gameObject.SetActive (true);
+		blinkAnimator.Play ("blinkanim");
 	}
 }

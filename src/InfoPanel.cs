@@ -571,7 +571,7 @@ public class InfoPanel : MonoBehaviour
         showAllHistory = true;
 
 
-        WWW www = new WWW(DATA_URL);
+        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
         StartCoroutine(loadData(www));
 
 
@@ -641,7 +641,7 @@ public class InfoPanel : MonoBehaviour
                     break;
             }
             showAllHistory = true;
-            WWW www = new WWW(DATA_URL);
+            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
             StartCoroutine(loadData(www));
         }
         else
@@ -691,7 +691,7 @@ public class InfoPanel : MonoBehaviour
             }
 
 
-            WWW www = new WWW(DATA_URL);
+            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
             StartCoroutine(loadResult(www));
         }
 
@@ -773,7 +773,7 @@ public class InfoPanel : MonoBehaviour
                 DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + time;
                 break;
         }
-        WWW www = new WWW(DATA_URL);
+        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
         StartCoroutine(loadResult(www));
 
 

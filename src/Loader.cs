@@ -35,7 +35,7 @@ public class Loader : MonoBehaviour {
     private IEnumerator LoadALevel(string levelName){
 
         string data = string.Empty;
-        string versionUrl = "http://203.0.113.10:9097/wheelsvc/gameHistoryREST/getversion";
+        string versionUrl = "http://" + Galnevio.GameController.ServerHost + ":9097/wheelsvc/gameHistoryREST/getversion";
 
         // The version check must finish before the next scene loads.
         WWW www = new WWW(versionUrl);

@@ -5,7 +5,7 @@ using System;
 using System.Linq;
 
 using System.Collections.Generic;
-using SFS2X.Entities.Data;
+using Sfs2X.Entities.Data;
 
 /// <summary>
 /// Bet slot button. Its GameObject name is the slot number, and the name's digit count picks fonts,

@@ -51,8 +51,17 @@ public class GameController : MonoBehaviour {
 	[HideInInspector] public string ticketID;
     public string gameID;
 
-    public const string baseURL = "http://203.0.113.10:9097/wheelsvc/printerGameResultREST/";
-    public const string baseReportURL = "http://203.0.113.10:9097/wheelsvc/gameHistoryREST/";
+    /// <summary>
+    /// Host of the game server and its REST side: the setting GAME_SERVER_HOST, else 127.0.0.1.
+    /// </summary>
+    public static string ServerHost {
+        get {
+            string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+            return string.IsNullOrEmpty(host) ? "127.0.0.1" : host;
+        }
+    }
+    public static readonly string baseURL = "http://" + ServerHost + ":9097/wheelsvc/printerGameResultREST/";
+    public static readonly string baseReportURL = "http://" + ServerHost + ":9097/wheelsvc/gameHistoryREST/";
 
     /// <summary>
     /// Maps a section index to its prize; filled from "init" only when the key is new, so a

@@ -1351,10 +1351,10 @@ namespace PrinterComponents
 				
 				yPosition = topMargin + (count * printFont.GetHeight (ev.Graphics));
 				if (count == 1) {
-					printFont = new System.Drawing.Font ("Arial", 15, FontStyle.Bold);
+					printFont = new System.Drawing.Font ("Arial", 15, System.Drawing.FontStyle.Bold);
 					count++;
 				} else {
-					printFont = new System.Drawing.Font ("Arial", 8, FontStyle.Regular);
+					printFont = new System.Drawing.Font ("Arial", 8, System.Drawing.FontStyle.Regular);
 				}
 				ev.Graphics.DrawString (line, printFont, System.Drawing.Brushes.Black, leftMargin, yPosition, new StringFormat ());
 				printFont = new System.Drawing.Font ("Arial", 8);
@@ -1390,10 +1390,10 @@ namespace PrinterComponents
 				// at top, top+h, then top+3h. If header gains a second line, the bold style moves
 				// to that line instead.
 				if (count == 1) {
-					printFont = new System.Drawing.Font ("Arial", 15, FontStyle.Bold);
+					printFont = new System.Drawing.Font ("Arial", 15, System.Drawing.FontStyle.Bold);
 					count++;
 				} else {
-					printFont = new System.Drawing.Font ("Arial", 8, FontStyle.Regular);
+					printFont = new System.Drawing.Font ("Arial", 8, System.Drawing.FontStyle.Regular);
 				}
 				ev.Graphics.DrawString (line, printFont, System.Drawing.Brushes.Black, leftMargin, yPosition, new StringFormat ());
 				printFont = new System.Drawing.Font ("Arial", 8);

@@ -1,0 +1,36 @@
+// The shared code's view of a game whose code is not in this repository: only the members it names, no game logic.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace STW2
+{
+    public class GameSpin : Game
+    {
+        public new GameObject Result;
+        public GameObject chipHighLight;
+    }
+
+    public class ButtonSTW : MonoBehaviour
+    {
+        public string seat;
+
+        public void valueUpdates(int chip) { }
+        public void OnUndo(int chip) { }
+        public void clear() { }
+    }
+
+    public class HighlightSTW : MonoBehaviour
+    {
+        public GameObject HighLightBG;
+        public GameObject frame;
+
+        public void PlayHighlightAnim() { }
+        public void StopHighlightAnim() { }
+        public void Reset() { }
+    }
+
+    public class WheelSTW : MonoBehaviour
+    {
+        public Image powerSpinImg;
+    }
+}

@@ -1,0 +1,4 @@
+namespace PrinterComponents
+{
+	public enum PrintType { BETSAVED, CANCEL, CLAIM, AUTO_CLAIM, ALL_CLAIM, REPRINT }
+}

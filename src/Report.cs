@@ -1,0 +1,79 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using LitJson;
+using Galnevio;
+
+/// <summary>
+/// Report tab of the info panel: the player's games between the two dates, one LastGameHistory
+/// row each, with totals; printed when printing is on.
+/// </summary>
+public class Report : MonoBehaviour {
+	public CalendarController fromCalendar;
+	public CalendarController toCalendar;
+	public Transform content;
+	public GameObject rowPrefab;
+	public Text totalPlayedTxt, totalWonTxt, endPointsTxt;
+
+	class Row { public string gameId, game, time; public int played, won, endPoints; }
+
+	public void OnReportPressed() {
+		StartCoroutine(LoadReport());
+	}
+
+	IEnumerator LoadReport() {
+		string from = fromCalendar.date, to = toCalendar.date;
+		List<Row> rows = new List<Row>();
+		if (UIManager.Instance.calculateReportFromGameHistory) {
+			foreach (GameHistory h in GameController.Instance.gameHistory) {
+				if (!h.cancelled) rows.Add(new Row { gameId = h.gameId, game = GameName(), time = h.ticketTime, played = h.playedChips, won = h.winChips, endPoints = h.playedChips - h.winChips });
+			}
+		} else {
+			WWW www = new WWW(GameController.baseReportURL + "report?username=" + GameController.Instance.userName + "&fromDate=" + from + "&toDate=" + to);
+			while (!www.isDone) yield return null;
+			try {
+				JsonData json = JsonMapper.ToObject(www.text);
+				for (int i = 0; i < json.Count; i++) {
+					rows.Add(new Row { gameId = ((int)json[i]["gameId"]).ToString(), game = (string)json[i]["game"], time = (string)json[i]["time"],
+						played = (int)json[i]["played"], won = (int)json[i]["won"], endPoints = (int)json[i]["endPoints"] });
+				}
+			} catch (Exception e) {
+				Debug.Log("report: " + e.Message);
+			}
+		}
+
+		for (int i = content.childCount - 1; i >= 0; i--) Destroy(content.GetChild(i).gameObject);
+		int played = 0, won = 0, end = 0;
+		string lines = string.Empty;
+		foreach (Row r in rows) {
+			played += r.played; won += r.won; end += r.endPoints;
+			lines += r.game + "  " + r.gameId + "  " + r.played + "  " + r.won + "  " + r.endPoints + "\n";
+			GameObject go = Instantiate(rowPrefab);
+			go.transform.SetParent(content, false);
+			try {
+				go.GetComponent<LastGameHistory>().SetData(r.time, r.played, r.won, r.gameId);
+			} catch (FormatException) {
+				Debug.Log("report: unreadable time " + r.time);
+			}
+		}
+		totalPlayedTxt.text = played.ToString();
+		totalWonTxt.text = won.ToString();
+		endPointsTxt.text = end.ToString();
+
+		if (UIManager.Instance.Print) {
+			UIManager.Instance.printJob.CreateReportData("            For Amusement Only\n       REPORT\nTerminal : " + GameController.Instance.userName
+				+ "\nFrom : " + Day(from) + "  To : " + Day(to) + "\nGame  ID  Played  Won  End\n" + lines
+				+ "Total Played : " + played + "\nTotal Won : " + won + "\nEnd Points : " + end + "\nPrint Time : " + DateTime.Now.ToString("g") + "\n");
+		}
+	}
+
+	static string Day(string ms) {
+		return new DateTime(1970, 1, 1).AddMilliseconds(double.Parse(ms)).ToString("dd/MM/yyyy");
+	}
+
+	static string GameName() {
+		return UIManager.Instance.gameType == GameUtil.GameType.DOUBLE_CHANCE ? "DC1" : UIManager.Instance.gameType.ToString();
+	}
+}
