@@ -5,6 +5,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -67,7 +68,8 @@ public static class Host
             string line;
             if (lines.TryTake(out line))
             {
-                string[] w = line.Trim().Split(new[] { ' ' }, 3);
+                string[] w = Split(line.Trim());
+                if (w.Length == 0) continue;
                 if (w[0] == "quit") break;
                 if (w[0] == "wait") { resume = DateTime.Now.AddSeconds(double.Parse(w[1])); continue; }
                 try { Do(w); } catch (Exception e) { Console.WriteLine("host: " + (e.InnerException ?? e).Message); }
@@ -81,7 +83,6 @@ public static class Host
     {
         switch (w[0])
         {
-            case "": break;
             case "call":
                 string[] cm = w[2].Split(new[] { ' ' }, 2);
                 string[] tm = cm[0].Split('.');
@@ -114,6 +115,13 @@ public static class Host
                 Console.WriteLine("host: unknown command " + w[0]);
                 break;
         }
+    }
+
+    // Command, object path (in quotes when it holds spaces), then the rest of the line.
+    static string[] Split(string line)
+    {
+        Match m = Regex.Match(line, "^(\\S*)\\s*(\"[^\"]*\"|\\S*)\\s*(.*)$");
+        return new[] { m.Groups[1].Value, m.Groups[2].Value.Trim('"'), m.Groups[3].Value }.Where(x => x != "").ToArray();
     }
 
     static GameObject Find(string path)

@@ -111,7 +111,7 @@ namespace UnityEngine
 
         internal static GameObject NewChild(GameObject parent, string name)
         {
-            var g = new GameObject(name) { placeholder = true };
+            var g = new GameObject(name, typeof(RectTransform)) { placeholder = true };
             Reparent(g, parent);
             Refresh(g);
             return g;
@@ -121,12 +121,13 @@ namespace UnityEngine
 
         internal static IEnumerable<Component> ActiveComponents(Type t) =>
             AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(c => t.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabled));
+                .Where(c => t.IsInstanceOfType(c) && !c.destroyed);
 
         internal static bool Addable(Type t) =>
             typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour);
 
         // ---- placeholders (DESIGN.md "Placeholders: the scenes are not written") ------------------------
+        // Placeholders stand for UI scene objects, so they carry a RectTransform from the start.
         internal static IEnumerable<FieldInfo> SerializedFields(Type t)
         {
             var chain = new List<Type>();
@@ -189,7 +190,7 @@ namespace UnityEngine
                 .Select(g => FindPath(g, parts.Skip(1))).FirstOrDefault(g => g != null && ok(g));
             var hit = match(g => g.activeInHierarchy) ?? match(g => g.placeholder);
             if (hit != null) return hit;
-            var root = new GameObject(parts[0]) { placeholder = true, homeless = true };
+            var root = new GameObject(parts[0], typeof(RectTransform)) { placeholder = true, homeless = true };
             var cur = root;
             foreach (var p in parts.Skip(1)) cur = NewChild(cur, p);
             return cur;

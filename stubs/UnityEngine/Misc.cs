@@ -139,13 +139,15 @@ namespace UnityEngine
             {
                 try
                 {
+                    // Team rule: no network except the loopback host.
+                    if (!new Uri(url).IsLoopback) throw new InvalidOperationException("WWW: refused non-local url " + url);
                     using (var wc = new WebClient { Proxy = null, Encoding = Encoding.UTF8 }) body = wc.DownloadString(url);
                 }
                 catch (WebException e) when (e.Response != null)
                 {
                     using (var r = new StreamReader(e.Response.GetResponseStream(), Encoding.UTF8)) body = r.ReadToEnd();
                 }
-                catch (Exception) { body = ""; }
+                catch (Exception e) { body = ""; Console.Error.WriteLine(e.Message); }
                 done = true;
             }) { IsBackground = true }.Start();
         }
@@ -194,7 +196,7 @@ public class LeanTween
 
     static LTDescr Add(GameObject target, float time, Action apply)
     {
-        var d = new LTDescr { target = target, end = UnityEngine.Clock.time + time, apply = apply };
+        var d = new LTDescr { target = target, end = UnityEngine.Clock.Now + time, apply = apply };
         tweens.Add(d);
         return d;
     }

@@ -33,7 +33,7 @@ namespace UnityEngine
         {
             var found = Engine.ActiveComponents(typeof(T)).FirstOrDefault();
             if (found != null || !Engine.Addable(typeof(T))) return (T)(Object)found;
-            var go = new GameObject(typeof(T).Name) { placeholder = true };
+            var go = new GameObject(typeof(T).Name, typeof(RectTransform)) { placeholder = true };
             return (T)(Object)go.AddComponent(typeof(T));
         }
 

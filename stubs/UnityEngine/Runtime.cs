@@ -14,6 +14,7 @@ namespace UnityEngine
     public static class PlayerLoop
     {
         static bool inFrame, quitSent;
+        internal static bool InFrame => inFrame;
 
         /// <summary>True once Application.Quit was called.</summary>
         public static bool QuitRequested { get; internal set; }
@@ -83,6 +84,8 @@ namespace UnityEngine
         internal static float time;
         internal static int frame;
         internal static float Realtime => (float)sw.Elapsed.TotalSeconds;
+        /// <summary>The frame's time inside a frame, else the real clock (for waits started between frames).</summary>
+        internal static float Now => PlayerLoop.InFrame ? time : Realtime;
         internal static void NextFrame() { time = Realtime; frame++; }
         internal static void Reset() { sw = Stopwatch.StartNew(); time = 0; frame = 0; }
     }
@@ -156,7 +159,7 @@ namespace UnityEngine
                 if (w is Coroutine c && c.done) continue;
                 co.wait = w;
                 co.frame = Clock.frame;
-                if (w is WaitForSeconds ws) co.until = Clock.time + ws.seconds;
+                if (w is WaitForSeconds ws) co.until = Clock.Now + ws.seconds;
                 return;
             }
         }
@@ -195,7 +198,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Invoke(MonoBehaviour mb, string name, float time) => invokes.Add((mb, name, Clock.time + time));
+        internal static void Invoke(MonoBehaviour mb, string name, float time) => invokes.Add((mb, name, Clock.Now + time));
 
         internal static void CancelInvoke(MonoBehaviour mb) => invokes.RemoveAll(i => i.mb == (object)mb);
 

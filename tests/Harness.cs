@@ -1,0 +1,97 @@
+// Test helpers: the game server stand-in as a process, and the client run as the host runs it.
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class ServerFixture : IDisposable
+{
+    public const int RoundSeconds = 14;
+    readonly Process server;
+
+    public ServerFixture()
+    {
+        string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        var psi = new ProcessStartInfo("mono", Path.Combine(root, "stubs/GameServer/bin/Debug/net48/GameServer.exe"))
+        { UseShellExecute = false, RedirectStandardOutput = true };
+        psi.EnvironmentVariables["GAME_ROUND_SECONDS"] = RoundSeconds.ToString();
+        psi.EnvironmentVariables["GAME_SEED"] = "7";
+        server = Process.Start(psi);
+        server.OutputDataReceived += (s, e) => { };
+        server.BeginOutputReadLine();
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+        for (int i = 0; i < 100; i++)
+        {
+            try { new TcpClient("127.0.0.1", 9933).Close(); new TcpClient("127.0.0.1", 9097).Close(); return; }
+            catch (SocketException) { Thread.Sleep(100); }
+        }
+        throw new Exception("game server stand-in did not start");
+    }
+
+    public void Dispose()
+    {
+        server.Kill();
+        server.WaitForExit();
+    }
+}
+
+[CollectionDefinition("server")]
+public class ServerCollection : ICollectionFixture<ServerFixture> { }
+
+/// <summary>Runs the client as Host.exe does: scenes registered, "loader" loaded, frames in real time.</summary>
+public static class Client
+{
+    public static void Start()
+    {
+        PlayerLoop.Reset();
+        Host.RegisterScenes();
+        SceneManager.LoadScene("loader");
+    }
+
+    /// <summary>Runs frames until the condition holds; false when the time runs out first.</summary>
+    public static bool Until(Func<bool> condition, double seconds = 10)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            PlayerLoop.Frame();
+            if (condition()) return true;
+            Thread.Sleep(20);
+        }
+        return false;
+    }
+
+    public static void Run(double seconds) { Until(() => false, seconds); }
+
+    public static GameObject Find(string path) { return GameObject.Find(path); }
+
+    public static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
+
+    /// <summary>Starts the client and logs in through the login controller, as the login button does.</summary>
+    public static void Login(string name = "player1", string password = "pass1")
+    {
+        Start();
+        Assert.True(Until(() => GameObject.Find("Canvas/login") != null && UIManager.Instance != null && UIManager.Instance.login.activeInHierarchy), "login screen");
+        Run(0.2);
+        LoginController login = Get<LoginController>("Main Camera");
+        login.nameInput.text = name;
+        login.passInput.text = password;
+        login.OnLoginButtonClick();
+        Assert.True(Until(() => !UIManager.Instance.login.activeSelf), "lobby");
+    }
+
+    /// <summary>Joins a room from the lobby and waits for the game's init.</summary>
+    public static void OpenGame(string room)
+    {
+        UIManager.Instance.lobby.GetComponent<LobbyCS>().gamePlayBtnPressed(room);
+        Assert.True(Until(() => !string.IsNullOrEmpty(Galnevio.GameController.Instance.spinID), 15), "game " + room);
+    }
+}
