@@ -99,8 +99,6 @@ public static class Host
                 var ev = new PointerEventData(EventSystem.current);
                 ev.button = w[0] == "click" ? PointerEventData.InputButton.Left : PointerEventData.InputButton.Right;
                 foreach (IPointerClickHandler h in go.GetComponents<Component>().OfType<IPointerClickHandler>()) h.OnPointerClick(ev);
-                Button b = Get<Button>(go.transform);
-                if (b != null && w[0] == "click" && b.interactable) b.onClick.Invoke();
                 break;
             case "type":
                 Find(w[1]).GetComponent<InputField>().text = w.Length > 2 ? w[2] : "";

@@ -19,7 +19,9 @@ public class Report : MonoBehaviour {
 
 	class Row { public string gameId, game, time; public int played, won, endPoints; }
 
+	// InfoPanel shows this tab right after the call.
 	public void OnReportPressed() {
+		gameObject.SetActive(true);
 		StartCoroutine(LoadReport());
 	}
 

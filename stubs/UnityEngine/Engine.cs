@@ -157,9 +157,11 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(t))
             {
                 if (!Addable(t)) return null;
-                if (t.Assembly != typeof(Engine).Assembly)
+                if (t.Assembly != typeof(Engine).Assembly) // a script: reuse one on the object or a parent, so loops end
+                {
                     for (var a = owner; !(a is null); a = a.parentGo)
-                    if (a.components.FirstOrDefault(x => t.IsInstanceOfType(x) && !x.destroyed) is Component found) return found;
+                        if (a.components.FirstOrDefault(x => t.IsInstanceOfType(x) && !x.destroyed) is Component found) return found;
+                }
                 var child = NamedChild(owner, name);
                 return child.components.FirstOrDefault(x => t.IsInstanceOfType(x)) ?? AddComponent(child, t, true);
             }
@@ -246,7 +248,7 @@ namespace UnityEngine
             {
                 var v = f.GetValue(src);
                 var ft = f.FieldType;
-                if (v == null || ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)) f.SetValue(dst, remap(v));
+                if (ft.IsValueType || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)) f.SetValue(dst, remap(v));
                 else if (v is Array a)
                 {
                     var na = Array.CreateInstance(ft.GetElementType(), a.Length);

@@ -105,7 +105,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type) => Engine.AddComponent(this, type, true);
+        internal Component AddComponent(Type type) => Engine.AddComponent(this, type, true);
 
         /// <summary>An active object by name or path; on a miss a placeholder (DESIGN.md "Placeholders" 3).</summary>
         public static GameObject Find(string name) => Engine.FindGlobal(name);
