@@ -64,9 +64,10 @@ namespace Sfs2X
 			Enqueue(() => Evt(SFSEvent.CONNECTION, "success", true));
 			try
 			{
-				ISFSObject m;
-				while ((m = Wire.Read(stream)) != null)
+				ISFSObject read;
+				while ((read = Wire.Read(stream)) != null)
 				{
+					ISFSObject m = read;
 					long at = clock.ElapsedMilliseconds;
 					Enqueue(() => Handle(m, at));
 				}
