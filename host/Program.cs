@@ -38,13 +38,56 @@ public static class Host
             game.transform.SetParent(canvas.transform);
             game.AddComponent<RectTransform>();
             game.AddComponent<Game>();
+            // missing art: the wheel's power-spin badges (psv 1 and 2)
+            game.GetComponent<Game>().wheel.GetComponent<Wheel>().powerValSprite = new[] { new Sprite(), new Sprite() };
+            // the right panel holds the triple seats and lists its ten tabs (a scene list, empty under placeholders)
+            Transform panel = game.GetComponent<Game>().rightPanel.transform;
+            game.GetComponent<Game>().tripleBetContainer.transform.SetParent(panel);
+            panel.GetComponent<tripleNumberPanelSwitch>().tabs = Enumerable.Range(0, 10).Select(i => panel.Find("Tab" + i).gameObject).ToArray();
+            // the code also finds the panel by its scene name, and marks its ten tab headers (a scene list)
+            panel.name = "RightPanel";
+            panel.GetComponent<tripleNumberPanelSwitch>().tripleBetTabHeader = Enumerable.Range(0, 10).Select(i => panel.Find("TabHeader" + i).gameObject).ToArray();
+            RandomBetButtons(game.GetComponent<Game>(), 3);
+            game.GetComponent<Game>().gamePlayHis = HistorySlots(game, 18);
         });
         SceneManager.RegisterScene("GameDC", () =>
         {
             GameObject game = new GameObject("DC1");
             game.AddComponent<RectTransform>();
             game.AddComponent<GameDC>();
+            // missing art: the wheel's power-spin badges (psv 1 and 2)
+            game.GetComponent<GameDC>().wheel.GetComponent<WheelDC>().powerValSprite = new[] { new Sprite(), new Sprite() };
+            game.GetComponent<GameDC>().gamePlayHis = HistorySlots(game, 12);
+            RandomBetButtons(game.GetComponent<GameDC>(), 2);
         });
+    }
+
+    // Each section's random-bet buttons "randBet<section>_<seats>", for 5 and 10 random seats (scene lists,
+    // empty under placeholders): fields randBetBtns<section> and randBetChips<section>.
+    static void RandomBetButtons(MonoBehaviour game, int sections)
+    {
+        int[] seats = { 5, 10 };
+        for (int s = 1; s <= sections; s++)
+        {
+            game.GetType().GetField("randBetChips" + s).SetValue(game, seats);
+            game.GetType().GetField("randBetBtns" + s).SetValue(game, seats.Select(n =>
+            {
+                GameObject b = new GameObject("randBet" + s + "_" + n);
+                b.transform.SetParent(game.transform);
+                return b.AddComponent<Button>();
+            }).ToArray());
+        }
+    }
+
+    // The history strip's slots, rows of six (a scene list, empty under placeholders).
+    static Text[] HistorySlots(GameObject game, int n)
+    {
+        return Enumerable.Range(0, n).Select(i =>
+        {
+            GameObject slot = new GameObject("gamePlayHis" + i);
+            slot.transform.SetParent(game.transform);
+            return slot.AddComponent<Text>();
+        }).ToArray();
     }
 
     public static int Main()
@@ -86,7 +129,11 @@ public static class Host
             case "call":
                 string[] cm = w[2].Split(new[] { ' ' }, 2);
                 string[] tm = cm[0].Split('.');
-                Component c = Find(w[1]).GetComponents<Component>().First(x => x.GetType().Name == tm[0]);
+                // A placeholder without the script gets it, as its GetComponent<T>() would (DESIGN.md "Placeholders" 2).
+                GameObject target = Find(w[1]);
+                Component c = target.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == tm[0])
+                    ?? (Component)typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes)
+                        .MakeGenericMethod(typeof(UIManager).Assembly.GetTypes().First(x => x.Name == tm[0])).Invoke(target, null);
                 MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                     .First(x => x.Name == tm[1] && x.GetParameters().Length == (cm.Length > 1 ? cm[1].Split(' ').Length : 0));
                 string[] a = cm.Length > 1 ? cm[1].Split(' ') : new string[0];
@@ -122,9 +169,14 @@ public static class Host
         return new[] { m.Groups[1].Value, m.Groups[2].Value.Trim('"'), m.Groups[3].Value }.Where(x => x != "").ToArray();
     }
 
+    // A path is walked from an active root with transform.Find, which makes the missing children of a
+    // placeholder there (DESIGN.md "Placeholders" 2), not under a second root.
     static GameObject Find(string path)
     {
-        GameObject go = GameObject.Find(path);
+        string[] p = path.Split(new[] { '/' }, 2);
+        GameObject go = p.Length < 2 ? null : PlayerLoop.Roots.Where(r => r.name == p[0] && r.activeInHierarchy)
+            .Select(r => r.transform.Find(p[1])).FirstOrDefault(t => t != null)?.gameObject;
+        go = go ?? GameObject.Find(path);
         if (go == null) throw new Exception("no object " + path);
         return go;
     }

@@ -37,6 +37,9 @@ public partial class Game : MonoBehaviour, GameCentre
     // seat names per random-bet section (filled by InitSlotInfo: 1 = "0".."9", 2 = "00".."99", 3 = "000".."999")
     public List<string> section1Slots = new List<string>(), section2Slots = new List<string>(), section3Slots = new List<string>();
     public List<string> section4Slots = new List<string>(), section5Slots = new List<string>(), section6Slots = new List<string>();
+    // random-bet buttons per section and how many seats each one picks (wired by UIManager.InitSlotInfo)
+    public Button[] randBetBtns1, randBetBtns2, randBetBtns3;
+    public int[] randBetChips1, randBetChips2, randBetChips3;
 
     // round state
     [HideInInspector]
@@ -107,9 +110,10 @@ public partial class Game : MonoBehaviour, GameCentre
         if (singleBetWinChips > 0)
         {
             string seatType = singleGameObject.GetComponent<UISetup>().seat;
-            // Throws KeyNotFoundException if the player has no entry for this seat, even though a
-            // win was reported for it.
-            int playFor = seatBetDict[seatType];
+            // The stake is in seatBetDict until the ticket goes out or betting closes, then only
+            // in previousBet.
+            int playFor;
+            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
 
             singleGameObject.GetComponent<Image>().sprite = myNumberWonImg;
 
@@ -135,7 +139,8 @@ public partial class Game : MonoBehaviour, GameCentre
         if (doubleBetWinChips > 0)
         {
             string seatType = doubleGameObject.GetComponent<UISetup>().seat;
-            int playFor = seatBetDict[seatType];
+            int playFor;
+            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
 
             doubleGameObject.GetComponent<Image>().sprite = myNumberWonImg;
 
@@ -169,6 +174,7 @@ public partial class Game : MonoBehaviour, GameCentre
         Debug.Log("panel index " + tabId);
         tripleBetTabScript.Switch(tabId);
         GameObject tripleTab = tripleBetTabScript.GetTabById(tabId); // triple Tab Object
+        StartCoroutine(test(tripleTab, num, tripleBetWinChips > 0));
 
         if (totalBetWinChips > 0)
         {
@@ -232,7 +238,8 @@ public partial class Game : MonoBehaviour, GameCentre
         if (tripleBetWon)
         {
             string seatType = seatObj.GetComponent<UISetup>().seat;
-            int playFor = seatBetDict[seatType];
+            int playFor;
+            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
 
             seatObj.GetComponent<Image>().sprite = myNumberWonImg;
 
@@ -257,14 +264,18 @@ public partial class Game : MonoBehaviour, GameCentre
 
     public void ShowWinDialog()
     {
-        // Only the power-spin dialog is opened and timed here; the plain dialog is never closed by
-        // this path's timer.
+        // The power-spin dialog is timed here; the plain dialog stays until the next round's reset
+        // closes it.
         if (powerSpinValue > 1)
         {
             windialog2X.GetComponent<Windialog2X>().EnableDialog(true);
             // Invoke by string name depends on the method keeping the name "CloseWinDialog"; a
             // rename breaks this silently.
             Invoke("CloseWinDialog", 4);
+        }
+        else
+        {
+            winDialog.GetComponent<WinDialog>().EnableDialog(true);
         }
     }
 
@@ -1046,6 +1057,7 @@ public partial class Game : MonoBehaviour, GameCentre
         rightPanel.GetComponent<tripleNumberPanelSwitch>().Reset();
         UIManager.Instance.UpdateTxtColor(leftTxt, new Color32(255, 255, 255, 255));
         UIManager.Instance.UpdateRoomID(rData.spinNo);
+        UpdateDrawTime(rData.nextSpin);
         gameStarted = true;
         gameTime = rData.gameTime;
 

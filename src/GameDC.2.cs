@@ -697,6 +697,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
         int totalAmt = 0;
         ISFSArray arrayObj = new SFSArray();
         int curTotBetAmt = 0;
+        int startBalance = balance; // mend (B23): the request below changes balance before the result is judged
         try
         {
             ValidateRandBet(section, chip);
@@ -802,7 +803,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
         // within balance plus the amount already staked in this section. PARTIAL means some picks
         // were sent. NONE means none were. An exception before any pick leaves totalAmt at 0, so
         // that case also reports FULL.
-        if (totalAmt <= balance + curTotBetAmt)
+        if (totalAmt <= startBalance + curTotBetAmt)
         {
             return RandomBet.FULL;
         }

@@ -42,6 +42,9 @@ public partial class GameDC : MonoBehaviour , GameCentre
 	//seat names per random-bet section, filled by InitSlotInfo: 1 = "0".."9", 2 = "00".."99"; DC has no 3-6
 	public List<string> section1Slots = new List<string> (), section2Slots = new List<string> (), section3Slots = new List<string> ();
 	public List<string> section4Slots = new List<string> (), section5Slots = new List<string> (), section6Slots = new List<string> ();
+	//random-bet buttons per section and how many seats each one picks (wired by UIManager.InitSlotInfo)
+	public Button[] randBetBtns1, randBetBtns2;
+	public int[] randBetChips1, randBetChips2;
 
 	//round state
 	private Dictionary<int, SpinHistory> spinHistoryDict = new Dictionary<int, SpinHistory> ();
@@ -690,6 +693,7 @@ public partial class GameDC : MonoBehaviour , GameCentre
 				UIManager.Instance.UpdateTxtColor (game.GetComponent <GameDC>().leftTxt, new Color32 (255, 255, 255, 255));
 			}
 			UIManager.Instance.UpdateRoomID(rData.spinNo);
+			UpdateDrawTime (rData.nextSpin);
 			gameStarted = true;
 			gameTime = rData.gameTime;
 
@@ -973,6 +977,8 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		if (powerSpinValue > 1) {
 			windialog2X.GetComponent<Windialog2X> ().EnableDialog (true);
 			Invoke ("CloseWinDialog", 4);
+		} else {
+			winDialog.GetComponent<WinDialog> ().EnableDialog (true);
 		}
 	}
 

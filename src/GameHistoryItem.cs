@@ -7,7 +7,7 @@ public class GameHistoryItem : MonoBehaviour {
 	public void selectButton() {
 		// The object's name doubles as the ticket id handed to the info panel.
 		string ticketId = transform.name;
-		UIManager.Instance.infoPanel.GetComponent<InfoPanel>().selectedTicket = ticketId;
+		UIManager.Instance.infoPanel.GetComponent<InfoPanel>().GHClicked(ticketId);
 		UIManager.Instance.infoPanel.GetComponent<InfoPanel>().detailsButtonGH.interactable = true;
 		if(ticketId != string.Empty || ticketId != null) {
 			int ticketNum = 0;

@@ -213,6 +213,7 @@ public class InfoPanel : MonoBehaviour
         ResultBtn.GetComponent<Image>().sprite = TabNormalSprite;
         gameObject.SetActive(true);
         TabsActivate(false, true, false, false, false);
+        PreparePayslip();
     }
 
 
@@ -571,7 +572,7 @@ public class InfoPanel : MonoBehaviour
         showAllHistory = true;
 
 
-        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
+        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
         StartCoroutine(loadData(www));
 
 
@@ -641,7 +642,7 @@ public class InfoPanel : MonoBehaviour
                     break;
             }
             showAllHistory = true;
-            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
+            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
             StartCoroutine(loadData(www));
         }
         else
@@ -1158,7 +1159,7 @@ public class InfoPanel : MonoBehaviour
         List<GameObject> listD = new List<GameObject>();
 
         //Size Constant
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * (sing.BetS.Count + sing.BetS.Count * 35 + (sing.GroupBs.Count + sing.GroupBs.Count * 35)));
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * ((sing.BetS.Count + sing.BetD.Count + sing.BetT.Count) * 36 + (sing.GroupBs.Count + sing.GroupBs.Count * 35)));
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         //Single Bet

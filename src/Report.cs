@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using LitJson;
@@ -29,8 +31,9 @@ public class Report : MonoBehaviour {
 		string from = fromCalendar.date, to = toCalendar.date;
 		List<Row> rows = new List<Row>();
 		if (UIManager.Instance.calculateReportFromGameHistory) {
-			foreach (GameHistory h in GameController.Instance.gameHistory) {
-				if (!h.cancelled) rows.Add(new Row { gameId = h.gameId, game = GameName(), time = h.ticketTime, played = h.playedChips, won = h.winChips, endPoints = h.playedChips - h.winChips });
+			foreach (IGrouping<string, GameHistory> g in GameController.Instance.gameHistory.Where(h => !h.cancelled).GroupBy(h => h.gameId)) {
+				int p = g.Sum(h => h.playedChips), w = g.Sum(h => h.winChips);
+				rows.Add(new Row { gameId = g.Key, game = GameName(), time = Stamp(g.First().DrawTime), played = p, won = w, endPoints = p - w });
 			}
 		} else {
 			WWW www = new WWW(GameController.baseReportURL + "report?username=" + GameController.Instance.userName + "&fromDate=" + from + "&toDate=" + to);
@@ -69,6 +72,12 @@ public class Report : MonoBehaviour {
 				+ "\nFrom : " + Day(from) + "  To : " + Day(to) + "\nGame  ID  Played  Won  End\n" + lines
 				+ "Total Played : " + played + "\nTotal Won : " + won + "\nEnd Points : " + end + "\nPrint Time : " + DateTime.Now.ToString("g") + "\n");
 		}
+	}
+
+	// History times read "dd-MM-yyyy HH:mm:ss"; a report row takes the pattern LastGameHistory.SetData parses.
+	static string Stamp(string t) {
+		DateTime d;
+		return DateTime.TryParseExact(t, "dd-MM-yyyy HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out d) ? d.ToString("ddd MMM dd HH:mm:ss 'CEST' yyyy", CultureInfo.InvariantCulture) : t;
 	}
 
 	static string Day(string ms) {

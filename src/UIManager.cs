@@ -852,6 +852,7 @@ public class UIManager : MonoBehaviour
                 loginC.passInput.text = datas[1];
 
                 rememberMeT.isOn = true;
+                rememberMe = true;
             }
             else
             {
@@ -863,7 +864,7 @@ public class UIManager : MonoBehaviour
         else
         {
             rememberMeT.isOn = false;
-            PlayerPrefs.DeleteAll();
+            // No remembered user leaves the other settings (the print toggles, LoadGameDetails) as kept.
         }
     }
     public Toggle rememberMeT;
@@ -1004,9 +1005,15 @@ public class UIManager : MonoBehaviour
             {
                 case GameUtil.GameType.TC1:
                     game.GetComponent<Game>().InitSlotInfo();
+                    // mend (B28): the random-bet buttons were never wired
+                    initRandomBetUI(game.GetComponent<Game>().randBetBtns1, game.GetComponent<Game>().randBetChips1, 1);
+                    initRandomBetUI(game.GetComponent<Game>().randBetBtns2, game.GetComponent<Game>().randBetChips2, 2);
+                    initRandomBetUI(game.GetComponent<Game>().randBetBtns3, game.GetComponent<Game>().randBetChips3, 3);
                     break;
                 case GameUtil.GameType.DOUBLE_CHANCE:
                     game.GetComponent<GameDC>().InitSlotInfo();
+                    initRandomBetUI(game.GetComponent<GameDC>().randBetBtns1, game.GetComponent<GameDC>().randBetChips1, 1);
+                    initRandomBetUI(game.GetComponent<GameDC>().randBetBtns2, game.GetComponent<GameDC>().randBetChips2, 2);
                     break;
             }
         }
@@ -1649,6 +1656,7 @@ public class UIManager : MonoBehaviour
     private void InitGame(string rName)
     {
         gc.Init(rName);
+        InitSlotInfo(); // mend (B28): nothing called it
     }
 
     IEnumerator WaitForSceneLoad(GameUtil.GameType gameType)
@@ -2118,6 +2126,17 @@ public class UIManager : MonoBehaviour
     public void UpdateClaimTicketResponse(string ticketID, int bal)
     {
         gc.UpdateClaimTicketResponse(ticketID, bal);
+        RefreshHistory();
+    }
+
+    // An open ticket history is loaded again after a claim or cancel: its rows and the claim-all
+    // list (GameController.allClaimTickets) then show the tickets' new state.
+    void RefreshHistory()
+    {
+        if (infoPanel.activeSelf)
+        {
+            infoPanel.GetComponent<InfoPanel>().OnHistoryPressed();
+        }
     }
 
     public void UpdateAutoClaimResponse(bool autoC)
@@ -2133,6 +2152,7 @@ public class UIManager : MonoBehaviour
     public void UpdateClaimTodayTicketResponse(int bal)
     {
         gc.UpdateClaimTodayTicketResponse(bal);
+        RefreshHistory();
     }
 
     public void UpdateNotClaimedResponse(string cmd, SFSObject obj)
@@ -2143,6 +2163,7 @@ public class UIManager : MonoBehaviour
     public void UpdateDeleteResponse(string tid, int balance)
     {
         gc.UpdateDeleteResponse(tid, balance);
+        RefreshHistory();
     }
 
     public void UpdateRebetResponse(ISFSArray seatsChipsArr, float bal, int betInplay)

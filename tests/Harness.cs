@@ -12,13 +12,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>The game server stand-in; each test starts on a fresh one (its own users, tickets and round clock).</summary>
 public sealed class ServerFixture : IDisposable
 {
     public const int RoundSeconds = 14;
-    readonly Process server;
+    static Process server;
 
     public ServerFixture()
     {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
+    }
+
+    public static void Restart()
+    {
+        Stop();
         string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
         var psi = new ProcessStartInfo("mono", Path.Combine(root, "stubs/GameServer/bin/Debug/net48/GameServer.exe"))
         { UseShellExecute = false, RedirectStandardOutput = true };
@@ -27,7 +34,6 @@ public sealed class ServerFixture : IDisposable
         server = Process.Start(psi);
         server.OutputDataReceived += (s, e) => { };
         server.BeginOutputReadLine();
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.GetTempFileName());
         for (int i = 0; i < 100; i++)
         {
             try { new TcpClient("127.0.0.1", 9933).Close(); new TcpClient("127.0.0.1", 9097).Close(); return; }
@@ -36,11 +42,15 @@ public sealed class ServerFixture : IDisposable
         throw new Exception("game server stand-in did not start");
     }
 
-    public void Dispose()
+    static void Stop()
     {
+        if (server == null) return;
         server.Kill();
         server.WaitForExit();
+        server = null;
     }
+
+    public void Dispose() { Stop(); }
 }
 
 [CollectionDefinition("server")]
@@ -51,7 +61,10 @@ public static class Client
 {
     public static void Start()
     {
+        // the old client quits first, as the player does, then a fresh server
+        foreach (var c in PlayerLoop.Roots.SelectMany(r => r.GetComponents<Galnevio.SFSConnect>())) c.OnApplicationQuit();
         PlayerLoop.Reset();
+        ServerFixture.Restart();
         Host.RegisterScenes();
         SceneManager.LoadScene("loader");
     }
@@ -75,13 +88,22 @@ public static class Client
 
     public static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 
-    /// <summary>Starts the client and logs in through the login controller, as the login button does.</summary>
-    public static void Login(string name = "player1", string password = "pass1")
+    /// <summary>Starts the client and waits for the login screen.</summary>
+    public static LoginController OpenLogin()
     {
         Start();
-        Assert.True(Until(() => GameObject.Find("Canvas/login") != null && UIManager.Instance != null && UIManager.Instance.login.activeInHierarchy), "login screen");
+        // the wheel scene first: a Find before it loads would make placeholder roots that it then replaces
+        Assert.True(Until(() => PlayerLoop.Roots.Any(r => r.name == "Main Camera") && GameObject.Find("Canvas/login") != null && UIManager.Instance != null && UIManager.Instance.login.activeInHierarchy), "login screen");
         Run(0.2);
-        LoginController login = Get<LoginController>("Main Camera");
+        return Get<LoginController>("Main Camera");
+    }
+
+    /// <summary>Starts the client and logs in through the login controller, as the login button does;
+    /// the remember-me toggle is set first.</summary>
+    public static void Login(string name = "player1", string password = "pass1", bool remember = false)
+    {
+        LoginController login = OpenLogin();
+        if (UIManager.Instance.rememberMe != remember) UIManager.Instance.RemeberToggle();
         login.nameInput.text = name;
         login.passInput.text = password;
         login.OnLoginButtonClick();

@@ -130,7 +130,10 @@ public class SFSConnect : MonoBehaviour {
         for (int i = 0; games != null && i < games.Count; i++) {
             GameController.Instance.assginedGames.Add(games.GetUtfString(i));
         }
+        ui.UpdateUserName(((User)evt.Params["user"]).Name.ToUpper());
+        ui.UpdateBalance(((ISFSObject)evt.Params["data"]).GetInt("balance"));
         if (ui.rememberMe) ui.SaveUser();
+        else PlayerPrefs.DeleteKey(Application.identifier + string.Empty + Application.version);
         sfs.EnableLagMonitor(true, 5);
         ui.lobby.GetComponent<LobbyCS>().OnLobbyJoined();
     }

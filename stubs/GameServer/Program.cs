@@ -31,6 +31,7 @@ namespace GameServer
             new Thread(Server.RunClock) { IsBackground = true }.Start();
             new Thread(Rest.Run) { IsBackground = true }.Start();
             var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
             listener.Start();
             Log("game server stand-in: SmartFox side on 127.0.0.1:" + port + ", REST on 127.0.0.1:9097, round " + Server.RoundSeconds + " s");
             while (true)

@@ -228,6 +228,7 @@ namespace GameServer
             ISFSObject data = Obj(); ISFSArray games = SFSArray.NewInstance();
             foreach (string g in u.Games) games.AddUtfString(g);
             data.PutSFSArray("games", games);
+            data.PutInt("balance", (int)u.Balance);
             o.PutSFSObject("data", data);
             s.Send(o);
         }

@@ -88,7 +88,12 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             var c = components.FirstOrDefault(x => x is T && !x.destroyed);
-            if (c == null && placeholder && Engine.Addable(typeof(T))) c = AddComponent(typeof(T));
+            if (c == null && placeholder && Engine.Addable(typeof(T)))
+            {
+                c = AddComponent(typeof(T));
+                // It stands for a script the scene held since it loaded, so its Start has run already.
+                if (c is MonoBehaviour mb && mb.enabledState) { mb.started = true; Engine.Call(mb, "Start"); }
+            }
             return c is T t ? t : default(T);
         }
 
