@@ -44,7 +44,7 @@ namespace GameServer
             catch (Exception e) { Program.Log("REST error: " + e.Message); }
         }
 
-        /// <summary>Query pairs; the client glues "offset=N" onto the time value without '&amp;', so it is split off.</summary>
+        /// <summary>Query pairs.</summary>
         static Dictionary<string, string> Query(string qs)
         {
             var q = new Dictionary<string, string>();
@@ -52,10 +52,7 @@ namespace GameServer
             {
                 int i = part.IndexOf('=');
                 if (i < 0) continue;
-                string v = Uri.UnescapeDataString(part.Substring(i + 1));
-                int o = v.IndexOf("offset=", StringComparison.Ordinal);
-                if (o >= 0) { q["offset"] = v.Substring(o + 7); v = v.Substring(0, o); }
-                q[Uri.UnescapeDataString(part.Substring(0, i))] = v;
+                q[Uri.UnescapeDataString(part.Substring(0, i))] = Uri.UnescapeDataString(part.Substring(i + 1));
             }
             return q;
         }
