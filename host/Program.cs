@@ -48,6 +48,7 @@ public static class Host
             panel.name = "RightPanel";
             panel.GetComponent<tripleNumberPanelSwitch>().tripleBetTabHeader = Enumerable.Range(0, 10).Select(i => panel.Find("TabHeader" + i).gameObject).ToArray();
             RandomBetButtons(game.GetComponent<Game>(), 3);
+            GroupButtons(game, 2, 3);
             game.GetComponent<Game>().gamePlayHis = HistorySlots(game, 18);
         });
         SceneManager.RegisterScene("GameDC", () =>
@@ -59,6 +60,7 @@ public static class Host
             game.GetComponent<GameDC>().wheel.GetComponent<WheelDC>().powerValSprite = new[] { new Sprite(), new Sprite() };
             game.GetComponent<GameDC>().gamePlayHis = HistorySlots(game, 12);
             RandomBetButtons(game.GetComponent<GameDC>(), 2);
+            GroupButtons(game, 2);
         });
     }
 
@@ -77,6 +79,23 @@ public static class Host
                 return b.AddComponent<Button>();
             }).ToArray());
         }
+    }
+
+    // The boards' row and column buttons "row<section>_<digit>" / "col<section>_<digit>", each with its
+    // info text (scene lists, empty under placeholders).
+    static void GroupButtons(GameObject game, params int[] sections)
+    {
+        foreach (int s in sections)
+            for (int n = 0; n < 10; n++)
+                foreach (bool row in new[] { true, false })
+                {
+                    GameObject b = new GameObject((row ? "row" : "col") + s + "_" + n);
+                    b.transform.SetParent(game.transform);
+                    GroupBtnScript g = b.AddComponent<GroupBtnScript>();
+                    g.section = s;
+                    g.row = row;
+                    g.groupName = n.ToString();
+                }
     }
 
     // The history strip's slots, rows of six (a scene list, empty under placeholders).

@@ -113,6 +113,7 @@ public partial class Game : MonoBehaviour, GameCentre
 	/// </summary>
 	public void Clear(bool timeOver = false) {
 		GameObject game = UIManager.Instance.game;
+		GameController.Instance.multiBetHistory.Clear();
 		switch(UIManager.Instance.gameType) {
 			case GameType.TC1:
 				if(game != null) {

@@ -834,6 +834,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
     public void Clear(bool timeOver = false)
     {
         seatBetDict.Clear();
+        GameController.Instance.multiBetHistory.Clear();
         clrAction(timeOver);
     }
 

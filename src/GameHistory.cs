@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Sfs2X.Entities.Data;
 
 /// <summary>One ticket of the player: its bets and outcome.</summary>
 public class GameHistory
@@ -47,9 +48,12 @@ public class GroupBets
 	public GroupBets(string groupID, string seatNo, int chips, double prize) { this.groupID = groupID; this.seatNo = seatNo; this.chips = chips; this.prize = prize; }
 }
 
-/// <summary>Entry of GameController.multiBetHistory.</summary>
+/// <summary>Entry of GameController.multiBetHistory: a row/column set staked by a button, {bet, seat} each.</summary>
 public class MultiBet
 {
+	public GroupBtnScript button { get; private set; }
+	public ISFSArray bets { get; private set; }
+	public MultiBet(GroupBtnScript button, ISFSArray bets) { this.button = button; this.bets = bets; }
 }
 
 /// <summary>One drawn result: draw time, number and power-spin value.</summary>

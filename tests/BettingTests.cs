@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Galnevio;
 using GameUtil;
-using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -33,13 +32,15 @@ public class BettingTests
         g.GetType().GetMethod(handler).Invoke(g, null);
     }
 
-    // UIManager's row/column requests are internal: called as the missing board button would.
-    static void Ui(string method, params object[] args)
-    {
-        typeof(UIManager).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(UIManager.Instance, args);
-    }
-
     static PointerEventData Pointer(PointerEventData.InputButton b) { return new PointerEventData(EventSystem.current) { button = b }; }
+
+    // A row or column button of a board ("row<section>_<digit>" / "col<section>_<digit>"), clicked.
+    static GroupBtnScript Group(string name, PointerEventData.InputButton b = PointerEventData.InputButton.Left)
+    {
+        GroupBtnScript button = openedGame.transform.Find(name).GetComponent<GroupBtnScript>();
+        button.OnPointerClick(Pointer(b));
+        return button;
+    }
 
     // A chip of the chip bar (the chip's value is its inspector value), clicked.
     static HoverButton Chip(int value)
@@ -113,32 +114,30 @@ public class BettingTests
     {
         GameCentre g = Table(room);
         int before = Balance;
-        Action<Exception> onError = e => Assert.Null(e);
-        Ui("SendBetArrayRequest", 2, true, 0, "3", onError);
-        Ui("SendBetArrayRequest", 2, false, 0, "3", onError);
+        Group("row2_3");
+        GroupBtnScript column = Group("col2_3");
         Assert.All(Enumerable.Range(30, 10).Where(s => s != 33), s => Assert.Equal(10, g.seatBetDict[s.ToString()]));
         Assert.Equal(20, g.seatBetDict["33"]);
         Assert.Equal(10, g.seatBetDict["93"]);
         Assert.Equal(before - 200, Balance);
-        ISFSArray row = new SFSArray();
-        for (int i = 30; i < 40; i++)
-        {
-            ISFSObject o = new SFSObject();
-            o.PutInt("bet", 10);
-            o.PutText("seat", i.ToString());
-            row.AddSFSObject(o);
-        }
-        Ui("SendUndoGroupBetRequest", row);
+        Assert.Equal("110", column.infoTxt.text);
+        // right click takes the row's set back, the column's stays
+        Group("row2_3", PointerEventData.InputButton.Right);
         Assert.False(g.seatBetDict.ContainsKey("35"));
         Assert.Equal(10, g.seatBetDict["33"]);
         Assert.Equal(before - 100, Balance);
+        Assert.Equal(100, g.inPlay);
         if (room == "TC1")
         {
             Tab(1);
-            Ui("SendBetArrayRequest", 3, true, 1, "2", onError);
+            Group("row3_2");
             Assert.Equal(10, g.seatBetDict["129"]);
             Assert.Equal("10", SeatText("120"));
         }
+        // a cleared table leaves no set to take back
+        Press("ClearBtnPressed");
+        Group("col2_3", PointerEventData.InputButton.Right);
+        Assert.Equal(before, Balance);
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
@@ -247,11 +246,14 @@ public class BettingTests
         Assert.False(g.seatBetDict.ContainsKey("5"));
         Assert.Equal(Constants.NOT_ENOUGH_POINTS, Msg());
         if (room == "TC1") Assert.Equal("INSUFFICIENT BALANCE", UIManager.Instance.insuffBalanceBox.transform.GetChild(0).GetComponent<Text>().text);
-        // a row needs ten chips
+        // a row needs ten chips: refused, nothing staked and no set kept
+        openedGame.transform.Find("txtMsg").GetComponent<Text>().text = "";
         Chip(before / 10 + 10);
-        Ui("SendBetArrayRequest", 2, true, 0, "4", (Action<Exception>)(e => Assert.IsType<NotEnoughCoinsException>(e)));
+        Group("row2_4");
+        Assert.Equal(Constants.NOT_ENOUGH_POINTS, Msg());
         Assert.Empty(g.seatBetDict);
         Assert.Equal(before, Balance);
+        Assert.Empty(GameController.Instance.multiBetHistory);
     }
 
     [Theory]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Galnevio;
@@ -129,6 +130,28 @@ public class RoundTests
         Client.OpenGame("DC1");
         Assert.Single(ResponseHandlers());
         Assert.Contains("DC", Txt("txtRoomID"));
+    }
+
+    // J32 during the draw: the closed game's result sequence stops with it and throws nothing later.
+    [Fact]
+    public void J32_CloseDuringTheDrawStopsTheClosedGame()
+    {
+        Client.Login();
+        Client.OpenGame("TC1");
+        GameCentre g = UIManager.Instance.game.GetComponent<GameCentre>();
+        Assert.True(Client.Until(() => g.gameTime <= 0, 30), "draw");
+        Client.Run(2);
+        TextWriter stderr = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(TextWriter.Synchronized(log));
+        try
+        {
+            UIManager.Instance.GetComponent<GameManager>().closeGameRequest();
+            Client.Run(12);
+        }
+        finally { Console.SetError(stderr); }
+        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.Equal(GameType.NO_GAME, UIManager.Instance.gameType);
     }
 
     // J34: a lag over 5 s (TC1) or the server's stop (DC) drops the game to the login with the retry panel.

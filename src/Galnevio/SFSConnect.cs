@@ -171,6 +171,7 @@ public class SFSConnect : MonoBehaviour {
         User user = (User)evt.Params["user"];
         if (sfs.MySelf == null || user.Id != sfs.MySelf.Id) return;
         GameController.Instance.RemoveListener();
+        UIManager.Instance.StopGame();
         UIManager.Instance.lobby.GetComponent<LobbyCS>().OnLobbyJoined();
     }
 
