@@ -625,6 +625,7 @@ public partial class Game : MonoBehaviour, GameCentre
             try
             {
                 ValidateRebet();
+                Galnevio.GameController.Instance.multiBetHistory.Clear();
                 int amount = 0;
                 int totalBet = 0;
                 List<string> odd = new List<string>();

@@ -297,6 +297,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
                 try
                 {
                     ValidateRebet();
+                    GameController.Instance.multiBetHistory.Clear();
                     int totalBet = 0;
                     int newTotalBet = 0;
                     List<string> seatToWithDrawOldBet = new List<string>();

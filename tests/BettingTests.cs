@@ -194,7 +194,10 @@ public class BettingTests
         int afterTicket = Balance;
         Chip(10);
         Seat("7").numberSelection();
+        Group("row2_3");
         Press("RepeatBtnPressed");
+        // the row's set went with the table it replaced
+        Group("row2_3", PointerEventData.InputButton.Right);
         Assert.Equal(new Dictionary<string, int> { { "5", 50 }, { "05", 50 } }, g.seatBetDict);
         Assert.Equal("7", SeatText("7"));
         Assert.Equal(afterTicket - 100, Balance);
