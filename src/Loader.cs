@@ -39,22 +39,22 @@ public class Loader : MonoBehaviour {
 
         // The version check must finish before the next scene loads.
         WWW www = new WWW(versionUrl);
-        // Waits a frame at a time, so the else branch below cannot run once the loop exits.
+        // Waits a frame at a time; a request that failed (no connection or an error status) shows
+        // the alert and stops before the scene load.
         while (!www.isDone)
         {
             yield return null;
         }
-        if (www.isDone)
+        if (string.IsNullOrEmpty(www.error))
         {
             data = jsonData(www);
         }else{
             alertDialog.gameObject.SetActive(true);
             alertDialog.SetText("Error Connecting to server");
             Debug.Log("Error Connecting to server");
+            yield break;
         }
 
-        // If the request failed, data holds the response text anyway; unparsable JSON throws here
-        // and ends the coroutine.
         VersionObject j = JsonMapper.ToObject<VersionObject>(data);
 
         // Any mismatch with the build's version, older or newer, shows the update panel and stops

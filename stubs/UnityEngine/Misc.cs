@@ -130,7 +130,7 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction
     {
         volatile bool done;
-        string body = "";
+        string body = "", err;
 
         public WWW(string url)
         {
@@ -145,9 +145,10 @@ namespace UnityEngine
                 }
                 catch (WebException e) when (e.Response != null)
                 {
+                    err = e.Message;
                     using (var r = new StreamReader(e.Response.GetResponseStream(), Encoding.UTF8)) body = r.ReadToEnd();
                 }
-                catch (Exception e) { body = ""; Console.Error.WriteLine(e.Message); }
+                catch (Exception e) { body = ""; err = e.Message; Console.Error.WriteLine(e.Message); }
                 done = true;
             }) { IsBackground = true }.Start();
         }
@@ -155,6 +156,8 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => done;
         public string text => done ? body : "";
+        /// <summary>As Unity's: null on success, else the failure (an HTTP error status or no connection).</summary>
+        public string error => done ? err : null;
         public override bool keepWaiting => !done;
     }
 
