@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
 using UnityEngine;
 using PrinterComponents;
 using UnityEngine.SceneManagement;
@@ -826,7 +827,8 @@ public class UIManager : MonoBehaviour
     {
 
         LoginController loginC = GameObject.Find("Main Camera").GetComponent<LoginController>();
-        string s = loginC.nameInput.text + "," + loginC.passInput.text + "," + (rememberMe ? "1" : "0");
+        // The password is kept protected for the current OS user (as base64, so it holds no comma).
+        string s = loginC.nameInput.text + "," + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(loginC.passInput.text), null, DataProtectionScope.CurrentUser)) + "," + (rememberMe ? "1" : "0");
         Debug.Log("Saving Data : " + loginC.nameInput.text);
         PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, s);
 
@@ -842,14 +844,15 @@ public class UIManager : MonoBehaviour
             string s = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
 
             string[] datas = s.Split(',');
+            // name,password,flag: only the name may hold a comma, so the last two fields are counted from the end
+            int n = datas.Length;
 
-
-            bool remember = datas[2] == "1";
+            bool remember = datas[n - 1] == "1";
 
             if (remember)
             {
-                loginC.nameInput.text = datas[0];
-                loginC.passInput.text = datas[1];
+                loginC.nameInput.text = string.Join(",", datas, 0, n - 2);
+                loginC.passInput.text = RememberedPassword(datas[n - 2]);
 
                 rememberMeT.isOn = true;
                 rememberMe = true;
@@ -868,6 +871,20 @@ public class UIManager : MonoBehaviour
         }
     }
     public Toggle rememberMeT;
+
+    // SaveUser's protected password; an entry saved before it was protected holds it plain.
+    static string RememberedPassword(string stored)
+    {
+        try
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(stored), null, DataProtectionScope.CurrentUser));
+        }
+        catch (Exception e) when (e is FormatException || e is CryptographicException)
+        {
+            return stored;
+        }
+    }
+
     internal void SavePrintToggleData()
     {
         if (Print)
