@@ -33,6 +33,22 @@ public class ShellTests
         finally { Environment.SetEnvironmentVariable("APP_VERSION", null); }
     }
 
+    [Fact]
+    public void UnreachableVersionServerShowsAlertAndStops()
+    {
+        Assert.NotNull(Galnevio.GameController.baseURL); // the REST urls keep the usual host
+        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.2");
+        try
+        {
+            Client.Start();
+            Assert.True(Client.Until(() => Root("Loader") != null && Root("Loader").GetComponent<Loader>().alertDialog.gameObject.activeSelf), "alert");
+            Assert.Equal("Error Connecting to server", Root("Loader").GetComponent<Loader>().alertDialog.messageTxt.text);
+            Client.Run(1);
+            Assert.Null(Root("Canvas"));
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null); }
+    }
+
     [Fact] // J2
     public void ShellStartsWithHeaderAndDialogsHidden()
     {
@@ -70,6 +86,7 @@ public class ShellTests
     public void RememberedLoginIsThereAtNextStart()
     {
         Client.Login(remember: true);
+        Assert.DoesNotContain("pass1", PlayerPrefs.GetString(Application.identifier + Application.version));
         LoginController login = Client.OpenLogin();
         Assert.Equal(new[] { "player1", "pass1" }, new[] { login.nameInput.text, login.passInput.text });
         Assert.True(UIManager.Instance.rememberMeT.isOn && UIManager.Instance.rememberMe);
