@@ -102,7 +102,7 @@ public class LobbyCS : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Any exception here, such as a missing error_code, is swallowed silently.
+	/// Any exception here, such as a missing error_code, is logged.
 	/// </summary>
 	void OnExtensionResponse(string cmd, ISFSObject dt) {
 		try {
@@ -121,8 +121,8 @@ public class LobbyCS : MonoBehaviour {
                     Debug.Log("room join failed " + dt.GetLong("error_code"));
                     break;
             }
-		} catch (Exception) {
-			
+		} catch (Exception e) {
+			Debug.Log(e.ToString());
 		}
 	}
 }

@@ -560,11 +560,11 @@ public class UIManager : MonoBehaviour
 
     public void ClaimTicket(string data)
     {
-        if (data != string.Empty)
+        if (long.TryParse(data, out long ticketId))
         {
             Debug.Log(data + " claimTicket");
             ISFSObject obj = new SFSObject();
-            obj.PutLong("ticket_id", Convert.ToInt64(data));
+            obj.PutLong("ticket_id", ticketId);
             obj.PutUtfString("cmd", "claim_ticket");
             SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", obj);
         }
@@ -1225,14 +1225,14 @@ public class UIManager : MonoBehaviour
                         header.ToggleLoobyFontOpacity(false);
                         header.logo.SetActive(false);
                         EnableWinLabel(false);
-                        lobbyText.color = new Color(73, 29, 01, 255);
+                        lobbyText.color = new Color32(73, 29, 01, 255);
                         EnablePasswordButton(true);
                     }
                     else
                     {
                         bulletinBoard.GetComponent<BulletinBoard>().Enable(false);
                         lobbyTab.GetComponent<Button>().interactable = false;
-                        lobbyText.color = new Color(68, 48, 11, 255);
+                        lobbyText.color = new Color32(68, 48, 11, 255);
                         SwapLobbyTabSprite(false);
                         SwapTCTabSprite(true);
                         lobbyTab.SetActive(true);
@@ -2116,7 +2116,10 @@ public class UIManager : MonoBehaviour
         alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");
         alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
         alertDialog.SetActive(true);
-        gc.UpdateStopResponse();
+        if (gc != null)
+        {
+            gc.UpdateStopResponse();
+        }
     }
 
     public void UpdateBonusResponse(bool powerMode, int powerValue)

@@ -618,9 +618,9 @@ public class UISetup : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
                         offset = new Vector3 (-0.5f, 0.7f, 0.0f);
                     }
 
-                    // While the insufficient balance box is showing, the info popup stays hidden
-                    // so the two do not overlap.
-                    if (UIManager.Instance.insuffBalanceBox.activeSelf)
+                    // While the insufficient balance box on the popup's side is showing, the info
+                    // popup stays hidden so the two do not overlap.
+                    if ((seat.Length == Constants.THREE_DIGITS ? UIManager.Instance.insuffBalanceBoxR : UIManager.Instance.insuffBalanceBox).activeSelf)
                     {
                         infoSlot.SetActive (false);
                         return;
