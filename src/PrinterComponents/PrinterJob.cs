@@ -19,6 +19,7 @@ namespace PrinterComponents
 		StreamReader barcodeReader;
 		PrintType PT;
 		System.Drawing.Font printFont;
+		bool firstPage;
 		#endregion;
 
 		// Use this for initialization
@@ -1251,6 +1252,7 @@ namespace PrinterComponents
 				try {
 					System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument ();
 					pd.PrintPage += new PrintPageEventHandler (pd_PrintReportPage);
+					firstPage = true;
 					pd.Print ();
 				} finally {
 					streamDataReader.Close ();
@@ -1316,6 +1318,7 @@ namespace PrinterComponents
 				{
 					System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument ();
 					pd.PrintPage += new PrintPageEventHandler (pd_PrintPage);
+					firstPage = true;
 					// The page handlers read streamDataReader, barcodeReader and PT from fields.
 					// This relies on Print running the handlers before it returns, so the reader
 					// is closed only afterwards. Starting another print before then would replace
@@ -1350,17 +1353,21 @@ namespace PrinterComponents
 			while (count < linesPerPage && ((line = streamDataReader.ReadLine ()) != null)) {
 				
 				yPosition = topMargin + (count * printFont.GetHeight (ev.Graphics));
-				if (count == 1) {
+				printFont.Dispose ();
+				if (count == 1 && firstPage) {
 					printFont = new System.Drawing.Font ("Arial", 15, System.Drawing.FontStyle.Bold);
 					count++;
 				} else {
 					printFont = new System.Drawing.Font ("Arial", 8, System.Drawing.FontStyle.Regular);
 				}
 				ev.Graphics.DrawString (line, printFont, System.Drawing.Brushes.Black, leftMargin, yPosition, new StringFormat ());
+				printFont.Dispose ();
 				printFont = new System.Drawing.Font ("Arial", 8);
 				count++;
 			}
 			yPosition = topMargin + (count * printFont.GetHeight (ev.Graphics));
+			printFont.Dispose ();
+			firstPage = false;
 
 			if (line != null)
 				ev.HasMorePages = true;
@@ -1385,21 +1392,25 @@ namespace PrinterComponents
 				// The row position always uses the 8pt height, because printFont is reset to 8pt
 				// after every line. The taller line is covered only by the skipped row.
 				yPosition = topMargin + (count * printFont.GetHeight (ev.Graphics));
-				// Line index 1 is header2, because header is exactly one line. It is printed at
-				// 15pt bold. The extra count++ skips one 8pt row for its height, so the lines land
-				// at top, top+h, then top+3h. If header gains a second line, the bold style moves
-				// to that line instead.
-				if (count == 1) {
+				// Line index 1 of the first page is header2, because header is exactly one line. It
+				// is printed at 15pt bold. The extra count++ skips one 8pt row for its height, so the
+				// lines land at top, top+h, then top+3h. If header gains a second line, the bold style
+				// moves to that line instead.
+				printFont.Dispose ();
+				if (count == 1 && firstPage) {
 					printFont = new System.Drawing.Font ("Arial", 15, System.Drawing.FontStyle.Bold);
 					count++;
 				} else {
 					printFont = new System.Drawing.Font ("Arial", 8, System.Drawing.FontStyle.Regular);
 				}
 				ev.Graphics.DrawString (line, printFont, System.Drawing.Brushes.Black, leftMargin, yPosition, new StringFormat ());
+				printFont.Dispose ();
 				printFont = new System.Drawing.Font ("Arial", 8);
 				count++;
 			}
 			yPosition = topMargin + (count * printFont.GetHeight (ev.Graphics));
+			printFont.Dispose ();
+			firstPage = false;
 
 			// The loop checks count before reading, so a stopped page leaves the last printed line
 			// in line, and this asks for another page. The next PrintPage call carries on from the
@@ -1415,7 +1426,8 @@ namespace PrinterComponents
 				// The barcode goes 100 units above the next free text row, so it lands in the
 				// seven blank lines that CreateFile adds before the footer of BETSAVED and REPRINT
 				// tickets. Without those lines it would overprint the last bet rows.
-				ev.Graphics.DrawImage (Image.FromStream (barcodeReader.BaseStream),-10,yPosition-100);
+				using (Image barcodeImage = Image.FromStream (barcodeReader.BaseStream))
+					ev.Graphics.DrawImage (barcodeImage,-10,yPosition-100);
 				break;
 			}
 		}
