@@ -528,51 +528,51 @@ public class InfoPanel : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case GameType.GameS2W1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameS2W2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DOUBLE_CHANCE:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameSOLRIVAN:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.Game16C:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.RT1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.ABC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.TFC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.HR1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DC_AB1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
 
 
                 break;
             default:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
         }
         showAllHistory = true;
 
 
-        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
+        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
         StartCoroutine(loadData(www));
 
 
@@ -614,35 +614,35 @@ public class InfoPanel : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 default:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameS2W1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameS2W2:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.DOUBLE_CHANCE:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameJJ1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameJJ2:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameSOLRIVAN:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.Game16C:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.RT1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
             }
             showAllHistory = true;
-            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
+            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
             StartCoroutine(loadData(www));
         }
         else

@@ -65,6 +65,11 @@ public class InfoPanelTests
         Transform details = Rows(Panel.betDetailsConstant);
         Assert.Equal(new[] { "Single : 5", "Double : 45" }, Enumerable.Range(0, details.childCount).Select(i => Txt(details.GetChild(i), "Child0")));
         Assert.Equal("10", Txt(details.GetChild(1), "Child1"));
+
+        // the offset reaches the server: the page past the first ticket does not list it
+        Panel.currentOffset = 1;
+        OpenHistory();
+        Assert.Equal(0, Rows(Panel.gameHistoryCont).childCount);
     }
 
     [Fact]
