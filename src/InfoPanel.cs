@@ -235,7 +235,20 @@ public class InfoPanel : MonoBehaviour
 
 
         data = jsonData(url);
-        JsonData dataJson = JsonMapper.ToObject(data);
+        JsonData dataJson = null;
+        try
+        {
+            dataJson = JsonMapper.ToObject(data);
+        }
+        catch (JsonException) { }
+
+        //a failed request or an error answer leaves the history as it was
+        if (dataJson == null || !dataJson.IsObject || !dataJson.ContainsKey("data"))
+        {
+            gameHistoryLoadingPanel.SetActive(false);
+            historyViewBtn.interactable = true;
+            yield break;
+        }
 
         //clear game history before adding the loaded data
         GameController.Instance.gameHistory.Clear();
@@ -707,7 +720,20 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData dataJson = JsonMapper.ToObject(data);
+        JsonData dataJson = null;
+        try
+        {
+            dataJson = JsonMapper.ToObject(data);
+        }
+        catch (JsonException) { }
+
+        //a failed request or an error answer leaves the results shown as they were
+        if (dataJson == null || !dataJson.IsArray)
+        {
+            resultLoadingPanel.SetActive(false);
+            resultViewBtn.interactable = true;
+            yield break;
+        }
         for (int i = 0; i < dataJson.Count; i++)
         {
             string drawTime = (string)dataJson[i]["spinTime"];
@@ -1137,6 +1163,9 @@ public class InfoPanel : MonoBehaviour
 
     public void DetailsPressed()
     {
+        if (string.IsNullOrEmpty(selectedTicket))
+            return;
+
         betDetailsTab.SetActive(true);
 
         ClearGameHistory(betDetailsConstant);
@@ -1150,6 +1179,9 @@ public class InfoPanel : MonoBehaviour
                 sing = history;
             }
         }
+
+        if (sing == null)
+            return;
 
 
         int j = 0;

@@ -57,6 +57,8 @@ public class InfoPanelTests
         string spinID = GameController.Instance.spinID;
         Assert.Equal(room == "TC1" ? spinID.Insert(spinID.Length / 2, "TC") : spinID, Txt(row, "GameIdTxt"));
         Assert.Equal("", Txt(row, "ClaimTxt")); // the current game's ticket is not drawn yet
+        Panel.DetailsPressed(); // no ticket selected yet: no details
+        Assert.False(Panel.betDetailsTab.activeSelf);
 
         row.GetComponent<GameHistoryItem>().selectButton();
         Assert.True(Panel.cancelButtonGH.interactable);
@@ -90,6 +92,19 @@ public class InfoPanelTests
         string[] urls = log.ToString().Split('\n').Where(l => l.Contains("printerGameResultREST/index")).ToArray();
         Assert.Equal(2, urls.Length);
         Assert.All(urls, u => Assert.Matches(@"&time=\d+&offset=0$", u.Trim()));
+
+        // a failed history or results request leaves the view buttons usable and the loading panels hidden
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.2");
+        try
+        {
+            OpenHistory();
+            Assert.False(Panel.gameHistoryLoadingPanel.activeSelf);
+            Panel.OnResultPressed();
+            Assert.True(Client.Until(() => Panel.resultViewBtn.interactable), "results failed");
+            Assert.False(Panel.resultLoadingPanel.activeSelf);
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_SERVER_HOST", host); }
 
         // the details list is sized by single, double and triple bets; a past winning unclaimed ticket may be claimed
         GameController.Instance.gameHistory.Add(new GameHistory("9", 30, 90, false, 7, new List<Bets> { new Bets("5", 10, 90) },
