@@ -186,6 +186,8 @@ public class InfoPanelTests
         Assert.Contains(room + " " + gameId + " " + mine.betAmtTxt.text, printed);
         Assert.Contains("Total Played : " + played, printed);
         Assert.Contains("End Points : " + (played - won), printed);
+        mine.SetData("Tue Jan 05 10:20:30 CET 2027", 0, 0, gameId); // a standard-time stamp
+        Assert.Equal("01/05/2027 10:20:30", mine.timeTxt.text);
     }
 
     /// <summary>Text of the newest PDF the CUPS PDF printer wrote since the given time, once it is the report.</summary>
