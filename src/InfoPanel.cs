@@ -316,7 +316,7 @@ public class InfoPanel : MonoBehaviour
             switch(UIManager.Instance.gameType)
             {
                 case GameType.DC_AB1:
-                    single.Sort((x, y) => x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)));
+                    single.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     dule.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     tipuru.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     break;
@@ -653,6 +653,18 @@ public class InfoPanel : MonoBehaviour
                 case GameType.RT1:
                     DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
+                case GameType.ABC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.TFC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.HR1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.DC_AB1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
             }
             showAllHistory = true;
             WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
@@ -701,6 +713,21 @@ public class InfoPanel : MonoBehaviour
                     break;
                 case GameType.RT1:
                     DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.Game16C:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.ABC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.TFC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.HR1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.DC_AB1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
                     break;
             }
 
@@ -798,6 +825,21 @@ public class InfoPanel : MonoBehaviour
                 break;
             case GameType.RT1:
                 DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + time;
+                break;
+            case GameType.Game16C:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&time=" + time;
+                break;
+            case GameType.ABC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1" + "&time=" + time;
+                break;
+            case GameType.TFC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&time=" + time;
+                break;
+            case GameType.HR1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=HR1" + "&time=" + time;
+                break;
+            case GameType.DC_AB1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1" + "&time=" + time;
                 break;
         }
         WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
@@ -919,7 +961,11 @@ public class InfoPanel : MonoBehaviour
                     {
                         long.TryParse(history.ticketId.ToString(), out ticketLong);
                     }
-                    else UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                    else
+                    {
+                        UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                        return;
+                    }
                 }
             }
             data.PutLong("ticket_id", ticketLong);
@@ -1680,9 +1726,9 @@ public class InfoPanel : MonoBehaviour
                             playedPrice = history.playedChips;
                             winningAmt = history.winChips;
                             int endP = playedPrice - winningAmt;
-                            endPTotal += endP;
                             if (!history.cancelled)
                             {
+                                endPTotal += endP;
                                 go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
                                 if (history.winChips == 0)
                                 {
