@@ -235,7 +235,20 @@ public class InfoPanel : MonoBehaviour
 
 
         data = jsonData(url);
-        JsonData dataJson = JsonMapper.ToObject(data);
+        JsonData dataJson = null;
+        try
+        {
+            dataJson = JsonMapper.ToObject(data);
+        }
+        catch (JsonException) { }
+
+        //a failed request or an error answer leaves the history as it was
+        if (dataJson == null || !dataJson.IsObject || !dataJson.ContainsKey("data"))
+        {
+            gameHistoryLoadingPanel.SetActive(false);
+            historyViewBtn.interactable = true;
+            yield break;
+        }
 
         //clear game history before adding the loaded data
         GameController.Instance.gameHistory.Clear();
@@ -303,7 +316,7 @@ public class InfoPanel : MonoBehaviour
             switch(UIManager.Instance.gameType)
             {
                 case GameType.DC_AB1:
-                    single.Sort((x, y) => x.seatNo.Substring(1, 1).CompareTo(y.seatNo.Substring(1, 1)));
+                    single.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     dule.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     tipuru.Sort((x, y) => x.seatNo.CompareTo(y.seatNo));
                     break;
@@ -528,51 +541,51 @@ public class InfoPanel : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case GameType.GameS2W1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameS2W2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DOUBLE_CHANCE:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameSOLRIVAN:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.Game16C:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.RT1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.ABC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.TFC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.HR1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DC_AB1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
 
 
                 break;
             default:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
                 break;
         }
         showAllHistory = true;
 
 
-        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
+        WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
         StartCoroutine(loadData(www));
 
 
@@ -614,35 +627,47 @@ public class InfoPanel : MonoBehaviour
             switch (UIManager.Instance.gameType)
             {
                 default:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameS2W1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameS2W2:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.DOUBLE_CHANCE:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameJJ1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameJJ2:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.GameSOLRIVAN:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.Game16C:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
                 case GameType.RT1:
-                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "offset=" + currentOffset;
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.ABC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.TFC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.HR1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
+                    break;
+                case GameType.DC_AB1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + historyDate0 + "&toDate=" + historyDate1 + "&time=" + time + "&offset=" + currentOffset;
                     break;
             }
             showAllHistory = true;
-            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost).Replace("offset=", "&offset="));
+            WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
             StartCoroutine(loadData(www));
         }
         else
@@ -689,6 +714,21 @@ public class InfoPanel : MonoBehaviour
                 case GameType.RT1:
                     DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
                     break;
+                case GameType.Game16C:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.ABC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.TFC1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.HR1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
+                case GameType.DC_AB1:
+                    DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + resultDate + "&toDate=" + resultDate + "&time=" + time;
+                    break;
             }
 
 
@@ -707,7 +747,20 @@ public class InfoPanel : MonoBehaviour
         Debug.Log(url.url);
         resulthistory.Clear();
         data = jsonData(url);
-        JsonData dataJson = JsonMapper.ToObject(data);
+        JsonData dataJson = null;
+        try
+        {
+            dataJson = JsonMapper.ToObject(data);
+        }
+        catch (JsonException) { }
+
+        //a failed request or an error answer leaves the results shown as they were
+        if (dataJson == null || !dataJson.IsArray)
+        {
+            resultLoadingPanel.SetActive(false);
+            resultViewBtn.interactable = true;
+            yield break;
+        }
         for (int i = 0; i < dataJson.Count; i++)
         {
             string drawTime = (string)dataJson[i]["spinTime"];
@@ -772,6 +825,21 @@ public class InfoPanel : MonoBehaviour
                 break;
             case GameType.RT1:
                 DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=RT1" + "&time=" + time;
+                break;
+            case GameType.Game16C:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=SC1" + "&time=" + time;
+                break;
+            case GameType.ABC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=ABC1" + "&time=" + time;
+                break;
+            case GameType.TFC1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=TFC1" + "&time=" + time;
+                break;
+            case GameType.HR1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=HR1" + "&time=" + time;
+                break;
+            case GameType.DC_AB1:
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/listTodayGames?username=" + GameController.Instance.userName + "&game=AB1" + "&time=" + time;
                 break;
         }
         WWW www = new WWW(DATA_URL.Replace("203.0.113.10", GameController.ServerHost));
@@ -893,7 +961,11 @@ public class InfoPanel : MonoBehaviour
                     {
                         long.TryParse(history.ticketId.ToString(), out ticketLong);
                     }
-                    else UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                    else
+                    {
+                        UIManager.Instance.UpdateStatusMsg(Constants.TICKET_CANCEL_FAILED);
+                        return;
+                    }
                 }
             }
             data.PutLong("ticket_id", ticketLong);
@@ -1137,6 +1209,9 @@ public class InfoPanel : MonoBehaviour
 
     public void DetailsPressed()
     {
+        if (string.IsNullOrEmpty(selectedTicket))
+            return;
+
         betDetailsTab.SetActive(true);
 
         ClearGameHistory(betDetailsConstant);
@@ -1150,6 +1225,9 @@ public class InfoPanel : MonoBehaviour
                 sing = history;
             }
         }
+
+        if (sing == null)
+            return;
 
 
         int j = 0;
@@ -1648,9 +1726,9 @@ public class InfoPanel : MonoBehaviour
                             playedPrice = history.playedChips;
                             winningAmt = history.winChips;
                             int endP = playedPrice - winningAmt;
-                            endPTotal += endP;
                             if (!history.cancelled)
                             {
+                                endPTotal += endP;
                                 go.transform.Find("EndPTxt").GetComponent<Text>().text = endP.ToString();
                                 if (history.winChips == 0)
                                 {

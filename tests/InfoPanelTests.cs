@@ -57,6 +57,8 @@ public class InfoPanelTests
         string spinID = GameController.Instance.spinID;
         Assert.Equal(room == "TC1" ? spinID.Insert(spinID.Length / 2, "TC") : spinID, Txt(row, "GameIdTxt"));
         Assert.Equal("", Txt(row, "ClaimTxt")); // the current game's ticket is not drawn yet
+        Panel.DetailsPressed(); // no ticket selected yet: no details
+        Assert.False(Panel.betDetailsTab.activeSelf);
 
         row.GetComponent<GameHistoryItem>().selectButton();
         Assert.True(Panel.cancelButtonGH.interactable);
@@ -65,6 +67,11 @@ public class InfoPanelTests
         Transform details = Rows(Panel.betDetailsConstant);
         Assert.Equal(new[] { "Single : 5", "Double : 45" }, Enumerable.Range(0, details.childCount).Select(i => Txt(details.GetChild(i), "Child0")));
         Assert.Equal("10", Txt(details.GetChild(1), "Child1"));
+
+        // the offset reaches the server: the page past the first ticket does not list it
+        Panel.currentOffset = 1;
+        OpenHistory();
+        Assert.Equal(0, Rows(Panel.gameHistoryCont).childCount);
     }
 
     [Fact]
@@ -85,6 +92,19 @@ public class InfoPanelTests
         string[] urls = log.ToString().Split('\n').Where(l => l.Contains("printerGameResultREST/index")).ToArray();
         Assert.Equal(2, urls.Length);
         Assert.All(urls, u => Assert.Matches(@"&time=\d+&offset=0$", u.Trim()));
+
+        // a failed history or results request leaves the view buttons usable and the loading panels hidden
+        string host = Environment.GetEnvironmentVariable("GAME_SERVER_HOST");
+        Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.2");
+        try
+        {
+            OpenHistory();
+            Assert.False(Panel.gameHistoryLoadingPanel.activeSelf);
+            Panel.OnResultPressed();
+            Assert.True(Client.Until(() => Panel.resultViewBtn.interactable), "results failed");
+            Assert.False(Panel.resultLoadingPanel.activeSelf);
+        }
+        finally { Environment.SetEnvironmentVariable("GAME_SERVER_HOST", host); }
 
         // the details list is sized by single, double and triple bets; a past winning unclaimed ticket may be claimed
         GameController.Instance.gameHistory.Add(new GameHistory("9", 30, 90, false, 7, new List<Bets> { new Bets("5", 10, 90) },
@@ -166,6 +186,8 @@ public class InfoPanelTests
         Assert.Contains(room + " " + gameId + " " + mine.betAmtTxt.text, printed);
         Assert.Contains("Total Played : " + played, printed);
         Assert.Contains("End Points : " + (played - won), printed);
+        mine.SetData("Tue Jan 05 10:20:30 CET 2027", 0, 0, gameId); // a standard-time stamp
+        Assert.Equal("01/05/2027 10:20:30", mine.timeTxt.text);
     }
 
     /// <summary>Text of the newest PDF the CUPS PDF printer wrote since the given time, once it is the report.</summary>
