@@ -295,12 +295,12 @@ public partial class Game : MonoBehaviour, GameCentre
     /// <summary>
     /// Copies the current stakes into previousBet and previousGroupBet before sending, so Repeat
     /// can restore them next round. When both dictionaries are empty, the previous bets are kept
-    /// unchanged.
+    /// unchanged; otherwise both are replaced, so Repeat never mixes two rounds.
     /// </summary>
     public void SendAllBetRequest()
     {
         ISFSArray container = new SFSArray();
-        if (seatBetDict.Count > 0)
+        if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
         {
             EnablePlayButton(ButtonType.REPEAT, true);
             EnablePlayButton(ButtonType.BET, false);
@@ -310,7 +310,7 @@ public partial class Game : MonoBehaviour, GameCentre
                 previousBet.Add(seat.Key, seat.Value);
             }
         }
-        if (groupBetDict.Count > 0)
+        if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
         {
             EnablePlayButton(ButtonType.REPEAT, true);
             EnablePlayButton(ButtonType.BET, false);

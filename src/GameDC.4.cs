@@ -17,9 +17,9 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
 
         ISFSArray bets = new SFSArray();
         // Snapshots this round's seat bets into previousBet so SendRebetRequest can replay them
-        // later. The snapshot is only replaced when there is at least one seat bet, so an empty
-        // round keeps the older snapshot.
-        if (seatBetDict.Count > 0)
+        // later. The snapshot is only replaced when there is at least one seat or group bet, so
+        // an empty round keeps the older snapshot.
+        if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
         {
             EnablePlayButton(ButtonType.REPEAT, true);
             EnablePlayButton(ButtonType.BET, false);
@@ -29,9 +29,8 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
                 previousBet.Add(bet.Key, bet.Value);
             }
         }
-        // Group bets get their own snapshot under the same rule: an empty groupBetDict leaves
-        // previousGroupBet as it was.
-        if (groupBetDict.Count > 0)
+        // Group bets get their own snapshot under the same rule, so Repeat never mixes two rounds.
+        if (seatBetDict.Count > 0 || groupBetDict.Count > 0)
         {
             EnablePlayButton(ButtonType.REPEAT, true);
             EnablePlayButton(ButtonType.BET, false);
