@@ -246,8 +246,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
     /// <summary>
     /// Doubles every bet the balance can cover, on both normal seats and group seats. Failures from
-    /// validation or from the hard joker limits go to onError instead of being thrown to the
-    /// caller.
+    /// validation go to onError instead of being thrown to the caller.
     /// </summary>
     public void SendDoubleRequest(Action<Exception> onError)
     {
@@ -314,23 +313,21 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                     switch (UIManager.Instance.gameType)
                     {
                         case GameUtil.GameType.GameJJ1:
-                            // In the joker games a seat going over 10000 aborts the whole loop.
-                            // Seats already doubled before it keep their new values, but the
-                            // balance is not charged for them, because the deduction further down
-                            // is skipped.
+                            // In the joker games a seat going over 10000 is skipped, so the seats
+                            // doubled before it are still charged below.
                             if (doubledChips > 10000)
                             {
-                                throw new MaxLimitReachedException();
+                                invalidDoubleBetFlag = true;
                             }
                             break;
                         case GameUtil.GameType.Game16C:
                             if (doubledChips > 10000)
                             {
-                                throw new MaxLimitReachedException();
+                                invalidDoubleBetFlag = true;
                             }
                             break;
                         case GameUtil.GameType.RT1:
-                            // Roulette and the default games only skip the seat that went over its
+                            // Roulette and the default games also skip the seat that went over its
                             // limit and carry on with the others.
                             if (doubledChips > 5000)
                             {
@@ -374,7 +371,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                     if (invalidDoubleBetFlag == false)
                     {
                         UpdateChipsOnSeat(dSeat, doubledChips);
-                        if (isGroupKey(dSeat) == true)
+                        if (isGroupKey(dSeat) == true || !seatBetDict.ContainsKey(dSeat))
                         {
                             groupBetDict[dSeat] = doubledChips;
                         }
@@ -471,7 +468,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
     /// <summary>
     /// Adds the current chip to a group bet. The limit check uses the seat key, while the chips are
-    /// drawn on GroupName. Passing true for groupB does not change how ValidateSingleBet behaves.
+    /// drawn on GroupName. Passing true for groupB makes ValidateSingleBet count the group's total.
     /// </summary>
     public void SendGroupBetRequest(string seat,string GroupName, Action<Exception> onError)
     {
@@ -481,8 +478,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
             try
             {
                 int val = curChip;
-                // This checks against seatBetDict, not groupBetDict, so the group's own running
-                // total is not counted toward the limit.
+                // The group's own running total in groupBetDict counts toward the limit.
                 ValidateSingleBet(curChip, seat, true);
 
                 inPlay += val;
@@ -818,7 +814,8 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
     /// <summary>
     /// Replaces the previous random bet with betArray. The seats in prevBetSeatList are cleared and
-    /// prevRandBets is returned before the new bets are charged. reqChips and prevBet are not read.
+    /// prevRandBets is returned before the new bets are charged; an empty betArray leaves both as
+    /// they are. reqChips and prevBet are not read.
     /// </summary>
     public void SendRandomBetRequest(int section, ISFSArray betArray, int tripleBetTabIndex, int prevRandBets, List<string> prevBetSeatList, int reqChips, int prevBet)
     {
@@ -840,10 +837,14 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
             message.PutInt("tab_index", tripleBetTabIndex);
             message.PutUtfString("cmd", "randomBet");
 
-            // The previous random stake is refunded before the new one is charged. Example:
-            // prevRandBets 50 and new bets totalling 70 make a net change of -20 to the balance.
-            balance += prevRandBets;
-            inPlay -= prevRandBets;
+            // The previous random stake is refunded before the new one is charged, only when its
+            // seats were cleared above. Example: prevRandBets 50 and new bets totalling 70 make a
+            // net change of -20 to the balance.
+            if (betArray.Count > 0)
+            {
+                balance += prevRandBets;
+                inPlay -= prevRandBets;
+            }
 
             int totChip = 0;
 
@@ -1264,17 +1265,23 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
         {
             string cName = null;
 
-            // Both branches add all ten digits. Because of that, the limit is checked on seats
-            // that the bet will not touch.
+            // "E" checks the even digits and any other name the odd ones, the seats the bet
+            // will touch.
             if (name == "E")
             {
-                cName = "" + i;
-                selectedItems.Add(cName);
+                if (i % 2 == 0)
+                {
+                    cName = "" + i;
+                    selectedItems.Add(cName);
+                }
             }
             else
             {
-                cName = "" + i;
-                selectedItems.Add(cName);
+                if (i % 2 != 0)
+                {
+                    cName = "" + i;
+                    selectedItems.Add(cName);
+                }
             }
         }
 
@@ -1310,6 +1317,10 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
         if (seatBetDict.ContainsKey(seat))
         {
             cAmount += seatBetDict[seat];
+        }
+        if (groupB && groupBetDict.ContainsKey(seat))
+        {
+            cAmount += groupBetDict[seat];
         }
         switch (UIManager.Instance.gameType)
         {

@@ -76,21 +76,21 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
                     Debug.Log("doubledChips: " + doubledChips+ ",tripleBetLimit: " + tripleBetLimit);
 
-                    // JJ1 and 16C throw on a doubled amount above 10000, which ends the request
-                    // through onError. RT1 and the other game types skip that seat and only set
-                    // maxBetFlag.
+                    // A seat whose doubled amount goes over its cap (10000 in JJ1 and 16C) is
+                    // skipped and only sets maxBetFlag, so the seats doubled before it are still
+                    // charged below.
                     switch (UIManager.Instance.gameType)
                     {
                         case GameType.GameJJ1:
                             if (doubledChips > 10000)
                             {
-                                throw new MaxLimitReachedException();
+                                valid = true;
                             }
                             break;
                         case GameType.Game16C:
                             if (doubledChips > 10000)
                             {
-                                throw new MaxLimitReachedException();
+                                valid = true;
                             }
                             break;
                         case GameType.RT1:
@@ -132,8 +132,9 @@ public partial class GameDC : MonoBehaviour, GameCentre
                     if (!valid)
                     {
                         UpdateChipsOnSeat(seat, doubledChips);
-                        // isGroupKey decides which dictionary receives the new amount.
-                        if (isGroupKey(seat))
+                        // The amount goes back where it was read from; isGroupKey also sends a
+                        // group key of the joker games or RT1 to groupBetDict.
+                        if (isGroupKey(seat) || !seatBetDict.ContainsKey(seat))
                         {
                             groupBetDict[seat] = doubledChips;
                         }
@@ -596,7 +597,8 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
     /// <summary>
     /// Replaces the previous random bet. It clears that bet's seats, returns prevRandBets to the
-    /// balance, then places each entry of betArray at its given amount.
+    /// balance, then places each entry of betArray at its given amount. An empty betArray keeps
+    /// the previous random bet.
     /// </summary>
     public void SendRandomBetRequest(int section, ISFSArray betArray, int tripleBetTabIndex,
     int prevRandBets, List<string> prevBetSeatList, int reqChips, int prevBet)
@@ -621,10 +623,13 @@ public partial class GameDC : MonoBehaviour, GameCentre
             randomObject.PutUtfString("cmd", "randomBet");
 
             //RESETING PEVIOUS POINTS
-            balance += prevRandBets;
-            // Together with the balance refund, this undoes the previous random bet before the new
-            // one is charged.
-            inPlay -= prevRandBets;
+            if (betArray.Count > 0)
+            {
+                balance += prevRandBets;
+                // Together with the balance refund, this undoes the previous random bet (whose
+                // seats were cleared above) before the new one is charged.
+                inPlay -= prevRandBets;
+            }
 
             int chipCount = 0;
             bool maxBetFlag = false;
@@ -1077,8 +1082,8 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
     /// <summary>
     /// Checks one chip amount on one seat. The bet alone is compared with the balance, since chips
-    /// already on the seat were paid earlier. The bet plus those chips is compared with the seat
-    /// cap.
+    /// already on the seat were paid earlier. The bet plus those chips (and, for groupB, the
+    /// group's chips) is compared with the seat cap.
     /// </summary>
     public void ValidateSingleBet(int bet, string seat, bool groupB = false)
     {
@@ -1093,6 +1098,10 @@ public partial class GameDC : MonoBehaviour, GameCentre
         if (seatBetDict.ContainsKey(seat))
         {
             finalBet += seatBetDict[seat];
+        }
+        if (groupB && groupBetDict.ContainsKey(seat))
+        {
+            finalBet += groupBetDict[seat];
         }
 
         // Fixed caps for the card and RT1 games: 10000 for JJ1, 16C and 52C, and 5000 for RT1.
