@@ -108,8 +108,8 @@ public partial class Game : MonoBehaviour, GameCentre
 	}
 
 	/// <summary>
-	/// Resets every bet for the current game type. For most types the bet dictionaries are emptied
-	/// before clrAction runs, so clrAction's total comes out 0 and CLEAR and DOUBLE get disabled.
+	/// Resets every bet for the current game type. The bet dictionaries are emptied before
+	/// clrAction runs, so clrAction's total comes out 0 and CLEAR and DOUBLE get disabled.
 	/// </summary>
 	public void Clear(bool timeOver = false) {
 		GameObject game = UIManager.Instance.game;
@@ -145,10 +145,7 @@ public partial class Game : MonoBehaviour, GameCentre
                 groupBetDict.Clear();
                 clrAction(timeOver);
                 break;
-			// In RT1, clrAction runs before seatBetDict is emptied. Its total is therefore taken
-			// from the bets that existed before the clear.
 			case GameType.RT1:
-                clrAction(timeOver);
                 if(game != null) {
                     for(int i=0; i<game.GetComponent<GameR>().BetButtons.Length; i++) {
                         game.GetComponent<GameR>().BetButtons[i].GetComponent<BetButton>().clear();
@@ -160,6 +157,7 @@ public partial class Game : MonoBehaviour, GameCentre
                 }
                 seatBetDict.Clear();
                 groupBetDict.Clear();
+                clrAction(timeOver);
                 break;
 		}
 	}

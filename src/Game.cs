@@ -464,8 +464,9 @@ public partial class Game : MonoBehaviour, GameCentre
     public void UpdateStatusMsg(string msg)
     {
         txtMsg.text = msg;
-        // Each call schedules another hide, so an older timer can blank a newer message early.
+        // An older pending hide is cancelled, so each message stays its full 3 s.
         // infoTextMsg keeps the message because only txtMsg is cleared.
+        CancelInvoke("hideMsg");
         Invoke("hideMsg", 3.0f);
 
         infoTextMsg.text = msg;
@@ -617,10 +618,9 @@ public partial class Game : MonoBehaviour, GameCentre
         // Subtracts the seconds the init request took from the remaining time. Only
         // TimeSpan.Seconds (0-59) is used, so a delay of one minute or more is undercounted.
         TimeSpan dif = GameController.Instance.responceTime.Subtract(GameController.Instance.requesTime);
-        // Note that the reduced gTime is only logged; gameTime, which sets play status and the
-        // timer, keeps the unadjusted server value.
+        // The reduced time also goes to gameTime, which sets play status and the timer.
         if (gTime > 0)
-            gTime -= dif.Seconds;
+            gameTime = gTime -= dif.Seconds;
 
         Debug.Log(gTime + " game Timer init");
 

@@ -171,6 +171,7 @@ public partial class GameDC : MonoBehaviour , GameCentre
 			// TimeSpan.Seconds is only the seconds part, 0 to 59, so a delay of one minute or more
 			// subtracts less than the full wait.
 			gTime = gTime - (diff.Seconds) ;
+			gameTime = gTime;
 		}
 		Debug.Log (gTime + " game Timer init");
 
@@ -367,8 +368,8 @@ public partial class GameDC : MonoBehaviour , GameCentre
 			break;
 		}
 
-		// The open or closed decision and the timer shown below use gameTime as the server sent
-		// it, not the lag-adjusted gTime.
+		// The open or closed decision and the timer shown below use gameTime, the lag-adjusted
+		// gTime.
 		if (gameTime <= 5) {
 			playstatus = false;
 			DisableUI (true);
@@ -1117,6 +1118,7 @@ public partial class GameDC : MonoBehaviour , GameCentre
 	public void UpdateStatusMsg (string msg)
 	{
 		txtMsg.text = msg;
+		CancelInvoke ("hideMsg");
 		Invoke ("hideMsg", 3.0f);
 		infoTextMsg.text = msg;
 		Blink ();

@@ -214,6 +214,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => Coroutines.Stop(this, null);
         public void Invoke(string methodName, float time) => Coroutines.Invoke(this, methodName, time);
         public void CancelInvoke() => Coroutines.CancelInvoke(this);
+        public void CancelInvoke(string methodName) => Coroutines.CancelInvoke(this, methodName);
         public static void print(object message) => Debug.Log(message);
     }
 

@@ -202,6 +202,8 @@ namespace UnityEngine
 
         internal static void CancelInvoke(MonoBehaviour mb) => invokes.RemoveAll(i => i.mb == (object)mb);
 
+        internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == (object)mb && i.name == name);
+
         internal static void RunInvokes()
         {
             foreach (var i in invokes.Where(i => i.at <= Clock.time).ToList())
