@@ -278,6 +278,29 @@ public class BettingTests
         Assert.Equal(limit, g.seatBetDict[seat]);
     }
 
+    // A group bet (SendGroupBetRequest, which no TC1/DC1 button calls): its total counts toward the
+    // seat limit, double keeps it a group, and a ticket of group stakes alone replaces the repeat.
+    [Theory, InlineData("TC1"), InlineData("DC1")]
+    public void GroupBetKeepsItsTotalAndReplacesTheRepeat(string room)
+    {
+        GameCentre g = Table(room);
+        Seat("5").numberSelection();
+        Press("BetBtnPressed");
+        Assert.True(Client.Until(() => Msg().StartsWith(Constants.TICKET_SAVED)), "ticket saved");
+        Exception error = null;
+        g.SendGroupBetRequest("05", "05", e => error = e);
+        Press("DoubleBtnPressed");
+        Assert.Equal(20, g.groupBetDict["05"]);
+        Assert.False(g.seatBetDict.ContainsKey("05"));
+        Chip(1990);
+        g.SendGroupBetRequest("05", "05", e => error = e);
+        Assert.IsType<MaxLimitReachedException>(error);
+        Assert.Equal(20, g.groupBetDict["05"]);
+        Press("BetBtnPressed");
+        Assert.Empty(g.previousBet);
+        Assert.Equal(20, g.previousGroupBet["05"]);
+    }
+
     [Theory, InlineData("TC1"), InlineData("DC1")]
     public void RandomBetIsFullWhenAllSeatsFitElsePartial(string room)
     {

@@ -118,6 +118,33 @@ public class RoundTests
         Assert.Equal(Constants.PLACE_YOUR_CHIPS, Txt("infoTextMsg"));
     }
 
+    // J20 on a won triple seat: its tab shows it marked, with the bubble of stake and win.
+    [Fact]
+    public void J20_WonTripleSeatIsMarkedWithItsBubble()
+    {
+        Client.Login();
+        Client.OpenGame("TC1");
+        GameCentre g = UIManager.Instance.game.GetComponent<GameCentre>();
+        Assert.True(Client.Until(() => g.gameTime >= 7 && g.gameTime <= 11, 30), "betting");
+        // the stand-in draws Random(GAME_SEED).Next(1000) for each round in turn
+        var draws = new System.Random(7);
+        string number = null;
+        for (int round = int.Parse(Txt("txtRoomID").Replace("TC", "")); round > 0; round--) number = draws.Next(1000).ToString("D3");
+        Client.Find("chips").transform.Find("10").GetComponent<HoverButton>().SelectChip(10);
+        Client.Get<tripleNumberPanelSwitch>("RightPanel").Switch(number[0] - '0');
+        Transform seat = Client.Find("RightPanel").transform.Find("Tab" + number[0] + "/InnerFrame/" + number);
+        seat.GetComponent<UISetup>().numberSelection();
+        Game.GetType().GetMethod("BetBtnPressed").Invoke(Game, null);
+        Assert.True(Client.Until(() => Txt("infoTextMsg").StartsWith(Constants.TICKET_SAVED)), "ticket");
+        GameObject bubble = Field<GameObject>("winTripleBetSlotInfoRUI");
+        bubble.SetActive(false); // as the scene holds it
+        Assert.True(Client.Until(() => Field<Text>("Result").text == number, 30), "draw");
+        Assert.True(Client.Until(() => seat.GetComponent<Image>().sprite == Field<Sprite>("myNumberWonImg"), 15), "marked");
+        Assert.True(bubble.activeSelf);
+        Assert.Equal("10", bubble.transform.Find("PlayForTxt").GetComponent<Text>().text);
+        Assert.Equal((10 * GameController.Instance.betPriceMap[3]).ToString(), bubble.transform.Find("WinTxt").GetComponent<Text>().text);
+    }
+
     [Fact]
     public void J32_CloseGoesToTheLobbyAndReopenHandlesEachCmdOnce()
     {
