@@ -69,7 +69,7 @@ public class BettingTests
     static Button RandomButton(int section, int seats) { return openedGame.transform.Find("randBet" + section + "_" + seats).GetComponent<Button>(); }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J10_ChipClickSelectsTheChip(string room)
+    public void ChipClickSelectsTheChip(string room)
     {
         GameCentre g = Table(room);
         HoverButton fifty = Chip(50);
@@ -82,7 +82,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J11_SeatBetStakesTheChip(string room)
+    public void SeatBetStakesTheChip(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;
@@ -110,7 +110,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J12_RowAndColumnStakeTenSeatsAndUndoAsASet(string room)
+    public void RowAndColumnStakeTenSeatsAndUndoAsASet(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;
@@ -141,7 +141,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J13_RandomBetStakesRandomSeatsOfTheSection(string room)
+    public void RandomBetStakesRandomSeatsOfTheSection(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;
@@ -166,7 +166,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J14_DoubleDoublesEveryBet(string room)
+    public void DoubleDoublesEveryBet(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;
@@ -182,7 +182,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J15_RepeatRestakesThePreviousTicket(string room)
+    public void RepeatRestakesThePreviousTicket(string room)
     {
         GameCentre g = Table(room);
         Chip(50);
@@ -207,7 +207,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J16_RightClickUndoesTheLastChip(string room)
+    public void RightClickUndoesTheLastChip(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;
@@ -226,7 +226,7 @@ public class BettingTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J17_ClearRefundsEverything(string room)
+    public void ClearRefundsEverything(string room)
     {
         GameCentre g = Table(room);
         int before = Balance;

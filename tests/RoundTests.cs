@@ -10,7 +10,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Issue 6: opening a game and the round (J8, J9, J19-J21, J32, J34, J37), TC1 and DC.</summary>
+/// <summary>Opening a game and the round, TC1 and DC.</summary>
 [Collection("server")]
 public class RoundTests
 {
@@ -33,7 +33,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J8_JoiningAnUnassignedRoomShowsTheAlert()
+    public void JoiningAnUnassignedRoomShowsTheAlert()
     {
         Client.Login("player2", "pass2");
         UIManager.Instance.lobby.GetComponent<LobbyCS>().gamePlayBtnPressed("DC1");
@@ -44,7 +44,7 @@ public class RoundTests
     }
 
     [Theory, InlineData("TC1", "TC"), InlineData("DC1", "DC")]
-    public void J9_InitShowsTheTable(string room, string code)
+    public void InitShowsTheTable(string room, string code)
     {
         Client.Login();
         Client.OpenGame(room);
@@ -60,9 +60,9 @@ public class RoundTests
         if (last != "") Assert.Equal(last.Select(c => c - '0'), Wheels().Select(w => w.temp));
     }
 
-    // J19 countdown and close at 5 s, J20 the draw and the win, J21 the next round, in one round.
+    // countdown and close at 5 s, the draw and the win, the next round, in one round.
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J19_J20_J21_RoundCountsDownDrawsTheWinAndResets(string room)
+    public void RoundCountsDownDrawsTheWinAndResets(string room)
     {
         Client.Login();
         Client.OpenGame(room);
@@ -81,7 +81,7 @@ public class RoundTests
         Client.Find("5").GetComponent<UISetup>().numberSelection(); // unsent
         Assert.Equal(balance - 10, GameController.Instance.balance);
 
-        // J19: the timer counts down each second; at 5 s betting closes and the unsent chip comes back
+        // the timer counts down each second; at 5 s betting closes and the unsent chip comes back
         var seen = new System.Collections.Generic.List<string>();
         Assert.True(Client.Until(() => { if (!seen.Contains(Txt("txtTimer"))) seen.Add(Txt("txtTimer")); return g.gameTime == 5; }, 10), "5 s");
         Client.Run(0.1);
@@ -92,7 +92,7 @@ public class RoundTests
         Client.Find("5").GetComponent<UISetup>().numberSelection();
         Assert.Empty(g.seatBetDict);
 
-        // J20: wheels turn to the number, the won single seat is marked, the win dialog shows 10 x 9
+        // wheels turn to the number, the won single seat is marked, the win dialog shows 10 x 9
         Assert.True(Client.Until(() => Field<GameObject>("winDialog").activeSelf, 25), "win dialog");
         string number = Field<Text>("Result").text;
         Assert.Equal(number.Select(c => c - '0'), Wheels().Select(w => w.temp));
@@ -108,7 +108,7 @@ public class RoundTests
             Assert.Same(Field<Sprite>("wonImg"), Client.Find("RightPanel").transform.Find("Tab" + number[0] + "/InnerFrame/" + number).GetComponent<Image>().sprite);
         }
 
-        // J21: the next round opens with a new countdown, room id and draw time; the ticket stays for rebet
+        // the next round opens with a new countdown, room id and draw time; the ticket stays for rebet
         string roomId = Txt("txtRoomID"), drawTime = Txt("txtDrawTime");
         Assert.True(Client.Until(() => g.gameTime >= 13, 15), "next round");
         Assert.NotEqual(roomId, Txt("txtRoomID"));
@@ -118,9 +118,9 @@ public class RoundTests
         Assert.Equal(Constants.PLACE_YOUR_CHIPS, Txt("infoTextMsg"));
     }
 
-    // J20 on a won triple seat: its tab shows it marked, with the bubble of stake and win.
+    // the draw on a won triple seat: its tab shows it marked, with the bubble of stake and win.
     [Fact]
-    public void J20_WonTripleSeatIsMarkedWithItsBubble()
+    public void WonTripleSeatIsMarkedWithItsBubble()
     {
         Client.Login();
         Client.OpenGame("TC1");
@@ -146,7 +146,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void J32_CloseGoesToTheLobbyAndReopenHandlesEachCmdOnce()
+    public void CloseGoesToTheLobbyAndReopenHandlesEachCmdOnce()
     {
         Client.Login();
         Client.OpenGame("TC1");
@@ -159,9 +159,9 @@ public class RoundTests
         Assert.Contains("DC", Txt("txtRoomID"));
     }
 
-    // J32 during the draw: the closed game's result sequence stops with it and throws nothing later.
+    // the close during the draw: the closed game's result sequence stops with it and throws nothing later.
     [Fact]
-    public void J32_CloseDuringTheDrawStopsTheClosedGame()
+    public void CloseDuringTheDrawStopsTheClosedGame()
     {
         Client.Login();
         Client.OpenGame("TC1");
@@ -181,9 +181,9 @@ public class RoundTests
         Assert.Equal(GameType.NO_GAME, UIManager.Instance.gameType);
     }
 
-    // J34: a lag over 5 s (TC1) or the server's stop (DC) drops the game to the login with the retry panel.
+    // a lag over 5 s (TC1) or the server's stop (DC) drops the game to the login with the retry panel.
     [Theory, InlineData("TC1", false), InlineData("DC1", true)]
-    public void J34_LagOrStopGoesBackToLogin(string room, bool stop)
+    public void LagOrStopGoesBackToLogin(string room, bool stop)
     {
         Client.Login();
         Client.OpenGame(room);
@@ -202,9 +202,9 @@ public class RoundTests
         Assert.Equal(timer, Txt("txtTimer"));
     }
 
-    // J37: the status line shows a message for 3 s; the info line keeps it.
+    // the status line shows a message for 3 s; the info line keeps it.
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J37_StatusLineClearsAfterThreeSeconds(string room)
+    public void StatusLineClearsAfterThreeSeconds(string room)
     {
         Client.Login();
         Client.OpenGame(room);

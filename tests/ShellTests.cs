@@ -11,7 +11,7 @@ public class ShellTests
 
     static string Alert() { return UIManager.Instance.alertDialog.GetComponent<AlertDialog>().messageTxt.text; }
 
-    [Fact] // J1
+    [Fact]
     public void SameVersionGoesOnToWheel()
     {
         Client.Start();
@@ -49,7 +49,7 @@ public class ShellTests
         finally { Environment.SetEnvironmentVariable("GAME_SERVER_HOST", null); }
     }
 
-    [Fact] // J2
+    [Fact]
     public void ShellStartsWithHeaderAndDialogsHidden()
     {
         Client.OpenLogin();
@@ -60,7 +60,7 @@ public class ShellTests
         Assert.Equal(1, PlayerPrefs.GetInt("NPLPGDP"));
     }
 
-    [Fact] // J3 by the Enter key
+    [Fact] // the login by the Enter key
     public void EnterKeyLogsIn()
     {
         LoginController login = Client.OpenLogin();
@@ -82,7 +82,7 @@ public class ShellTests
         Assert.False(UIManager.Instance.header.gameObject.activeSelf);
     }
 
-    [Fact] // J4
+    [Fact]
     public void RememberedLoginIsThereAtNextStart()
     {
         Client.Login(remember: true);
@@ -108,7 +108,7 @@ public class ShellTests
         Assert.Equal("", login.nameInput.text + login.passInput.text);
     }
 
-    [Fact] // J5
+    [Fact]
     public void SignUpOpensPanel()
     {
         Client.OpenLogin();
@@ -116,7 +116,7 @@ public class ShellTests
         Assert.True(UIManager.Instance.signupPanel.activeSelf);
     }
 
-    [Fact] // J6: a wrong old password, then the right one (new = old: the user stays as it was)
+    [Fact] // a wrong old password, then the right one (new = old: the user stays as it was)
     public void ChangePasswordShowsInvalidThenSuccess()
     {
         Client.Login("player2", "pass2");
@@ -132,7 +132,7 @@ public class ShellTests
         Assert.False(UIManager.Instance.passwordDialog.activeSelf);
     }
 
-    [Fact] // J7 (J3 by the login button)
+    [Fact] // the login by the login button
     public void LoginOpensLobbyWithAssignedGames()
     {
         Client.Login();
@@ -144,7 +144,7 @@ public class ShellTests
         Assert.Equal(new[] { "DC1", "TC1" }, Galnevio.GameController.Instance.assginedGames.OrderBy(g => g));
     }
 
-    [Fact] // J33: exit from the lobby logs out; from the login it quits
+    [Fact] // exit from the lobby logs out; from the login it quits
     public void ExitLogsOutThenQuits()
     {
         Client.Login();
@@ -155,14 +155,14 @@ public class ShellTests
         Assert.True(PlayerLoop.QuitRequested);
     }
 
-    [Fact] // J35: the user32 stand-in is found and prints the minimise
+    [Fact] // the user32 stand-in is found and prints the minimise
     public void MinimiseCallsWindowStandIn()
     {
         Client.OpenLogin();
         Assert.Null(Record.Exception(() => UIManager.Instance.OnMinimizeButtonClick()));
     }
 
-    [Fact] // J36
+    [Fact]
     public void MuteSilencesSourcesAndSwapsSprite()
     {
         Client.Login();

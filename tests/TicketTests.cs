@@ -11,7 +11,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Tickets and printing (J18, J22-J26, J31) for both games, each case on a fresh server and table.
+/// <summary>Tickets and printing for both games, each case on a fresh server and table.
 /// Printed tickets are read back from the PDF printer's folder.</summary>
 [Collection("server")]
 public class TicketTests
@@ -125,7 +125,7 @@ public class TicketTests
     }
 
     [Fact]
-    public void J31_PrintSettingsAreKeptAcrossStarts()
+    public void PrintSettingsAreKeptAcrossStarts()
     {
         Table("TC1");
         History();
@@ -141,7 +141,7 @@ public class TicketTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J23_AutoClaimToggleIsSetByTheServer(string room)
+    public void AutoClaimToggleIsSetByTheServer(string room)
     {
         Table(room);
         Toggle toggle = room == "TC1" ? game.GetComponent<Game>().autoClaimToggle : game.GetComponent<GameDC>().autoClaimToggle;
@@ -157,7 +157,7 @@ public class TicketTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J18_BetSavesAndPrintsTheTicketWithItsBarcode(string room)
+    public void BetSavesAndPrintsTheTicketWithItsBarcode(string room)
     {
         Table(room);
         int balance = Balance, id = 0;
@@ -176,7 +176,7 @@ public class TicketTests
     }
 
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J25_J26_CancelAndReprintPrintTheirTickets(string room)
+    public void CancelAndReprintPrintTheirTickets(string room)
     {
         Table(room);
         int id = Ticket("3"), balance = Balance;
@@ -194,9 +194,9 @@ public class TicketTests
     }
 
     // Three tickets on all ten single seats (each wins 90) and one on "11" (loses): refusals before the draw,
-    // then the claims by number (J22), from a history row (J22) and of all today's tickets (J24).
+    // then the claims by number, from a history row and of all today's tickets.
     [Theory, InlineData("TC1"), InlineData("DC1")]
-    public void J22_J24_ClaimsAfterTheDrawAndTheRefusals(string room)
+    public void ClaimsAfterTheDrawAndTheRefusals(string room)
     {
         Table(room);
         var t = new List<int> { Ticket(AllSingles), Ticket(AllSingles), Ticket(AllSingles), Ticket("11") };
