@@ -484,21 +484,21 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public void SwitchDouble(bool s)
+    public void SwitchDouble(bool enable)
     {
         if (game != null)
         {
             switch (gameType)
             {
                 case GameUtil.GameType.TC1:
-                    game.GetComponent<Game>().SwitchDoubleBtn(s);
+                    game.GetComponent<Game>().SwitchDoubleBtn(enable);
                     break;
                 case GameUtil.GameType.GameJJ1:
                 case GameUtil.GameType.GameJJ2:
-                    game.GetComponent<GameJoker>().SwitchDoubleBtn(s);
+                    game.GetComponent<GameJoker>().SwitchDoubleBtn(enable);
                     break;
                 case GameUtil.GameType.GameSOLRIVAN:
-                    game.GetComponent<SOLRIVAN.GameJoker>().SwitchDoubleBtn(s);
+                    game.GetComponent<SOLRIVAN.GameJoker>().SwitchDoubleBtn(enable);
                     break;
             }
         }
@@ -508,8 +508,7 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            GameObject b = game.GetComponent<GameR>().betChipPrefab;
-            return b;
+            return game.GetComponent<GameR>().betChipPrefab;
         }
     }
 
@@ -517,9 +516,7 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            bool b = false;
-            b = game.GetComponent<GameR>().startG;
-            return b;
+            return game.GetComponent<GameR>().startG;
         }
         set
         {
@@ -551,8 +548,7 @@ public class UIManager : MonoBehaviour
         autoClaimCheckBox.interactable = false;
         Debug.Log("SendAutoClaimRequest: ");
         ISFSObject obj = new SFSObject();
-        bool v = !autoClaim;
-        obj.PutBool("auto_claim", v);
+        obj.PutBool("auto_claim", !autoClaim);
         obj.PutUtfString("cmd", "auto_claim");
         SFSConnect.Instance.SendExtensionRequest("PRINTER_AUTO_CLAIM", obj);
         Debug.Log("end: ");
@@ -576,36 +572,28 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            Transform b = null;
-            b = game.GetComponent<GameR>().buttonContainer;
-            return b;
+            return game.GetComponent<GameR>().buttonContainer;
         }
     }
     public Transform leftButtonContainer
     {
         get
         {
-            Transform b = null;
-            b = game.GetComponent<GameR>().leftButtonContainer;
-            return b;
+            return game.GetComponent<GameR>().leftButtonContainer;
         }
     }
     public Transform midButtonContainer
     {
         get
         {
-            Transform b = null;
-            b = game.GetComponent<GameR>().midButtonContainer;
-            return b;
+            return game.GetComponent<GameR>().midButtonContainer;
         }
     }
     public Transform rightButtonContainer
     {
         get
         {
-            Transform b = null;
-            b = game.GetComponent<GameR>().rightButtonContainer;
-            return b;
+            return game.GetComponent<GameR>().rightButtonContainer;
         }
     }
 
@@ -632,17 +620,15 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            GameObject b = null;
-            b = game.GetComponent<GameR>().winMarker;
-            return b;
+            return game.GetComponent<GameR>().winMarker;
         }
     }
 
-    public void SplitIndicatorTxtUpdate(string split2)
+    public void SplitIndicatorTxtUpdate(string split)
     {
         if (game)
         {
-            game.GetComponent<GameR>().SplitIndicatorTxtUpdate(split2);
+            game.GetComponent<GameR>().SplitIndicatorTxtUpdate(split);
         }
     }
 
@@ -738,9 +724,9 @@ public class UIManager : MonoBehaviour
         rememberMe = false;
         LoadUser();
 
-        section1WinPS = (GameObject)Instantiate(winParticlePrefab);
-        section2WinPS = (GameObject)Instantiate(winParticlePrefab);
-        section3WinPS = (GameObject)Instantiate(winParticlePrefab);
+        section1WinPS = Instantiate(winParticlePrefab);
+        section2WinPS = Instantiate(winParticlePrefab);
+        section3WinPS = Instantiate(winParticlePrefab);
 
         section1WinPS.SetActive(false);
         section2WinPS.SetActive(false);
@@ -830,18 +816,18 @@ public class UIManager : MonoBehaviour
         // The password is kept protected for the current OS user (as base64, so it holds no comma).
         string s = loginC.nameInput.text + "," + Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(loginC.passInput.text), null, DataProtectionScope.CurrentUser)) + "," + (rememberMe ? "1" : "0");
         Debug.Log("Saving Data : " + loginC.nameInput.text);
-        PlayerPrefs.SetString(Application.identifier + string.Empty + Application.version, s);
+        PlayerPrefs.SetString(Application.identifier + Application.version, s);
 
     }
 
     public void LoadUser()
     {
-        Debug.Log(Application.identifier + string.Empty + Application.version);
-        if (PlayerPrefs.HasKey(Application.identifier + string.Empty + Application.version))
+        Debug.Log(Application.identifier + Application.version);
+        if (PlayerPrefs.HasKey(Application.identifier + Application.version))
         {
             LoginController loginC = GameObject.Find("Main Camera").GetComponent<LoginController>();
 
-            string s = PlayerPrefs.GetString(Application.identifier + string.Empty + Application.version);
+            string s = PlayerPrefs.GetString(Application.identifier + Application.version);
 
             string[] datas = s.Split(',');
             // name,password,flag: only the name may hold a comma, so the last two fields are counted from the end
@@ -1022,7 +1008,6 @@ public class UIManager : MonoBehaviour
             {
                 case GameUtil.GameType.TC1:
                     game.GetComponent<Game>().InitSlotInfo();
-                    // mend (B28): the random-bet buttons were never wired
                     initRandomBetUI(game.GetComponent<Game>().randBetBtns1, game.GetComponent<Game>().randBetChips1, 1);
                     initRandomBetUI(game.GetComponent<Game>().randBetBtns2, game.GetComponent<Game>().randBetChips2, 2);
                     initRandomBetUI(game.GetComponent<Game>().randBetBtns3, game.GetComponent<Game>().randBetChips3, 3);
@@ -1582,59 +1567,45 @@ public class UIManager : MonoBehaviour
         switch (gameType)
         {
             case GameUtil.GameType.TC1:
-                gc = new Game();
                 gc = game.GetComponent<Game>();
                 break;
             case GameUtil.GameType.GameS2W1:
-                gc = new STW1.GameSpin();
                 gc = game.GetComponent<STW1.GameSpin>();
                 break;
             case GameUtil.GameType.GameS2W2:
-                gc = new STW2.GameSpin();
                 gc = game.GetComponent<STW2.GameSpin>();
                 break;
             case GameUtil.GameType.DOUBLE_CHANCE:
-                gc = new GameDC();
                 gc = game.GetComponent<GameDC>();
                 break;
             case GameUtil.GameType.GameJJ1:
-                gc = new GameJoker();
                 gc = game.GetComponent<GameJoker>();
                 break;
             case GameUtil.GameType.GameJJ2:
-                gc = new GameJoker();
                 gc = game.GetComponent<GameJoker>();
                 break;
             case GameUtil.GameType.GameSOLRIVAN:
-                gc = new SOLRIVAN.GameJoker();
                 gc = game.GetComponent<SOLRIVAN.GameJoker>();
                 break;
             case GameUtil.GameType.Game16C:
-                gc = new GameJoker16C();
                 gc = game.GetComponent<GameJoker16C>();
                 break;
             case GameUtil.GameType.Game52C:
-                gc = new Game52C();
                 gc = game.GetComponent<Game52C>();
                 break;
             case GameUtil.GameType.RT1:
-                gc = new GameR();
                 gc = game.GetComponent<GameR>();
                 break;
             case GameUtil.GameType.ABC1:
-                gc = new ABC1.GameAB();
                 gc = game.GetComponent<ABC1.GameAB>();
                 break;
             case GameUtil.GameType.TFC1:
-                gc = new TFC1.GameTFC();
                 gc = game.GetComponent<TFC1.GameTFC>();
                 break;
             case GameUtil.GameType.HR1:
-                gc = new HR1.GameTez();
                 gc = game.GetComponent<HR1.GameTez>();
                 break;
             case GameUtil.GameType.DC_AB1:
-                gc = new AB1.GameAB();
                 gc = game.GetComponent<AB1.GameAB>();
                 break;
         }
@@ -1673,7 +1644,7 @@ public class UIManager : MonoBehaviour
     private void InitGame(string rName)
     {
         gc.Init(rName);
-        InitSlotInfo(); // mend (B28): nothing called it
+        InitSlotInfo();
     }
 
     IEnumerator WaitForSceneLoad(GameUtil.GameType gameType)
@@ -1761,9 +1732,9 @@ public class UIManager : MonoBehaviour
         yield return StartCoroutine(AssetLoader.Instance.DownloadAsset(assetBundleName, sceneName));
     }
 
-    internal void UpdateInPlayChips(int v)
+    internal void UpdateInPlayChips(int chips)
     {
-        gc.UpdatePlayForChips(v);
+        gc.UpdatePlayForChips(chips);
     }
 
     public void UnloadGameScene(string sceneName)
@@ -1793,9 +1764,7 @@ public class UIManager : MonoBehaviour
     {
         get
         {
-            GameObject b = null;
-            b = game.GetComponent<GameR>().winNumberI.transform.parent.gameObject;
-            return b;
+            return game.GetComponent<GameR>().winNumberI.transform.parent.gameObject;
         }
     }
 
@@ -1891,7 +1860,7 @@ public class UIManager : MonoBehaviour
         return s;
     }
 
-    public void SwitchSpritePlayWin(bool b)
+    public void SwitchSpritePlayWin(bool enable)
     {
         if (game != null)
         {
@@ -1900,13 +1869,13 @@ public class UIManager : MonoBehaviour
                 case GameUtil.GameType.GameJJ1:
                 case GameUtil.GameType.GameJJ2:
                 case GameUtil.GameType.GameSOLRIVAN:
-                    game.GetComponent<GameJoker>().SwitchSpritePlayWin(b);
+                    game.GetComponent<GameJoker>().SwitchSpritePlayWin(enable);
                     break;
                 case GameUtil.GameType.Game16C:
-                    game.GetComponent<GameJoker16C>().SwitchSpritePlayWin(b);
+                    game.GetComponent<GameJoker16C>().SwitchSpritePlayWin(enable);
                     break;
                 case GameUtil.GameType.Game52C:
-                    game.GetComponent<Game52C>().SwitchSpritePlayWin(b);
+                    game.GetComponent<Game52C>().SwitchSpritePlayWin(enable);
                     break;
             }
         }
@@ -1918,23 +1887,23 @@ public class UIManager : MonoBehaviour
         alertDialog.SetActive(true);
     }
 
-    public void PlayWinPS(Transform parent, int index)
+    public void PlayWinPS(Transform target, int index)
     {
         switch (index)
         {
             case 1:
                 section1WinPS.SetActive(true);
-                section1WinPS.transform.position = parent.transform.position;
+                section1WinPS.transform.position = target.position;
                 section1WinPS.GetComponent<ParticleSystem>().Play();
                 break;
             case 2:
                 section2WinPS.SetActive(true);
-                section2WinPS.transform.position = parent.transform.position;
+                section2WinPS.transform.position = target.position;
                 section2WinPS.GetComponent<ParticleSystem>().Play();
                 break;
             case 3:
                 section3WinPS.SetActive(true);
-                section3WinPS.transform.position = parent.transform.position;
+                section3WinPS.transform.position = target.position;
                 section3WinPS.GetComponent<ParticleSystem>().Play();
                 break;
         }
@@ -2247,14 +2216,14 @@ public class UIManager : MonoBehaviour
         gc.SendBetRequest(betName, onError);
     }
 
-    internal void SendClearSingleBetRequest(int lastB, string seat, bool v)
+    internal void SendClearSingleBetRequest(int lastB, string seat, bool group)
     {
-        gc.SendClearSingleBetRequest(lastB, seat, v);
+        gc.SendClearSingleBetRequest(lastB, seat, group);
     }
 
-    internal void SendBetArrayRequest(int v, bool row, int tab,string name,Action<Exception> onError)
+    internal void SendBetArrayRequest(int section, bool row, int tab,string name,Action<Exception> onError)
     {
-        gc.SendBetArrayRequest(v, row, tab,name, onError);
+        gc.SendBetArrayRequest(section, row, tab,name, onError);
     }
 
     internal void SendUndoGroupBetRequest(ISFSArray betArray)
@@ -2262,9 +2231,9 @@ public class UIManager : MonoBehaviour
         gc.SendUndoGroupBetRequest(betArray);
     }
 
-    internal void UpdateGameTimer(int v)
+    internal void UpdateGameTimer(int seconds)
     {
-        gc.UpdateGameTimer(v);
+        gc.UpdateGameTimer(seconds);
     }
 
     internal void SendGroupBetRequest(string name1, string name2, Action<Exception> onError)
