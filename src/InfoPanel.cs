@@ -129,15 +129,15 @@ public class InfoPanel : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    internal void GHClicked(string a)
+    internal void GHClicked(string ticketId)
     {
-        selectedTicket = a;
-        if (!string.IsNullOrEmpty(a))
+        selectedTicket = ticketId;
+        if (!string.IsNullOrEmpty(ticketId))
         {
             GameController gc = GameController.Instance;
             foreach (GameHistory history in gc.gameHistory)
             {
-                if (history.ticketId == (int.Parse(a)))
+                if (history.ticketId == (int.Parse(ticketId)))
                 {
                     if (history.luckyNo == string.Empty)
                     {
@@ -272,14 +272,14 @@ public class InfoPanel : MonoBehaviour
         for (int i = 0; i < jdataInner.Count; i++)
         {
             int tId = (int)jdataInner[i]["ticketId"];
-            int pCs = (int)jdataInner[i]["playedChips"];
-            int wCs = (int)jdataInner[i]["winChips"];
-            bool claimedd = (bool)jdataInner[i]["claimed"];
+            int playedChips = (int)jdataInner[i]["playedChips"];
+            int winChips = (int)jdataInner[i]["winChips"];
+            bool claimed = (bool)jdataInner[i]["claimed"];
             int gameIdd = (int)jdataInner[i]["gameId"];
             double comm = (double)jdataInner[i]["stokezPoints"];
 
-            string LN = (string)jdataInner[i]["luckyNo"];
-            int PSV = (int)jdataInner[i]["bonusSpinVal"];
+            string luckyNo = (string)jdataInner[i]["luckyNo"];
+            int bonusSpinVal = (int)jdataInner[i]["bonusSpinVal"];
             string drawTime = (string)jdataInner[i]["spinTime"];
             string ticketTime = (string)jdataInner[i]["ticketTime"];
             bool canceled = (bool)jdataInner[i]["cancelled"];
@@ -300,15 +300,15 @@ public class InfoPanel : MonoBehaviour
                 double prize = (double)jdataInner[i]["bets"][j]["prize"];
 
                 Bets bet = new Bets(seatNo, chips, prize);
-                if (seatNo.Length == 1)
+                if (seatNo.Length == Constants.SINGLE_DIGITS)
                 {
                     single.Add(bet);
                 }
-                else if (seatNo.Length == 2)
+                else if (seatNo.Length == Constants.TWO_DIGITS)
                 {
                     dule.Add(bet);
                 }
-                else if (seatNo.Length == 3)
+                else if (seatNo.Length == Constants.THREE_DIGITS)
                 {
                     tipuru.Add(bet);
                 }
@@ -334,18 +334,16 @@ public class InfoPanel : MonoBehaviour
 
             for (int j = 0; j < jdataInner[i]["groupBets"].Count; j++)
             {
-                string gReal = (string)jdataInner[i]["groupBets"][j]["group"];
+                string group = (string)jdataInner[i]["groupBets"][j]["group"];
                 string seatNo = (string)jdataInner[i]["groupBets"][j]["seatNo"];
                 int chips = (int)jdataInner[i]["groupBets"][j]["chips"];
                 double prize = (double)jdataInner[i]["groupBets"][j]["prize"];
 
-                GroupBets groupBet = new GroupBets(gReal,seatNo, chips, prize);
-                GroupB.Add(groupBet);
+                GroupB.Add(new GroupBets(group,seatNo, chips, prize));
             }
 
 
-            GameHistory tPushed = new GameHistory(gameID, pCs, wCs, claimedd, tId, single, dule, tipuru, LN, PSV, drawTime, ticketTime, canceled, comm, GroupB, hasBonus);
-            GameController.Instance.gameHistory.Add(tPushed);
+            GameController.Instance.gameHistory.Add(new GameHistory(gameID, playedChips, winChips, claimed, tId, single, dule, tipuru, luckyNo, bonusSpinVal, drawTime, ticketTime, canceled, comm, GroupB, hasBonus));
         }
 
         PrepareGameHistory();
@@ -358,87 +356,87 @@ public class InfoPanel : MonoBehaviour
     string addGameIDSeperator(string gID)
     {
 
-        string foo = gID;
+        string labeledId = gID;
 
         switch (UIManager.Instance.gameType)
         {
             case GameType.TC1:
             default:
                 {
-                    int halfLength = foo.Length / 2;
-                    string secondh = foo.Substring(0, halfLength);
-                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                    foo = secondh + "TC" + firsth;
+                    int halfLength = labeledId.Length / 2;
+                    string firstHalf = labeledId.Substring(0, halfLength);
+                    string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                    labeledId = firstHalf + "TC" + secondHalf;
                     break;
                 }
             case GameType.GameS2W1:
             case GameType.GameS2W2:
             {
-                int halfLength = foo.Length / 2;
-                string secondh = foo.Substring(0, halfLength);
-                string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                foo = secondh + "SW" + firsth;
+                int halfLength = labeledId.Length / 2;
+                string firstHalf = labeledId.Substring(0, halfLength);
+                string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                labeledId = firstHalf + "SW" + secondHalf;
                 break;
             }
             case GameType.DOUBLE_CHANCE:
                 {
-                    int halfLength = foo.Length / 2;
-                    string secondh = foo.Substring(0, halfLength);
-                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                    foo = secondh + "DC" + firsth;
+                    int halfLength = labeledId.Length / 2;
+                    string firstHalf = labeledId.Substring(0, halfLength);
+                    string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                    labeledId = firstHalf + "DC" + secondHalf;
                     break;
                 }
             case GameType.GameJJ1:
             case GameType.GameJJ2:
             case GameType.GameSOLRIVAN:
                 {
-                    int halfLength = foo.Length / 2;
-                    string secondh = foo.Substring(0, halfLength);
-                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                    foo = secondh + "JJ" + firsth;
+                    int halfLength = labeledId.Length / 2;
+                    string firstHalf = labeledId.Substring(0, halfLength);
+                    string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                    labeledId = firstHalf + "JJ" + secondHalf;
                     break;
                 }
             case GameType.Game16C:
                 {
-                    int halfLength = foo.Length / 2;
-                    string secondh = foo.Substring(0, halfLength);
-                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                    foo = secondh + "SC" + firsth;
+                    int halfLength = labeledId.Length / 2;
+                    string firstHalf = labeledId.Substring(0, halfLength);
+                    string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                    labeledId = firstHalf + "SC" + secondHalf;
                     break;
                 }
             case GameType.RT1:
                 {
-                    int halfLength = foo.Length / 2;
-                    string secondh = foo.Substring(0, halfLength);
-                    string firsth = foo.Substring(halfLength, foo.Length - halfLength);
-                    foo = secondh + "RT" + firsth;
+                    int halfLength = labeledId.Length / 2;
+                    string firstHalf = labeledId.Substring(0, halfLength);
+                    string secondHalf = labeledId.Substring(halfLength, labeledId.Length - halfLength);
+                    labeledId = firstHalf + "RT" + secondHalf;
                     break;
                 }
         }
 
 
-        return foo;
+        return labeledId;
 
 
     }
 
 
-    public List<Bets> sort(List<Bets> a)
+    public List<Bets> sort(List<Bets> bets)
     {
-        for (int i = 1; i <= a.Count; i++)
+        for (int i = 1; i <= bets.Count; i++)
         {
-            for (int j = 0; j < a.Count - i; j++)
+            for (int j = 0; j < bets.Count - i; j++)
             {
-                if (System.Int32.Parse(a[j].seatNo) > System.Int32.Parse(a[j + 1].seatNo))
+                if (System.Int32.Parse(bets[j].seatNo) > System.Int32.Parse(bets[j + 1].seatNo))
                 {
-                    Bets temp = a[j];
-                    a[j] = a[j + 1];
-                    a[j + 1] = temp;
+                    Bets temp = bets[j];
+                    bets[j] = bets[j + 1];
+                    bets[j + 1] = temp;
                 }
             }
         }
 
-        return a;
+        return bets;
 
 
     }
@@ -446,22 +444,22 @@ public class InfoPanel : MonoBehaviour
 
 
 
-    public int[] bubblesort(int[] a)
+    public int[] bubblesort(int[] values)
     {
-        for (int i = 1; i <= a.Length; i++)
+        for (int i = 1; i <= values.Length; i++)
         {
-            for (int j = 0; j < a.Length - i; j++)
+            for (int j = 0; j < values.Length - i; j++)
             {
-                if (a[j] > a[j + 1])
+                if (values[j] > values[j + 1])
                 {
-                    int temp = a[j];
-                    a[j] = a[j + 1];
-                    a[j + 1] = temp;
+                    int temp = values[j];
+                    values[j] = values[j + 1];
+                    values[j + 1] = temp;
                 }
             }
         }
 
-        return a;
+        return values;
 
 
     }
@@ -507,26 +505,26 @@ public class InfoPanel : MonoBehaviour
         }
 
 
-        string gH0 = span.TotalMilliseconds.ToString("####");
-        string gH1 = span.TotalMilliseconds.ToString("####");
+        string fromDateMs = span.TotalMilliseconds.ToString("####");
+        string toDateMs = span.TotalMilliseconds.ToString("####");
 
         if (useDate)
         {
-            gH0 = gameHistory0.date;
-            gH1 = gameHistory1.date;
+            fromDateMs = gameHistory0.date;
+            toDateMs = gameHistory1.date;
         }
 
-        if (gH0 == string.Empty)
+        if (fromDateMs == string.Empty)
         {
-            gH0 = span.TotalMilliseconds.ToString("####");
+            fromDateMs = span.TotalMilliseconds.ToString("####");
         }
 
-        if (gH1 == string.Empty)
+        if (toDateMs == string.Empty)
         {
-            gH1 = span.TotalMilliseconds.ToString("####");
+            toDateMs = span.TotalMilliseconds.ToString("####");
         }
 
-        Debug.Log(gH0 + " " + gH1);
+        Debug.Log(fromDateMs + " " + toDateMs);
 
 
         //Activate loading panel
@@ -541,45 +539,45 @@ public class InfoPanel : MonoBehaviour
         switch (UIManager.Instance.gameType)
         {
             case GameType.GameS2W1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameS2W2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=STW1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DOUBLE_CHANCE:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=DC1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameJJ2:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=JJ2" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.GameSOLRIVAN:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SOLRIVAN" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.Game16C:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=SC1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.RT1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=RT1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.ABC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=ABC1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.TFC1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TFC1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.HR1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=HR1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
             case GameType.DC_AB1:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=AB1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
 
 
                 break;
             default:
-                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + gH0 + "&toDate=" + gH1 + "&time=" + time + "&offset=" + currentOffset;
+                DATA_URL = "http://203.0.113.10:9097/gamehub/printerGameResultREST/index?username=" + GameController.Instance.userName + "&game=TC1" + "&fromDate=" + fromDateMs + "&toDate=" + toDateMs + "&time=" + time + "&offset=" + currentOffset;
                 break;
         }
         showAllHistory = true;
@@ -764,16 +762,15 @@ public class InfoPanel : MonoBehaviour
         for (int i = 0; i < dataJson.Count; i++)
         {
             string drawTime = (string)dataJson[i]["spinTime"];
-            string LN = (string)dataJson[i]["luckyNo"];
-            int PSV = (int)dataJson[i]["bonusSpinVal"];
-            string PV;
+            string luckyNo = (string)dataJson[i]["luckyNo"];
+            int bonusSpinVal = (int)dataJson[i]["bonusSpinVal"];
+            string powerSpin;
 
-            if (PSV == 1)
-                PV = "N";
+            if (bonusSpinVal == 1)
+                powerSpin = "N";
             else
-                PV = PSV + "X";
-            ResultHistory addToResult = new ResultHistory(drawTime, LN, PV);
-            resulthistory.Add(addToResult);
+                powerSpin = bonusSpinVal + "X";
+            resulthistory.Add(new ResultHistory(drawTime, luckyNo, powerSpin));
 
         }
 
@@ -870,10 +867,9 @@ public class InfoPanel : MonoBehaviour
                     {
                         if (history.winChips > 0 && !history.claimed && !history.cancelled)
                         {
-                            string a = history.ticketId.ToString();
                             SFSObject claimSFS = new SFSObject();
                             claimSFS.PutUtfString("cmd", "claim_ticket");
-                            claimSFS.PutLong("ticket_id", System.Convert.ToInt64(a));
+                            claimSFS.PutLong("ticket_id", System.Convert.ToInt64(history.ticketId.ToString()));
                             SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", claimSFS);
                         }
                         else if (history.luckyNo == string.Empty)
@@ -905,18 +901,18 @@ public class InfoPanel : MonoBehaviour
         }
         Debug.Log(gc.allClaimTickets.Count + " all claim length");
 
-        long gh0, gh1;
+        long fromDate, toDate;
 
-        gh0 = long.Parse(gameHistory0.date);
-        gh1 = long.Parse(gameHistory1.date);
+        fromDate = long.Parse(gameHistory0.date);
+        toDate = long.Parse(gameHistory1.date);
 
-        Debug.Log(gh0 + " " + gh1);
+        Debug.Log(fromDate + " " + toDate);
 
         //Data passing for claiming all tickets
         SFSObject allClaimSFS = new SFSObject();
         allClaimSFS.PutUtfString("cmd", "claim_today_tickets");
-        allClaimSFS.PutLong("from_date", gh0);
-        allClaimSFS.PutLong("to_date", gh1);
+        allClaimSFS.PutLong("from_date", fromDate);
+        allClaimSFS.PutLong("to_date", toDate);
         SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TODAY_TICKETS", allClaimSFS);
     }
 
@@ -952,7 +948,6 @@ public class InfoPanel : MonoBehaviour
         if (!string.IsNullOrEmpty(selectedTicket))
         {
             SFSObject data = new SFSObject();
-            GameController gc = GameController.Instance;
             foreach (GameHistory history in GameController.Instance.gameHistory)
             {
                 if (history.ticketId == (int.Parse(selectedTicket)))
@@ -1132,13 +1127,13 @@ public class InfoPanel : MonoBehaviour
 
             switch (key.Length)
             {
-                case 1:
+                case Constants.SINGLE_DIGITS:
                     singleSection.AddLast(payslipSlot);
                     break;
-                case 2:
+                case Constants.TWO_DIGITS:
                     doubleSection.AddLast(payslipSlot);
                     break;
-                case 3:
+                case Constants.THREE_DIGITS:
                     tripleSection.AddLast(payslipSlot);
                     break;
             }
@@ -1176,9 +1171,9 @@ public class InfoPanel : MonoBehaviour
         PopulateResultHistory(resulthistory);
     }
 
-    private void ClearResultHistory(GameObject resultConstant)
+    private void ClearResultHistory(GameObject resultContainer)
     {
-        foreach (Transform child in resultConstant.transform.GetChild(0).GetChild(0))
+        foreach (Transform child in resultContainer.transform.GetChild(0).GetChild(0))
         {
             Destroy(child.gameObject);
         }
@@ -1216,17 +1211,17 @@ public class InfoPanel : MonoBehaviour
 
         ClearGameHistory(betDetailsConstant);
 
-        GameHistory sing = null;
+        GameHistory selectedHistory = null;
 
         foreach (GameHistory history in GameController.Instance.gameHistory)
         {
             if (history.ticketId == (int.Parse(selectedTicket)))
             {
-                sing = history;
+                selectedHistory = history;
             }
         }
 
-        if (sing == null)
+        if (selectedHistory == null)
             return;
 
 
@@ -1237,28 +1232,28 @@ public class InfoPanel : MonoBehaviour
         List<GameObject> listD = new List<GameObject>();
 
         //Size Constant
-        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * ((sing.BetS.Count + sing.BetD.Count + sing.BetT.Count) * 36 + (sing.GroupBs.Count + sing.GroupBs.Count * 35)));
+        betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector2(dataSize.x, dataSize.y * ((selectedHistory.BetS.Count + selectedHistory.BetD.Count + selectedHistory.BetT.Count) * 36 + (selectedHistory.GroupBs.Count + selectedHistory.GroupBs.Count * 35)));
         betDetailsConstant.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
 
         //Single Bet
 
-        foreach (Bets single in sing.BetS)
+        foreach (Bets single in selectedHistory.BetS)
         {
-            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            GameObject go = Instantiate(BetDetailsItem);
             go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
 
             //Rearrange and Populate
             string playerChoice = string.Empty;
 
-            if (single.seatNo.Length == 1)
+            if (single.seatNo.Length == Constants.SINGLE_DIGITS)
             {
                 playerChoice = "Single : ";
             }
-            else if (single.seatNo.Length == 2)
+            else if (single.seatNo.Length == Constants.TWO_DIGITS)
             {
                 playerChoice = "Double : ";
             }
-            else if (single.seatNo.Length == 3)
+            else if (single.seatNo.Length == Constants.THREE_DIGITS)
             {
                 playerChoice = "Triple :";
             }
@@ -1278,23 +1273,23 @@ public class InfoPanel : MonoBehaviour
 
 
         //Dule Bet
-        foreach (Bets dule in sing.BetD)
+        foreach (Bets dule in selectedHistory.BetD)
         {
-            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            GameObject go = Instantiate(BetDetailsItem);
             go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
 
             //Rearrange and Populate
             string playerChoice = string.Empty;
 
-            if (dule.seatNo.Length == 1)
+            if (dule.seatNo.Length == Constants.SINGLE_DIGITS)
             {
                 playerChoice = "Single : ";
             }
-            else if (dule.seatNo.Length == 2)
+            else if (dule.seatNo.Length == Constants.TWO_DIGITS)
             {
                 playerChoice = "Double : ";
             }
-            else if (dule.seatNo.Length == 3)
+            else if (dule.seatNo.Length == Constants.THREE_DIGITS)
             {
                 playerChoice = "Triple :";
             }
@@ -1315,23 +1310,23 @@ public class InfoPanel : MonoBehaviour
 
 
         //Tipuru Bet
-        foreach (Bets tipuru in sing.BetT)
+        foreach (Bets tipuru in selectedHistory.BetT)
         {
-            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            GameObject go = Instantiate(BetDetailsItem);
             go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
 
             //Rearrange and Populate
             string playerChoice = string.Empty;
 
-            if (tipuru.seatNo.Length == 1)
+            if (tipuru.seatNo.Length == Constants.SINGLE_DIGITS)
             {
                 playerChoice = "Single : ";
             }
-            else if (tipuru.seatNo.Length == 2)
+            else if (tipuru.seatNo.Length == Constants.TWO_DIGITS)
             {
                 playerChoice = "Double : ";
             }
-            else if (tipuru.seatNo.Length == 3)
+            else if (tipuru.seatNo.Length == Constants.THREE_DIGITS)
             {
                 playerChoice = "Triple :";
             }
@@ -1351,9 +1346,9 @@ public class InfoPanel : MonoBehaviour
         }
 
         //Group Bets
-        foreach (GroupBets groupBet in sing.GroupBs)
+        foreach (GroupBets groupBet in selectedHistory.GroupBs)
         {
-            GameObject go = Instantiate(BetDetailsItem) as GameObject;
+            GameObject go = Instantiate(BetDetailsItem);
             go.transform.SetParent(betDetailsConstant.transform.GetChild(0).GetChild(0), false); //make canvas a parent
 
             switch (UIManager.Instance.gameType)
@@ -1448,15 +1443,15 @@ public class InfoPanel : MonoBehaviour
             switch (section)
             {
                 case 1:
-                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go = Instantiate(paySlipSlotPrefab);
                     go.transform.SetParent(singlePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
                     break;
                 case 2:
-                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go = Instantiate(paySlipSlotPrefab);
                     go.transform.SetParent(doublePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
                     break;
                 case 3:
-                    go = Instantiate(paySlipSlotPrefab) as GameObject;
+                    go = Instantiate(paySlipSlotPrefab);
                     go.transform.SetParent(triplePaySlipCont.transform.GetChild(0).GetChild(0), false); //make canvas a parent
                     break;
             }
@@ -1475,9 +1470,7 @@ public class InfoPanel : MonoBehaviour
 
     public void OnReportPressed()
     {
-        GameType gameIdentifier = UIManager.Instance.gameType;
-
-        switch (gameIdentifier)
+        switch (UIManager.Instance.gameType)
         {
             case GameType.GameS2W2:
 
@@ -1534,7 +1527,7 @@ public class InfoPanel : MonoBehaviour
         {
             if ((history.gameId == GameController.Instance.spinID && !history.cancelled) || (!history.claimed && !history.cancelled && (history.winChips != 0) || showAllHistory))
             {
-                GameObject go = Instantiate(gameHistoryPrefab) as GameObject;
+                GameObject go = Instantiate(gameHistoryPrefab);
                 go.transform.SetParent(gameHistoryCont.transform.GetChild(0).GetChild(0), false); //make measureCanvas a parent
                 go.transform.Find("TicketID").GetComponent<Text>().text = history.ticketId.ToString();
                 go.transform.Find("BetTxt").GetComponent<Text>().text = history.playedChips.ToString();
@@ -2142,13 +2135,13 @@ public class InfoPanel : MonoBehaviour
                 cardN = "K";
                 break;
         }
-        return side + " " + suit + string.Empty + cardN;
+        return side + " " + suit + cardN;
     }
 
     string JJResultProcessTxt(string data)
     {
 
-        string colorType = string.Empty;
+        string rank = string.Empty;
         string suitType = string.Empty;
 
         switch (UIManager.Instance.gameType)
@@ -2159,13 +2152,13 @@ public class InfoPanel : MonoBehaviour
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        colorType = "J";
+                        rank = "J";
                         break;
                     case "1":
-                        colorType = "Q";
+                        rank = "Q";
                         break;
                     case "2":
-                        colorType = "K";
+                        rank = "K";
                         break;
                 }
                 break;
@@ -2173,16 +2166,16 @@ public class InfoPanel : MonoBehaviour
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        colorType = "A";
+                        rank = "A";
                         break;
                     case "1":
-                        colorType = "J";
+                        rank = "J";
                         break;
                     case "2":
-                        colorType = "Q";
+                        rank = "Q";
                         break;
                     case "3":
-                        colorType = "K";
+                        rank = "K";
                         break;
                 }
                 break;
@@ -2190,22 +2183,22 @@ public class InfoPanel : MonoBehaviour
                 switch (data.Substring(0, 1))
                 {
                     case "0":
-                        colorType = "A";
+                        rank = "A";
                         break;
                     case "1":
-                        colorType = "K";
+                        rank = "K";
                         break;
                     case "2":
-                        colorType = "Q";
+                        rank = "Q";
                         break;
                     case "3":
-                        colorType = "J";
+                        rank = "J";
                         break;
                     case "4":
-                        colorType = "10";
+                        rank = "10";
                         break;
                     case "5":
-                        colorType = "9";
+                        rank = "9";
                         break;
                 }
                 break;
@@ -2227,7 +2220,7 @@ public class InfoPanel : MonoBehaviour
                 suitType = "C";
                 break;
         }
-        return colorType + suitType;
+        return rank + suitType;
     }
     Sprite JJResultProcess(string resultData)
     {
@@ -2235,7 +2228,7 @@ public class InfoPanel : MonoBehaviour
 
         if (resultData.Length == 2)
         {
-            string colorType = string.Empty;
+            string rank = string.Empty;
             string suitType = string.Empty;
 
             switch (UIManager.Instance.gameType)
@@ -2246,13 +2239,13 @@ public class InfoPanel : MonoBehaviour
                     switch (resultData.Substring(0, 1))
                     {
                         case "0":
-                            colorType = "J";
+                            rank = "J";
                             break;
                         case "1":
-                            colorType = "Q";
+                            rank = "Q";
                             break;
                         case "2":
-                            colorType = "K";
+                            rank = "K";
                             break;
                     }
                     break;
@@ -2260,16 +2253,16 @@ public class InfoPanel : MonoBehaviour
                     switch (resultData.Substring(0, 1))
                     {
                         case "0":
-                            colorType = "A";
+                            rank = "A";
                             break;
                         case "1":
-                            colorType = "J";
+                            rank = "J";
                             break;
                         case "2":
-                            colorType = "Q";
+                            rank = "Q";
                             break;
                         case "3":
-                            colorType = "K";
+                            rank = "K";
                             break;
                     }
                     break;
@@ -2295,7 +2288,7 @@ public class InfoPanel : MonoBehaviour
             foreach (Sprite img in resultImages)
             {
 
-                if (img.name == colorType + suitType)
+                if (img.name == rank + suitType)
                 {
                     sprite = img;
                 }
@@ -2308,11 +2301,9 @@ public class InfoPanel : MonoBehaviour
 
     public string timeTxtDivider(string data)
     {
-        string holder = data;
-        string firstPart = holder.Substring(0, 9);
-        string secondPart = holder.Substring(10, 5);
-        holder = firstPart + "\n" + secondPart;
-        return holder;
+        string firstPart = data.Substring(0, 9);
+        string secondPart = data.Substring(10, 5);
+        return firstPart + "\n" + secondPart;
     }
 
     private void PopulateResultHistory(List<ResultHistory> resultHis)
@@ -2323,7 +2314,7 @@ public class InfoPanel : MonoBehaviour
         resultCont.transform.GetChild(0).GetChild(0).GetComponent<RectTransform>().localPosition = new Vector3(0, 0, 0);
         foreach (ResultHistory results in resultHis)
         {
-            GameObject go = Instantiate(resultPrefab) as GameObject;
+            GameObject go = Instantiate(resultPrefab);
             go.transform.SetParent(resultCont.transform.GetChild(0).GetChild(0), false); //make measureCanvas a parent
             go.transform.Find("Time").GetComponent<Text>().text = results.date;
             switch (UIManager.Instance.gameType)
@@ -2362,8 +2353,8 @@ public class InfoPanel : MonoBehaviour
         ClearGameHistory(gameHistoryCont);
     }
 
-    internal void EnablePanel(bool v)
+    internal void EnablePanel(bool active)
     {
-        gameObject.SetActive(v);
+        gameObject.SetActive(active);
     }
 }
