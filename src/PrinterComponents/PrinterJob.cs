@@ -17,7 +17,7 @@ namespace PrinterComponents
 		string pathToDownload;
 		StreamReader streamDataReader;
 		StreamReader barcodeReader;
-		PrintType PT;
+		PrintType printType;
 		System.Drawing.Font printFont;
 		bool firstPage;
 		#endregion;
@@ -175,12 +175,12 @@ namespace PrinterComponents
 			return temp;
 		}
 
-		string groupSpacing (string length)
+		string groupSpacing (string name)
 		{
 			string temp = string.Empty;
 			// Keys not listed here, such as an empty name or a combined group name from
 			// JJResultProcess, get no padding.
-			switch (length) {
+			switch (name) {
 			case "JH":
 			case "JS":
 			case "JD":
@@ -224,12 +224,12 @@ namespace PrinterComponents
 			return temp;
 		}
 
-		string groupSpacing52 (string length)
+		string groupSpacing52 (string name)
 		{
 			// Any name not listed gets 12 spaces. The three-character ten ranks, for example
 			// "H10", get 10.
 			string temp = "           ";
-			switch (length) {
+			switch (name) {
 			case "HJ":
 			case "SJ":
 			case "DJ":
@@ -306,19 +306,19 @@ namespace PrinterComponents
 		string groupBetItems (List<GroupBets> groupBet)
 		{
 
-			string _gData = string.Empty;
-			string _gData1 = string.Empty;
-			string _gData2 = string.Empty;
-			string _gData3 = string.Empty;
+			string nameColumn1 = string.Empty;
+			string chipsColumn1 = string.Empty;
+			string nameColumn2 = string.Empty;
+			string chipsColumn2 = string.Empty;
 			string _responseData = string.Empty;
 			// At most 200 bets are laid out. The rest are dropped from the ticket, while the total
 			// points still count them.
 			int length = groupBet.Count > 200 ? 200 : groupBet.Count;
-			string ss = string.Empty;
-			int sl = 0;
+			string name1 = string.Empty;
+			int chipsLength1 = 0;
 
-			string ss1 = string.Empty;
-			int sl1 = 0;
+			string name2 = string.Empty;
+			int chipsLength2 = 0;
 
 			for (int i = 0; i < length; i++) {
 				switch (UIManager.Instance.gameType) {
@@ -326,78 +326,78 @@ namespace PrinterComponents
 				case GameUtil.GameType.GameJJ2:
 				case GameUtil.GameType.GameSOLRIVAN:
 					
-					ss = JJResultProcess (groupBet [i].seatNo);
-					sl = groupBet [i].chips.ToString ().Length;
-					_gData = JJResultProcess (groupBet [i].seatNo) + groupSpacing (ss);
-					_gData1 = groupBet [i].chips + groupBetSpacing (sl);
+					name1 = JJResultProcess (groupBet [i].seatNo);
+					chipsLength1 = groupBet [i].chips.ToString ().Length;
+					nameColumn1 = JJResultProcess (groupBet [i].seatNo) + groupSpacing (name1);
+					chipsColumn1 = groupBet [i].chips + groupBetSpacing (chipsLength1);
 					// Each row holds two bets, and i++ consumes the second one. With an odd count,
 					// the right half of the last row is filled with spaces.
 					if (i + 1 < length) {
-						ss1 = JJResultProcess (groupBet [i + 1].seatNo);
-						sl1 = groupBet [i + 1].chips.ToString ().Length;
-						_gData2 = JJResultProcess (groupBet [i + 1].seatNo) + groupSpacing (ss1);
-						_gData3 = groupBet [i + 1].chips + groupBetSpacing (sl1);
+						name2 = JJResultProcess (groupBet [i + 1].seatNo);
+						chipsLength2 = groupBet [i + 1].chips.ToString ().Length;
+						nameColumn2 = JJResultProcess (groupBet [i + 1].seatNo) + groupSpacing (name2);
+						chipsColumn2 = groupBet [i + 1].chips + groupBetSpacing (chipsLength2);
 						i++;
 					} else {
-						_gData2 = "          ";
-						_gData3 = "          ";
+						nameColumn2 = "          ";
+						chipsColumn2 = "          ";
 					}
 
-					_responseData += _gData + _gData1 + "" + _gData2 + _gData3 + "\n";
+					_responseData += nameColumn1 + chipsColumn1 + nameColumn2 + chipsColumn2 + "\n";
 					break;
 				case GameUtil.GameType.Game16C:
-					ss = JJ16ResultProcess (groupBet [i].seatNo);
-					sl = groupBet [i].chips.ToString ().Length;
-					_gData = JJ16ResultProcess (groupBet [i].seatNo) + groupSpacing (ss);
-					_gData1 = groupBet [i].chips + groupBetSpacing (sl);
+					name1 = JJ16ResultProcess (groupBet [i].seatNo);
+					chipsLength1 = groupBet [i].chips.ToString ().Length;
+					nameColumn1 = JJ16ResultProcess (groupBet [i].seatNo) + groupSpacing (name1);
+					chipsColumn1 = groupBet [i].chips + groupBetSpacing (chipsLength1);
 					if (i + 1 < length) {
-						ss1 = JJ16ResultProcess (groupBet [i + 1].seatNo);
-						sl1 = groupBet [i + 1].chips.ToString ().Length;
-						_gData2 = JJ16ResultProcess (groupBet [i + 1].seatNo) + groupSpacing (ss1);
-						_gData3 = groupBet [i + 1].chips + groupBetSpacing (sl1);
+						name2 = JJ16ResultProcess (groupBet [i + 1].seatNo);
+						chipsLength2 = groupBet [i + 1].chips.ToString ().Length;
+						nameColumn2 = JJ16ResultProcess (groupBet [i + 1].seatNo) + groupSpacing (name2);
+						chipsColumn2 = groupBet [i + 1].chips + groupBetSpacing (chipsLength2);
 						i++;
 					} else {
-						_gData2 = "          ";
-						_gData3 = "          ";
+						nameColumn2 = "          ";
+						chipsColumn2 = "          ";
 					}
 
-					_responseData += _gData + _gData1 + "" + _gData2 + _gData3 + "\n";
+					_responseData += nameColumn1 + chipsColumn1 + nameColumn2 + chipsColumn2 + "\n";
 					break;
 				case GameUtil.GameType.TFC1:
-					ss = JJ24ResultProcess (groupBet [i].seatNo);
-					sl = groupBet [i].chips.ToString ().Length;
-					_gData = JJ24ResultProcess (groupBet [i].seatNo) + groupSpacing (ss);
-					_gData1 = groupBet [i].chips + groupBetSpacing (sl);
+					name1 = JJ24ResultProcess (groupBet [i].seatNo);
+					chipsLength1 = groupBet [i].chips.ToString ().Length;
+					nameColumn1 = JJ24ResultProcess (groupBet [i].seatNo) + groupSpacing (name1);
+					chipsColumn1 = groupBet [i].chips + groupBetSpacing (chipsLength1);
 					if (i + 1 < length) {
-						ss1 = JJ24ResultProcess (groupBet [i + 1].seatNo);
-						sl1 = groupBet [i + 1].chips.ToString ().Length;
-						_gData2 = JJ24ResultProcess (groupBet [i + 1].seatNo) + groupSpacing (ss1);
-						_gData3 = groupBet [i + 1].chips + groupBetSpacing (sl1);
+						name2 = JJ24ResultProcess (groupBet [i + 1].seatNo);
+						chipsLength2 = groupBet [i + 1].chips.ToString ().Length;
+						nameColumn2 = JJ24ResultProcess (groupBet [i + 1].seatNo) + groupSpacing (name2);
+						chipsColumn2 = groupBet [i + 1].chips + groupBetSpacing (chipsLength2);
 						i++;
 					} else {
-						_gData2 = "          ";
-						_gData3 = "          ";
+						nameColumn2 = "          ";
+						chipsColumn2 = "          ";
 					}
 
-					_responseData += _gData + _gData1 + "" + _gData2 + _gData3 + "\n";
+					_responseData += nameColumn1 + chipsColumn1 + nameColumn2 + chipsColumn2 + "\n";
 					break;
 				case GameUtil.GameType.Game52C:
-					ss = JJ52ResultProcess (groupBet [i].seatNo);
-					sl = groupBet [i].chips.ToString ().Length;
-					_gData = JJ52ResultProcess (groupBet [i].seatNo) + groupSpacing52 (ss);
-					_gData1 = groupBet [i].chips + groupBetSpacing (sl);
+					name1 = JJ52ResultProcess (groupBet [i].seatNo);
+					chipsLength1 = groupBet [i].chips.ToString ().Length;
+					nameColumn1 = JJ52ResultProcess (groupBet [i].seatNo) + groupSpacing52 (name1);
+					chipsColumn1 = groupBet [i].chips + groupBetSpacing (chipsLength1);
 					if (i + 1 < length) {
-						ss1 = JJ52ResultProcess (groupBet [i + 1].seatNo);
-						sl1 = groupBet [i + 1].chips.ToString ().Length;
-						_gData2 = JJ52ResultProcess (groupBet [i + 1].seatNo) + groupSpacing52 (ss1);
-						_gData3 = groupBet [i + 1].chips + groupBetSpacing (sl1);
+						name2 = JJ52ResultProcess (groupBet [i + 1].seatNo);
+						chipsLength2 = groupBet [i + 1].chips.ToString ().Length;
+						nameColumn2 = JJ52ResultProcess (groupBet [i + 1].seatNo) + groupSpacing52 (name2);
+						chipsColumn2 = groupBet [i + 1].chips + groupBetSpacing (chipsLength2);
 						i++;
 					} else {
-						_gData2 = "          ";
-						_gData3 = "          ";
+						nameColumn2 = "          ";
+						chipsColumn2 = "          ";
 					}
 
-					_responseData += _gData + _gData1 + "" + _gData2 + _gData3 + "\n";
+					_responseData += nameColumn1 + chipsColumn1 + nameColumn2 + chipsColumn2 + "\n";
 					break;
 				}
 
@@ -407,38 +407,38 @@ namespace PrinterComponents
 
 		string groupBetItemsABC (List<GroupBets> groupBet)
 		{
-			string _gData = string.Empty;
-			string _gData1 = string.Empty;
+			string nameColumn = string.Empty;
+			string chipsColumn = string.Empty;
 			string _responseData = string.Empty;
 			int length = groupBet.Count > 200 ? 200 : groupBet.Count;
-			string ss = string.Empty;
-			int sl = 0;
+			string name = string.Empty;
+			int chipsLength = 0;
 
 			for (int i = 0; i < length; i++) {
-				ss = ABCResultProcess (groupBet[i].seatNo, groupBet [i].groupID);
-				sl = groupBet [i].chips.ToString ().Length;
-				_gData = ABCResultProcess (groupBet[i].seatNo, groupBet [i].groupID) + groupBetSpacingABC (ss);
-				_gData1 = groupBet [i].chips.ToString ();
-				_responseData += _gData + _gData1 +"\n";
+				name = ABCResultProcess (groupBet[i].seatNo, groupBet [i].groupID);
+				chipsLength = groupBet [i].chips.ToString ().Length;
+				nameColumn = ABCResultProcess (groupBet[i].seatNo, groupBet [i].groupID) + groupBetSpacingABC (name);
+				chipsColumn = groupBet [i].chips.ToString ();
+				_responseData += nameColumn + chipsColumn +"\n";
 			}
 			return _responseData;
 		}
 
 		string groupBetItemsRT (List<GroupBets> groupBet)
 		{
-			string _gData = string.Empty;
-			string _gData1 = string.Empty;
+			string nameColumn = string.Empty;
+			string chipsColumn = string.Empty;
 			string _responseData = string.Empty;
 			int length = groupBet.Count > 200 ? 200 : groupBet.Count;
-			string ss = string.Empty;
-			int sl = 0;
+			string name = string.Empty;
+			int chipsLength = 0;
 
 			for (int i = 0; i < length; i++) {
-				ss = RTResultProcess (groupBet [i].seatNo, groupBet [i].groupID);
-				sl = groupBet [i].chips.ToString ().Length;
-				_gData = RTResultProcess (groupBet [i].seatNo, groupBet [i].groupID) + groupBetSpacingRT (ss);
-				_gData1 = groupBet [i].chips.ToString ();
-				_responseData += _gData + _gData1 + "\n";
+				name = RTResultProcess (groupBet [i].seatNo, groupBet [i].groupID);
+				chipsLength = groupBet [i].chips.ToString ().Length;
+				nameColumn = RTResultProcess (groupBet [i].seatNo, groupBet [i].groupID) + groupBetSpacingRT (name);
+				chipsColumn = groupBet [i].chips.ToString ();
+				_responseData += nameColumn + chipsColumn + "\n";
 			}
 			return _responseData;
 		}
@@ -446,51 +446,51 @@ namespace PrinterComponents
 
 		private static string betItems (List<Bets> bets)
 		{
-			string _data = string.Empty;
-			string _data1 = string.Empty;
-			string _data2 = string.Empty;
-			string _data3 = string.Empty;
-			string _data4 = string.Empty;
-			string _data5 = string.Empty;
+			string seatColumn1 = string.Empty;
+			string chipsColumn1 = string.Empty;
+			string seatColumn2 = string.Empty;
+			string chipsColumn2 = string.Empty;
+			string seatColumn3 = string.Empty;
+			string chipsColumn3 = string.Empty;
 			string _responseData = string.Empty;
 			int length = bets.Count > 200 ? 200 : bets.Count;
-			int ss = 0;
-			int sl = 0;
-			int ss1 = 0;
-			int sl1 = 0;
-			int ss2 = 0;
-			int sl2 = 0;
+			int seatLength1 = 0;
+			int chipsLength1 = 0;
+			int seatLength2 = 0;
+			int chipsLength2 = 0;
+			int seatLength3 = 0;
+			int chipsLength3 = 0;
 			for (int i = 0; i < length; i++) {
 				// seatNo must not be null, because its Length is read.
-				ss = bets [i].seatNo.Length;
-				sl = bets [i].chips.ToString ().Length;
-				_data = bets [i].seatNo + spacing (ss);
-				_data1 = bets [i].chips + spacing (sl);
+				seatLength1 = bets [i].seatNo.Length;
+				chipsLength1 = bets [i].chips.ToString ().Length;
+				seatColumn1 = bets [i].seatNo + spacing (seatLength1);
+				chipsColumn1 = bets [i].chips + spacing (chipsLength1);
 				// Each row holds up to three bets. Each present neighbour advances i, so 7 bets
 				// make rows of 3, 3 and 1, with blank columns padding the last row.
 				if (i + 1 < length) {
-					ss1 = bets [i + 1].seatNo.Length;
-					sl1 = bets [i + 1].chips.ToString ().Length;
-					_data2 = bets [i + 1].seatNo + spacing (ss1);
-					_data3 = bets [i + 1].chips + spacing (sl1);
+					seatLength2 = bets [i + 1].seatNo.Length;
+					chipsLength2 = bets [i + 1].chips.ToString ().Length;
+					seatColumn2 = bets [i + 1].seatNo + spacing (seatLength2);
+					chipsColumn2 = bets [i + 1].chips + spacing (chipsLength2);
 					i++;
 				} else {
-					_data2 = "          ";
-					_data3 = "          ";
+					seatColumn2 = "          ";
+					chipsColumn2 = "          ";
 				}
 
 				if (i + 1 < length) {
-					ss2 = bets [i + 1].seatNo.Length;
-					sl2 = bets [i + 1].chips.ToString ().Length;
-					_data4 = bets [i + 1].seatNo + spacing (ss2);
-					_data5 = bets [i + 1].chips + spacing (sl2);
+					seatLength3 = bets [i + 1].seatNo.Length;
+					chipsLength3 = bets [i + 1].chips.ToString ().Length;
+					seatColumn3 = bets [i + 1].seatNo + spacing (seatLength3);
+					chipsColumn3 = bets [i + 1].chips + spacing (chipsLength3);
 					i++;
 				} else {
-					_data4 = "          ";
-					_data5 = "          ";
+					seatColumn3 = "          ";
+					chipsColumn3 = "          ";
 				}
 
-				_responseData += _data + _data1 + "" + _data2 + _data3 + "" + _data4 + _data5 + "\n";
+				_responseData += seatColumn1 + chipsColumn1 + seatColumn2 + chipsColumn2 + seatColumn3 + chipsColumn3 + "\n";
 			}
 
 
@@ -500,160 +500,160 @@ namespace PrinterComponents
 
 		private static string JJResultProcess (string data)
 		{
-			string _gData = string.Empty;
+			string name = string.Empty;
 			// A two-digit code gives rank then suit. For example, "12" gives rank Q and suit D, so
 			// "QD". Digits outside the table leave that part empty.
 			if (data.Length == 2) {
-				string _gData1 = string.Empty;
-				string _gData2 = string.Empty;
+				string rank = string.Empty;
+				string suit = string.Empty;
 				switch (data.Substring (0, 1)) {
 				case "0":
-					_gData1 = "J";
+					rank = "J";
 					break;
 				case "1":
-					_gData1 = "Q";
+					rank = "Q";
 					break;
 				case "2":
-					_gData1 = "K";
+					rank = "K";
 					break;
 				}
 
 				switch (data.Substring (1, 1)) {
 				case "0":
-					_gData2 = "H";
+					suit = "H";
 					break;
 				case "1":
-					_gData2 = "S";
+					suit = "S";
 					break;
 				case "2":
-					_gData2 = "D";
+					suit = "D";
 					break;
 				case "3":
-					_gData2 = "C";
+					suit = "C";
 					break;
 				}
-				_gData = _gData1 + _gData2;
+				name = rank + suit;
 			} else {
 				// A comma list must match a GroupButtonJJ's ConnectButtons element by element, in
 				// the same order. If several buttons match, the last one found wins. With no match
 				// the result is empty.
-				string[] temp = data.Split (new char[] { ',' });
+				string[] seats = data.Split (new char[] { ',' });
 				string front_name = string.Empty;
 				// FindObjectsOfType finds only active objects in the loaded scene, so group names
 				// resolve only while the game's buttons are present.
 				GroupButtonJJ[] groupButton = FindObjectsOfType<GroupButtonJJ> ();
 				foreach (GroupButtonJJ child in groupButton) {
 
-					if (child.ConnectButtons.Length == temp.Length) {
+					if (child.ConnectButtons.Length == seats.Length) {
 						int count = 0;
 						for (int i = 0; i < child.ConnectButtons.Length; i++) {
-							if (child.ConnectButtons [i] == temp [i]) {
+							if (child.ConnectButtons [i] == seats [i]) {
 								count++;
 							}
 						}
-						if (count == temp.Length) {
+						if (count == seats.Length) {
 							front_name = child.seat;
 						}
 					}
 						
 
 				}
-				_gData = front_name;
+				name = front_name;
 			}
 
-			return _gData;
+			return name;
 		}
 
 		private static string JJ16ResultProcess (string data)
 		{
-			string _gData = string.Empty;
+			string name = string.Empty;
 			if (data.Length == 2) {
-				string _gData1 = string.Empty;
-				string _gData2 = string.Empty;
+				string rank = string.Empty;
+				string suit = string.Empty;
 				// Rank digits 0 to 3 map to A, J, Q, K, so "31" gives "KS". Codes that are not two
 				// characters long give an empty string.
 				switch (data.Substring (0, 1)) {
 				case "0":
-					_gData1 = "A";
+					rank = "A";
 					break;
 				case "1":
-					_gData1 = "J";
+					rank = "J";
 					break;
 				case "2":
-					_gData1 = "Q";
+					rank = "Q";
 					break;
 				case "3":
-					_gData1 = "K";
+					rank = "K";
 					break;
 				}
 
 				switch (data.Substring (1, 1)) {
 				case "0":
-					_gData2 = "H";
+					suit = "H";
 					break;
 				case "1":
-					_gData2 = "S";
+					suit = "S";
 					break;
 				case "2":
-					_gData2 = "D";
+					suit = "D";
 					break;
 				case "3":
-					_gData2 = "C";
+					suit = "C";
 					break;
 				}
-				_gData = _gData1 + _gData2;
+				name = rank + suit;
 			}
 
-			return _gData;
+			return name;
 		}
 
 		private static string JJ24ResultProcess (string data)
 		{
-			string _gData = string.Empty;
+			string name = string.Empty;
 			if (data.Length == 2) {
-				string _gData1 = string.Empty;
-				string _gData2 = string.Empty;
+				string rank = string.Empty;
+				string suit = string.Empty;
 				switch (data.Substring (0, 1)) {
 				case "0":
-					_gData1 = "A";
+					rank = "A";
 					break;
 				case "1":
-					_gData1 = "K";
+					rank = "K";
 					break;
 				case "2":
-					_gData1 = "Q";
+					rank = "Q";
 					break;
 				case "3":
-					_gData1 = "J";
+					rank = "J";
 					break;
 				// Rank digits 4 and 5 give "10" and "9", so "40" gives "10H". The keys in
 				// groupSpacing cover these three-character names.
 				case "4":
-					_gData1 = "10";
+					rank = "10";
 					break;
 				case "5":
-					_gData1 = "9";
+					rank = "9";
 					break;
 				}
 
 				switch (data.Substring (1, 1)) {
 				case "0":
-					_gData2 = "H";
+					suit = "H";
 					break;
 				case "1":
-					_gData2 = "S";
+					suit = "S";
 					break;
 				case "2":
-					_gData2 = "D";
+					suit = "D";
 					break;
 				case "3":
-					_gData2 = "C";
+					suit = "C";
 					break;
 				}
-				_gData = _gData1 + _gData2;
+				name = rank + suit;
 			}
 
-			return _gData;
+			return name;
 		}
 
 		private static string JJ52ResultProcess (string data)
@@ -661,98 +661,96 @@ namespace PrinterComponents
 			// data must have at least two characters. The first is the suit and the rest is rank 0
 			// to 12. For example, "110" gives suit S and rank 10, which is J, so "SJ". "09" gives
 			// "H10".
-			string _gData = data.Substring (0, 1);
-			string _gData1 = data.Substring (1, 1);
+			string suit = data.Substring (0, 1);
+			string rank = data.Substring (1, 1);
 			if (data.Length == 3) {
-				_gData1 = data.Substring (1, 2);
+				rank = data.Substring (1, 2);
 			}
 
 
-			switch (_gData) {
+			switch (suit) {
 			case "0":
-				_gData = "H";
+				suit = "H";
 				break;
 			case "1":
-				_gData = "S";
+				suit = "S";
 				break;
 			case "2":
-				_gData = "D";
+				suit = "D";
 				break;
 			case "3":
-				_gData = "C";
+				suit = "C";
 				break;
 			
 			}
 
-			switch (_gData1) {
+			switch (rank) {
 			case "0":
-				_gData1 = "A";
+				rank = "A";
 				break;
 			case "1":
-				_gData1 = "2";
+				rank = "2";
 				break;
 			case "2":
-				_gData1 = "3";
+				rank = "3";
 				break;
 			case "3":
-				_gData1 = "4";
+				rank = "4";
 				break;
 			case "4":
-				_gData1 = "5";
+				rank = "5";
 				break;
 			case "5":
-				_gData1 = "6";
+				rank = "6";
 				break;
 			case "6":
-				_gData1 = "7";
+				rank = "7";
 				break;
 			case "7":
-				_gData1 = "8";
+				rank = "8";
 				break;
 			case "8":
-				_gData1 = "9";
+				rank = "9";
 				break;
 			case "9":
-				_gData1 = "10";
+				rank = "10";
 				break;
 			case "10":
-				_gData1 = "J";
+				rank = "J";
 				break;
 			case "11":
-				_gData1 = "Q";
+				rank = "Q";
 				break;
 			case "12":
-				_gData1 = "K";
+				rank = "K";
 				break;
 			}
 
-			string _gData2 = _gData + _gData1;
-
-			return _gData2;
+			return suit + rank;
 		}
 
 
 
 		string ABCResultProcess (string data,string groupID)
 		{
-			string res = string.Empty;
+			string betName = string.Empty;
 
 			// Only ABC1 is resolved. Any other game type returns an empty name.
 			switch (UIManager.Instance.gameType) {
 			case GameUtil.GameType.ABC1:
 				if (data != string.Empty) 
 				{
-					string[] temp = data.Split (new char[] { ',' });
+					string[] seats = data.Split (new char[] { ',' });
 					ABC1.GroupButtonAB[] groupButton = FindObjectsOfType<ABC1.GroupButtonAB> ();
 					foreach (ABC1.GroupButtonAB child in groupButton) 
 					{
-						if (child.connectButtons.Length == temp.Length) 
+						if (child.connectButtons.Length == seats.Length) 
 						{
 							// Equal lengths plus an empty Except mean the button holds the same
 							// entries as the bet, in any order. The last matching button found
-							// sets res.
-							string[] temp1 = child.connectButtons.Except (temp).ToArray ();
-							if (temp1.Length==0) 
+							// sets betName.
+							string[] unmatched = child.connectButtons.Except (seats).ToArray ();
+							if (unmatched.Length==0) 
 							{
 								switch (child._groupBetTypes) 
 								{
@@ -760,65 +758,65 @@ namespace PrinterComponents
 									switch (child.name) 
 									{
 									default:
-										res = child.name;
+										betName = child.name;
 										break;
 									case "1":
-										res = "A";
+										betName = "A";
 										break;
-									// Button "7" sets res only for group AB_GRP4. Otherwise res
+									// Button "7" sets betName only for group AB_GRP4. Otherwise betName
 									// keeps any earlier match or stays empty. PERFECT works the
 									// same way with AB_GRPP.
 									case "7":
 										if (groupID == "AB_GRP4") {
-											res = "7";
+											betName = "7";
 										}
 										break;
 									case "11":
-										res = "J";
+										betName = "J";
 										break;
 									case "12":
-										res = "Q";
+										betName = "Q";
 										break;
 			
 									case "13":
-										res = "K";
+										betName = "K";
 										break;
 									}
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.SMALL:
-									res = "Small";
+									betName = "Small";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.PERFECT:
 									if (groupID == "AB_GRPP") {
-										res = "Perfect";
+										betName = "Perfect";
 									}
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.BIG:
-									res = "Big";
+									betName = "Big";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.SPADE:
-									res = "Spade";
+									betName = "Spade";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.HEART:
-									res = "Heart";
+									betName = "Heart";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.CLUB:
-									res = "Club";
+									betName = "Club";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.DIAMOND:
-									res = "Diamond";
+									betName = "Diamond";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.RED:
-									res = "Red";
+									betName = "Red";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.BLACK:
-									res = "Black";
+									betName = "Black";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.ANDAR:
-									res = "Andar";
+									betName = "Andar";
 									break;
 								case ABC1.GroupButtonAB.GroupBetType.BAHAR:
-									res = "Bahar";
+									betName = "Bahar";
 									break;
 								}
 							}
@@ -828,7 +826,7 @@ namespace PrinterComponents
 				}
 				break;
 			}
-			return res;
+			return betName;
 		}
 
 		string groupBetSpacingABC (string data)
@@ -938,7 +936,7 @@ namespace PrinterComponents
 
 		private static string RTResultProcess (string data, string groupName)
 		{
-			string _gData = string.Empty;
+			string betName = string.Empty;
 			switch (groupName) {
 			case "R_GRP1":
 			case "R_GRP2":
@@ -946,37 +944,37 @@ namespace PrinterComponents
 			case "R_GRP4":
 			case "R_GRP5":
 			case "R_GRP6":
-				string[] temp = data.Split (new char[] { ',' });
+				string[] numbers = data.Split (new char[] { ',' });
 				Debug.Log (data);
-				for (int i = 0; i < temp.Length; i++) {
-					Debug.Log ("|" + temp [i] + "|");
+				for (int i = 0; i < numbers.Length; i++) {
+					Debug.Log ("|" + numbers [i] + "|");
 					// The number 37 is printed as "00", so "36,37" prints as "36,00".
-					if (temp [i] == "37") {
-						temp [i] = "00";
+					if (numbers [i] == "37") {
+						numbers [i] = "00";
 					}
 				}
-				_gData = string.Join (",", temp);
+				betName = string.Join (",", numbers);
 
 				break;
 			case "R_GRPC12":
 				ButtonConnecter[] groupButton = FindObjectsOfType<ButtonConnecter> ();
 				foreach (ButtonConnecter child in groupButton) {
-					string temp1 = string.Join (",", child.ConnectButtons);
+					string buttonSeats = string.Join (",", child.ConnectButtons);
 					// The bet's comma-joined list must equal the button's ConnectButtons joined
 					// the same way, in the same order.
-					if (data.Length == temp1.Length && data == temp1) {
-						_gData = child.name;
+					if (data.Length == buttonSeats.Length && data == buttonSeats) {
+						betName = child.name;
 					}
 				}
-				switch (_gData) {
+				switch (betName) {
 				case "C1":
-					_gData = "1st 12";
+					betName = "1st 12";
 					break;
 				case "C2":
-					_gData = "2nd 12";
+					betName = "2nd 12";
 					break;
 				case "C3":
-					_gData = "3rd 12";
+					betName = "3rd 12";
 					break;
 				}
 
@@ -984,59 +982,59 @@ namespace PrinterComponents
 			case "R_GRPR12":
 				groupButton = FindObjectsOfType<ButtonConnecter> ();
 				foreach (ButtonConnecter child in groupButton) {
-					string temp1 = string.Join (",", child.ConnectButtons);
-					if (data.Length == temp1.Length && data == temp1) {
-						_gData = child.name;
+					string buttonSeats = string.Join (",", child.ConnectButtons);
+					if (data.Length == buttonSeats.Length && data == buttonSeats) {
+						betName = child.name;
 					}
 				}
 				// R1 and R3 are swapped before labelling, so button R1 prints "3 Row" and R3
 				// prints "1 Row".
-				switch (_gData) {
+				switch (betName) {
 				case "R1":
-					_gData = "R3";
+					betName = "R3";
 					break;
 				case "R3":
-					_gData = "R1";
+					betName = "R1";
 					break;
 				}
 
-				switch (_gData) {
+				switch (betName) {
 				case "R1":
-					_gData = "1 Row";
+					betName = "1 Row";
 					break;
 				case "R2":
-					_gData = "2 Row";
+					betName = "2 Row";
 					break;
 				case "R3":
-					_gData = "3 Row";
+					betName = "3 Row";
 					break;
 				}
 
 				break;
 
 			case "R_GRP1-18":
-				_gData = "1 - 18";
+				betName = "1 - 18";
 				break;
 			case "R_GRP19-36":
-				_gData = "19 - 36";
+				betName = "19 - 36";
 				break;
 
 			case "R_GRPR":
-				_gData = "Red";
+				betName = "Red";
 				break;
 			case "R_GRPB":
-				_gData = "Black";
+				betName = "Black";
 				break;
 			case "R_GRPO":
-				_gData = "Odd";
+				betName = "Odd";
 				break;
 			case "R_GRPE":
-				_gData = "Even";
+				betName = "Even";
 				break;
 
 
 			}
-			return _gData;
+			return betName;
 		}
 
 		private static string GameName ()
@@ -1100,9 +1098,8 @@ namespace PrinterComponents
 		{
 			string header = string.Empty;
 			string header2 = string.Empty;
-			string aData = string.Empty;
-			string bData = string.Empty;
-			string cData = string.Empty;
+			string footer = string.Empty;
+			string body = string.Empty;
 
 			GameController game = GameController.Instance;
 
@@ -1110,12 +1107,11 @@ namespace PrinterComponents
 			string ticketTime = gameHistory.ticketTime;
 			int ticketID = gameHistory.ticketId;
 			string gameId = gameHistory.gameId;
-			string aCustomData = string.Empty;
-			string bCustomData = string.Empty;
-			string cCustomData = string.Empty;
-			List<Bets> tempBet = new List<Bets> ();
-			List<GroupBets> tempBet1 = new List<GroupBets> ();
-			string luckyNo = gameHistory.luckyNo;
+			string ticketInfo = string.Empty;
+			string betInfo = string.Empty;
+			string duplicateInfo = string.Empty;
+			List<Bets> bets = new List<Bets> ();
+			List<GroupBets> groupBets = new List<GroupBets> ();
 			int totalPoints = gameHistory.playedChips;
 
 			int claimPoints = gameHistory.winChips;
@@ -1123,113 +1119,113 @@ namespace PrinterComponents
 			header2 = "       BRALADOR LIVE\n";
 			switch (pType) {
 			case PrintType.BETSAVED:
-				aCustomData = "GAME NAME : " + GameName () + "\nTerminal : " + game.userName + "\nGame ID : " + gameId + "\nTicket ID: " + ticketID + "\n";
+				ticketInfo = "GAME NAME : " + GameName () + "\nTerminal : " + game.userName + "\nGame ID : " + gameId + "\nTicket ID: " + ticketID + "\n";
 				// Single, double and triple bets are merged in that order into one list for the
 				// three-column layout. Group bets are kept apart for the per-game layouts.
 				for (int i = 0; i < gameHistory.BetS.Count; i++) {
-					tempBet.Add (gameHistory.BetS [i]);
+					bets.Add (gameHistory.BetS [i]);
 				}
 				for (int i = 0; i < gameHistory.BetD.Count; i++) {
-					tempBet.Add (gameHistory.BetD [i]);
+					bets.Add (gameHistory.BetD [i]);
 				}
 				for (int i = 0; i < gameHistory.BetT.Count; i++) {
-					tempBet.Add (gameHistory.BetT [i]);
+					bets.Add (gameHistory.BetT [i]);
 				}
 				for (int i = 0; i < gameHistory.GroupBs.Count; i++) {
-					tempBet1.Add (gameHistory.GroupBs [i]);
+					groupBets.Add (gameHistory.GroupBs [i]);
 				}
 				switch (UIManager.Instance.gameType) {
 				// Game types without their own case use the three-column betItems layout, and
 				// their group bets are not printed.
 				default:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem   point  Item   point  Item   point\n" + betItems (tempBet) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem   point  Item   point  Item   point\n" + betItems (bets) + "\n";
 					break;
 				case GameUtil.GameType.GameJJ1:
 				case GameUtil.GameType.GameJJ2:
 				case GameUtil.GameType.GameSOLRIVAN:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (groupBets) + "\n";
 					break;
 				case GameUtil.GameType.RT1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsRT (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsRT (groupBets) + "\n";
 					break;
 				case GameUtil.GameType.Game16C:
 				case GameUtil.GameType.Game52C:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (groupBets) + "\n";
 					break;
 
 				case GameUtil.GameType.ABC1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsABC (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsABC (groupBets) + "\n";
 					break;
 				case GameUtil.GameType.TFC1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (groupBets) + "\n";
 					break;
 				}
-				cData += aCustomData + bCustomData;
-				bData = "         **Ticket not for sale**";
+				body += ticketInfo + betInfo;
+				footer = "         **Ticket not for sale**";
 				break;
 			case PrintType.CANCEL:
-				aCustomData = "      CANCEL TICKET\nGAME NAME : " + GameName () + "\nPLAYER NAME : " + game.userName + "\nGAME ID : " + gameId + "\nTICKET ID: " + ticketID + "\n";
-				bCustomData = "DRAW TIME : " + drawTime + "\nTotal Point : " + totalPoints + "\n";
+				ticketInfo = "      CANCEL TICKET\nGAME NAME : " + GameName () + "\nPLAYER NAME : " + game.userName + "\nGAME ID : " + gameId + "\nTICKET ID: " + ticketID + "\n";
+				betInfo = "DRAW TIME : " + drawTime + "\nTotal Point : " + totalPoints + "\n";
 				// Cancel and claim times are when the ticket is printed, formatted with the
 				// current culture's short date and time.
-				bData = "Cancel Time : \n" + DateTime.Now.ToString ("g") + "\n";
-				cData += aCustomData + bCustomData;
+				footer = "Cancel Time : \n" + DateTime.Now.ToString ("g") + "\n";
+				body += ticketInfo + betInfo;
 				break;
 
 			case PrintType.ALL_CLAIM:
 			case PrintType.AUTO_CLAIM:
 			case PrintType.CLAIM:
-				aCustomData = "      CLAIM TICKET\nGAME NAME : " + GameName () + "\nPLAYER NAME : " + game.userName + "\nGAME ID : " + gameId + "\n";
-				bCustomData = "TICKET ID: " + ticketID + "\nDRAW TIME : " + drawTime + "\nPLAY POINTS : " + totalPoints + "\nCLAIM POINTS : " + claimPoints + "\n";
-				cData += aCustomData + bCustomData;
-				bData = "Claim Time : \n" + DateTime.Now.ToString ("g") + "\n";
+				ticketInfo = "      CLAIM TICKET\nGAME NAME : " + GameName () + "\nPLAYER NAME : " + game.userName + "\nGAME ID : " + gameId + "\n";
+				betInfo = "TICKET ID: " + ticketID + "\nDRAW TIME : " + drawTime + "\nPLAY POINTS : " + totalPoints + "\nCLAIM POINTS : " + claimPoints + "\n";
+				body += ticketInfo + betInfo;
+				footer = "Claim Time : \n" + DateTime.Now.ToString ("g") + "\n";
 				break;
 			case PrintType.REPRINT:
-				aCustomData = "GAME  NAME : " + GameName () + "\nTerminal : " + game.userName.ToUpper () + "\nGame ID : " + gameId + "\nTicket ID: " + ticketID + "\n";
+				ticketInfo = "GAME  NAME : " + GameName () + "\nTerminal : " + game.userName.ToUpper () + "\nGame ID : " + gameId + "\nTicket ID: " + ticketID + "\n";
 
 				for (int i = 0; i < gameHistory.BetS.Count; i++) {
-					tempBet.Add (gameHistory.BetS [i]);
+					bets.Add (gameHistory.BetS [i]);
 				}
 				for (int i = 0; i < gameHistory.BetD.Count; i++) {
-					tempBet.Add (gameHistory.BetD [i]);
+					bets.Add (gameHistory.BetD [i]);
 				}
 				for (int i = 0; i < gameHistory.BetT.Count; i++) {
-					tempBet.Add (gameHistory.BetT [i]);
+					bets.Add (gameHistory.BetT [i]);
 				}
 				for (int i = 0; i < gameHistory.GroupBs.Count; i++) {
-					tempBet1.Add (gameHistory.GroupBs [i]);
+					groupBets.Add (gameHistory.GroupBs [i]);
 				}
 				switch (UIManager.Instance.gameType) {
 				default:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem   point   Item   point  Item   point\n" + betItems (tempBet) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem   point   Item   point  Item   point\n" + betItems (bets) + "\n";
 					break;
 				case GameUtil.GameType.GameJJ1:
 				case GameUtil.GameType.GameJJ2:
 				case GameUtil.GameType.GameSOLRIVAN:
 				case GameUtil.GameType.Game16C:
 				case GameUtil.GameType.Game52C:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (groupBets) + "\n";
 					break;
 				case GameUtil.GameType.RT1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsRT (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsRT (groupBets) + "\n";
 					break;
 
 				case GameUtil.GameType.ABC1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsABC (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem                            point\n" + groupBetItemsABC (groupBets) + "\n";
 					break;
 				case GameUtil.GameType.TFC1:
-					bCustomData = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (tempBet1) + "\n";
+					betInfo = "Draw Time : " + drawTime + "\nTicket Time : " + ticketTime + "\nTotal Point : " + totalPoints + "\nItem        point        Item        point\n" + groupBetItems (groupBets) + "\n";
 					break;
 				}
-				cCustomData = "Duplicate Copy Time : \n" + DateTime.Now.ToString ("g") + "\n";
-				bData = "         **Ticket not for sale**\n          *DUPLICATE COPY*\n";
-				cData += aCustomData + bCustomData + cCustomData;
+				duplicateInfo = "Duplicate Copy Time : \n" + DateTime.Now.ToString ("g") + "\n";
+				footer = "         **Ticket not for sale**\n          *DUPLICATE COPY*\n";
+				body += ticketInfo + betInfo + duplicateInfo;
 
 				break;
 			
 			}
 
-			CreateFile (header, header2, cData, bData, ticketID, index, pType);
+			CreateFile (header, header2, body, footer, ticketID, index, pType);
 		}
 
 		public Stream GenerateStreamFromString (string s)
@@ -1246,8 +1242,7 @@ namespace PrinterComponents
 			// print.
 			try {
 				
-				string di = data;
-				streamDataReader = new StreamReader (GenerateStreamFromString (di));
+				streamDataReader = new StreamReader (GenerateStreamFromString (data));
 
 				try {
 					System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument ();
@@ -1266,26 +1261,26 @@ namespace PrinterComponents
 		{
 			try 
 			{
-				string di = string.Empty;
-				// PT must be set before Print, because pd_PrintPage uses it to decide whether to
+				string text = string.Empty;
+				// printType must be set before Print, because pd_PrintPage uses it to decide whether to
 				// draw the barcode.
-				PT = pType;
-				switch (PT) 
+				printType = pType;
+				switch (printType) 
 				{
 				case PrintType.BETSAVED:
 				case PrintType.REPRINT:
 					// The seven empty lines reserve room for the barcode image, which pd_PrintPage
 					// draws upward from the end of the text. Other ticket types get no barcode and
 					// no gap.
-					di = header + header2 + data + "\n\n\n\n\n\n\n" + footer;
+					text = header + header2 + data + "\n\n\n\n\n\n\n" + footer;
 					break;
 				default:
-					di = header + header2 + data + footer;
+					text = header + header2 + data + footer;
 					break;
 				}
 
-				Debug.Log(di);
-				streamDataReader = new StreamReader (GenerateStreamFromString (di));
+				Debug.Log(text);
+				streamDataReader = new StreamReader (GenerateStreamFromString (text));
 				OnBarcode.Barcode.Linear barcode = new OnBarcode.Barcode.Linear ();
 
 				barcode.Type = OnBarcode.Barcode.BarcodeType.CODE128;
@@ -1308,10 +1303,10 @@ namespace PrinterComponents
 				barcode.Rotate = OnBarcode.Barcode.Rotate.Rotate0;
 				// Get at the raw bytes of an image as would be written to a .NET Stream
 				byte[] imageBytes = barcode.drawBarcodeAsBytes ();
-				Stream di1 = new MemoryStream (imageBytes);
+				Stream barcodeStream = new MemoryStream (imageBytes);
 				// Only BaseStream of this reader is used, when Image.FromStream decodes the
 				// barcode bytes.
-				barcodeReader = new StreamReader (di1);
+				barcodeReader = new StreamReader (barcodeStream);
 
 
 				try 
@@ -1319,7 +1314,7 @@ namespace PrinterComponents
 					System.Drawing.Printing.PrintDocument pd = new System.Drawing.Printing.PrintDocument ();
 					pd.PrintPage += new PrintPageEventHandler (pd_PrintPage);
 					firstPage = true;
-					// The page handlers read streamDataReader, barcodeReader and PT from fields.
+					// The page handlers read streamDataReader, barcodeReader and printType from fields.
 					// This relies on Print running the handlers before it returns, so the reader
 					// is closed only afterwards. Starting another print before then would replace
 					// these fields mid-job.
@@ -1419,7 +1414,7 @@ namespace PrinterComponents
 				ev.HasMorePages = true;
 			else
 				ev.HasMorePages = false;
-			switch (PT) 
+			switch (printType) 
 			{
 			case PrintType.BETSAVED:
 			case PrintType.REPRINT:
