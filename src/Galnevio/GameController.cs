@@ -125,7 +125,7 @@ public class GameController : MonoBehaviour {
     /// <summary>
     /// Returns 0 for null or non-numeric input, since TryParse leaves its out value at zero.
     /// </summary>
-    private int parseStrin(string data)
+    private int parseInt(string data)
     {
         int value;
         Int32.TryParse(data, out value);
@@ -205,16 +205,13 @@ public class GameController : MonoBehaviour {
                     int inPlay = dt.GetInt("inPlay");
                     int sec = dt.GetInt("sec");
                     responceTime = DateTime.Now;
-                    int spin = dt.GetInt("spin_no");
-					string spinNo = spin.ToString();
-                    // The new array is replaced at once by the payload's array.
-                    ISFSArray betInfo = new SFSArray();  
-                    betInfo = dt.GetSFSArray("result");
+					string spinNo = dt.GetInt("spin_no").ToString();
+                    ISFSArray results = dt.GetSFSArray("result");
 
 
                     List<GameUtil.SpinHistory> spinHistories = new List<GameUtil.SpinHistory>();
                     
-					foreach (SFSObject obj in betInfo)
+					foreach (SFSObject obj in results)
                     {
                         string time = obj.GetText("time");
 						GameUtil.SpinHistory data = new GameUtil.SpinHistory(obj.GetText("lucky_no"), obj.GetInt("bonus"), time);
@@ -305,12 +302,11 @@ public class GameController : MonoBehaviour {
 	                // The game id is read as an int here but as a long in "init" and "reset".
 	                string gameId = dt.GetInt("gid").ToString();
 	
-			        ISFSArray betInfo2 = new SFSArray();  
-                    betInfo2 = dt.GetSFSArray("lucky_nos");
+                    ISFSArray luckyNos = dt.GetSFSArray("lucky_nos");
 				
                     List<GameUtil.SpinHistory> spinHistories2 = new List<GameUtil.SpinHistory>();
 					
-					foreach (SFSObject obj in betInfo2)
+					foreach (SFSObject obj in luckyNos)
                     {
                         string time = obj.GetText("time");
 						GameUtil.SpinHistory data = new GameUtil.SpinHistory(obj.GetText("lucky_no"), obj.GetInt("bonus"), time);
@@ -330,12 +326,11 @@ public class GameController : MonoBehaviour {
                 break;
 				
                 case "double":
-                ISFSArray betInfo1 = new SFSArray();
-                betInfo1 = dt.GetSFSArray("seats");
+                ISFSArray doubledSeats = dt.GetSFSArray("seats");
                 balance = dt.GetInt("balance");
 
                 int inplay1 = dt.GetInt("inplay");
-                UIManager.Instance.UpdateDoubleResponse(balance,inplay1,betInfo1);
+                UIManager.Instance.UpdateDoubleResponse(balance,inplay1,doubledSeats);
 				break;
 
                 case "clear":
@@ -397,9 +392,9 @@ public class GameController : MonoBehaviour {
 			
                     // Splits the id in half, with the shorter half first for odd lengths; for
                     // example "12345" becomes "12" and "345", so TC1 gives "12TC345".
-                    int gmLng = spinNumber.Length/2;
-					string firstStr = spinNumber.Substring(0, gmLng);
-					string secondStr = spinNumber.Substring(gmLng, (spinNumber.Length) - gmLng);
+                    int halfLength = spinNumber.Length/2;
+					string firstStr = spinNumber.Substring(0, halfLength);
+					string secondStr = spinNumber.Substring(halfLength, (spinNumber.Length) - halfLength);
 							// Game types not listed keep the plain id with no code inserted.
 							switch(UIManager.Instance.gameType){
 								case GameUtil.GameType.TC1:
@@ -436,9 +431,9 @@ public class GameController : MonoBehaviour {
 				           
                     long ticketNo = betData.GetLong("ticket_id");
                     string nxtSpin = betData.GetText("next_spin");
-                    string time1 = betData.GetText("ticket_time");
+                    string ticketTime = betData.GetText("ticket_time");
 
-                    Debug.Log(time1 + "  ticket time");
+                    Debug.Log(ticketTime + "  ticket time");
 					int totalBet = 0;
 					
 					ISFSArray seats = (SFSArray)betData.GetSFSArray("seats");
@@ -453,9 +448,9 @@ public class GameController : MonoBehaviour {
 					{
 						string seatNumber = obj.GetText("seat");
 						// Chip amounts come as floats and are cut to int; 2.9 becomes 2.
-						int bets = (int)(obj.GetFloat("chips"));
-						string key = obj.GetText("groupId");
-						totalBet = totalBet + bets;
+						int chips = (int)(obj.GetFloat("chips"));
+						string groupId = obj.GetText("groupId");
+						totalBet = totalBet + chips;
 
 
                         // Grouped game types keep seats with their group id; all others sort seats
@@ -468,24 +463,23 @@ public class GameController : MonoBehaviour {
                             case GameUtil.GameType.RT1:
                             case GameUtil.GameType.Game52C:
                             case GameUtil.GameType.TFC1:
-                                GroupBets obj1 = new GroupBets(key, seatNumber, bets, 0);
-                                groupBets.Add(obj1);
+                                groupBets.Add(new GroupBets(groupId, seatNumber, chips, 0));
                             break;
 
                             default:
-                                Bets bet = new Bets(seatNumber,bets,0);
+                                Bets bet = new Bets(seatNumber,chips,0);
                                 // Seats of length 0 or more than 3 go into no list but still count
                                 // toward totalBet.
                                 switch(seatNumber.Length){
-                                    case 1:
+                                    case Constants.SINGLE_DIGITS:
                                     oneBetList.Add(bet);
                                     break;
 
-                                    case 2:
+                                    case Constants.TWO_DIGITS:
                                     twoBetList.Add(bet);
                                     break;
 
-                                    case 3:
+                                    case Constants.THREE_DIGITS:
                                     threeBetList.Add(bet);
                                     break;
                                 }
@@ -496,7 +490,7 @@ public class GameController : MonoBehaviour {
                     // Ticket numbers are cast to int; ids beyond int range wrap around.
                     GameHistory lastBet = new GameHistory(spinNumber, totalBet, 0, false, 
 					(int)ticketNo, oneBetList, twoBetList, threeBetList, string.Empty, 0,
-					nxtSpin, time1, false,0,groupBets, true);
+					nxtSpin, ticketTime, false,0,groupBets, true);
 
                     ticketID = dt.GetLong("ticket_id").ToString();
                     nextSpinHis = dt.GetText("next_spin");
@@ -525,12 +519,12 @@ public class GameController : MonoBehaviour {
                 break;
 
                 case "delete":
-                    string id2 = dt.GetLong("ticket_id").ToString();
+                    string deletedTicketId = dt.GetLong("ticket_id").ToString();
                     if (dt.GetLong("ticket_id").ToString() != "0")
                     {
                         balance = (int)dt.GetLong("balance");
                     }
-                    UIManager.Instance.UpdateDeleteResponse(id2,balance);
+                    UIManager.Instance.UpdateDeleteResponse(deletedTicketId,balance);
                 break;
 
 				case"reBet":
@@ -663,9 +657,9 @@ public class GameController : MonoBehaviour {
     public void SendSpawnRequest() {
 		requesTime = DateTime.Now;
         Debug.Log("spawn req " + requesTime +" : reques time");
-        ISFSObject ob = new SFSObject();
-        ob.PutUtfString("cmd", "spawnMe");
-        SFSConnect.Instance.SendExtensionRequest("PRINTER_SPAWN_ME", ob);
+        ISFSObject data = new SFSObject();
+        data.PutUtfString("cmd", "spawnMe");
+        SFSConnect.Instance.SendExtensionRequest("PRINTER_SPAWN_ME", data);
     }
 
     void OnUserLeaveRoom(BaseEvent evt) {

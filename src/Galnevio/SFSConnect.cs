@@ -133,7 +133,7 @@ public class SFSConnect : MonoBehaviour {
         ui.UpdateUserName(((User)evt.Params["user"]).Name.ToUpper());
         ui.UpdateBalance(((ISFSObject)evt.Params["data"]).GetInt("balance"));
         if (ui.rememberMe) ui.SaveUser();
-        else PlayerPrefs.DeleteKey(Application.identifier + string.Empty + Application.version);
+        else PlayerPrefs.DeleteKey(Application.identifier + Application.version);
         sfs.EnableLagMonitor(true, 5);
         ui.lobby.GetComponent<LobbyCS>().OnLobbyJoined();
     }
