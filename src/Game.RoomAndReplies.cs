@@ -83,9 +83,9 @@ public partial class Game : MonoBehaviour, GameCentre
         txtDrawTime.text = drawTime;
     }
 
-    public void SwitchDoubleBtn(bool s)
+    public void SwitchDoubleBtn(bool enable)
     {
-        EnablePlayButton(ButtonType.DOUBLE, s);
+        EnablePlayButton(ButtonType.DOUBLE, enable);
     }
 
     /// <summary>
@@ -170,7 +170,7 @@ public partial class Game : MonoBehaviour, GameCentre
         }
     }
 
-    // server replies without a counterpart in GameDC
+    // server replies
 
     public void UpdateBetResponse(int bal, int betInplay)
     {

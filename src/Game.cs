@@ -67,7 +67,7 @@ public partial class Game : MonoBehaviour, GameCentre
     public int tripleBetTabIndex { get; set; } // for triple bet part
 
     //Highlight Wining numbers
-    public void HighlightWonNumber(string number, int totalWin, int s, int d, int t)
+    public void HighlightWonNumber(string number, int totalWin, int singleWin, int doubleWin, int tripleWin)
     {
         // Only a multiplier above 1 switches the win dialog to the power-spin version further
         // down; a plain round keeps 1.
@@ -82,7 +82,6 @@ public partial class Game : MonoBehaviour, GameCentre
         tripleBetWinChips = 0;
         totalBetWinChips = 0;
 
-        string num = number; // logic for number selection
         // The winning number is expected to have at least three characters: characters 1-2 name
         // the double-bet seat and character 2 the single-bet seat, so "347" highlights seat "47"
         // and seat "7". A shorter string throws here.
@@ -99,9 +98,9 @@ public partial class Game : MonoBehaviour, GameCentre
 
         // The win amounts come from the server as given; this method only displays them and never
         // computes a payout.
-        singleBetWinChips = s;
-        doubleBetWinChips = d;
-        tripleBetWinChips = t;
+        singleBetWinChips = singleWin;
+        doubleBetWinChips = doubleWin;
+        tripleBetWinChips = tripleWin;
         totalBetWinChips = totalWin;
 
         //show animation for winning string
@@ -109,22 +108,22 @@ public partial class Game : MonoBehaviour, GameCentre
 
         if (singleBetWinChips > 0)
         {
-            string seatType = singleGameObject.GetComponent<UISetup>().seat;
+            string seat = singleGameObject.GetComponent<UISetup>().seat;
             // The stake is in seatBetDict until the ticket goes out or betting closes, then only
             // in previousBet.
             int playFor;
-            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
+            if (!seatBetDict.TryGetValue(seat, out playFor)) previousBet.TryGetValue(seat, out playFor);
 
             singleGameObject.GetComponent<Image>().sprite = myNumberWonImg;
 
             // The info bubble is shown only when the bet price table has an entry for the seat
             // name's length (1, 2 or 3 characters), while the seat sprite and particles are
             // updated either way.
-            if (GameController.Instance.betPriceMap.ContainsKey(seatType.Length))
+            if (GameController.Instance.betPriceMap.ContainsKey(seat.Length))
             {
                 winSingleBetSlotInfoUI.SetActive(true);
                 winSingleBetSlotInfoUI.transform.position = singleGameObject.transform.position + pos;
-                winSingleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatType;
+                winSingleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seat;
                 winSingleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
                 winSingleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = singleBetWinChips.ToString();
             }
@@ -138,17 +137,17 @@ public partial class Game : MonoBehaviour, GameCentre
 
         if (doubleBetWinChips > 0)
         {
-            string seatType = doubleGameObject.GetComponent<UISetup>().seat;
+            string seat = doubleGameObject.GetComponent<UISetup>().seat;
             int playFor;
-            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
+            if (!seatBetDict.TryGetValue(seat, out playFor)) previousBet.TryGetValue(seat, out playFor);
 
             doubleGameObject.GetComponent<Image>().sprite = myNumberWonImg;
 
-            if (GameController.Instance.betPriceMap.ContainsKey(seatType.Length))
+            if (GameController.Instance.betPriceMap.ContainsKey(seat.Length))
             {
                 winDoubleBetSlotInfoUI.SetActive(true);
                 winDoubleBetSlotInfoUI.transform.position = doubleGameObject.transform.position + pos;
-                winDoubleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatType;
+                winDoubleBetSlotInfoUI.transform.Find("NumberTxt").GetComponent<Text>().text = seat;
                 winDoubleBetSlotInfoUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
                 winDoubleBetSlotInfoUI.transform.Find("WinTxt").GetComponent<Text>().text = doubleBetWinChips.ToString();
             }
@@ -164,17 +163,17 @@ public partial class Game : MonoBehaviour, GameCentre
         // Rounds the number down to its hundred, e.g. "347" gives 347 / 100f = 3.47, floored to 3,
         // times 100 = "300". Convert.ToInt32 throws on non-digit input.
         string tripleNum = "" +
-            Convert.ToString(Math.Floor(Convert.ToInt32(num) / 100f) * 100); // logic for number selection
+            Convert.ToString(Math.Floor(Convert.ToInt32(number) / 100f) * 100); // logic for number selection
 
         // The first digit selects the triple-bet tab, so the tab for the winning hundred is
         // brought forward before any win effects play.
-        int tabId = Convert.ToInt32(num.Substring(0, 1));
+        int tabId = Convert.ToInt32(number.Substring(0, 1));
         tripleNumberPanelSwitch tripleBetTabScript =
             tripleBetContainer.transform.parent.GetComponent<tripleNumberPanelSwitch>();
         Debug.Log("panel index " + tabId);
         tripleBetTabScript.Switch(tabId);
         GameObject tripleTab = tripleBetTabScript.GetTabById(tabId); // triple Tab Object
-        StartCoroutine(test(tripleTab, num, tripleBetWinChips > 0));
+        StartCoroutine(ShowTripleSeatWin(tripleTab, number, tripleBetWinChips > 0));
 
         if (totalBetWinChips > 0)
         {
@@ -204,7 +203,7 @@ public partial class Game : MonoBehaviour, GameCentre
         }
         // Unblocking the buttons and re-enabling close and info happens after every result, win or
         // not, so the table is usable until the next round locks it.
-        ButtonBlocker2.gameObject.SetActive(false);
+        ButtonBlocker2.SetActive(false);
         UIManager.Instance.header.EnableCloseGameBtn(true);
         EnablePlayButton(ButtonType.INFO, true);
     }
@@ -227,7 +226,7 @@ public partial class Game : MonoBehaviour, GameCentre
     /// Coroutine variant of the seat highlighting for triple bets: it waits half a second, then
     /// looks the seat up under the tab's "InnerFrame" child by its number.
     /// </summary>
-    private IEnumerator test(GameObject panelTab, string number, bool tripleBetWon)
+    private IEnumerator ShowTripleSeatWin(GameObject panelTab, string number, bool tripleBetWon)
     {
         yield return new WaitForSeconds(.5f);
 
@@ -237,19 +236,19 @@ public partial class Game : MonoBehaviour, GameCentre
 
         if (tripleBetWon)
         {
-            string seatType = seatObj.GetComponent<UISetup>().seat;
+            string seat = seatObj.GetComponent<UISetup>().seat;
             int playFor;
-            if (!seatBetDict.TryGetValue(seatType, out playFor)) previousBet.TryGetValue(seatType, out playFor);
+            if (!seatBetDict.TryGetValue(seat, out playFor)) previousBet.TryGetValue(seat, out playFor);
 
             seatObj.GetComponent<Image>().sprite = myNumberWonImg;
 
-            if (model.betPriceMap.ContainsKey(seatType.Length))
+            if (model.betPriceMap.ContainsKey(seat.Length))
             {
                 winTripleBetSlotInfoRUI.SetActive(true);
                 // The triple-bet bubble is shifted left rather than right of the seat, unlike the
                 // single and double bubbles.
                 winTripleBetSlotInfoRUI.transform.position = seatObj.transform.position + new Vector3(-.5f, .7f, 0f);
-                winTripleBetSlotInfoRUI.transform.Find("NumberTxt").GetComponent<Text>().text = seatType;
+                winTripleBetSlotInfoRUI.transform.Find("NumberTxt").GetComponent<Text>().text = seat;
                 winTripleBetSlotInfoRUI.transform.Find("PlayForTxt").GetComponent<Text>().text = playFor.ToString();
                 winTripleBetSlotInfoRUI.transform.Find("WinTxt").GetComponent<Text>().text = tripleBetWinChips.ToString();
             }
@@ -508,9 +507,9 @@ public partial class Game : MonoBehaviour, GameCentre
         // get "TC" appended.
         if (roomid.Length >= 2)
         {
-            int inx = roomid.Length / 2;
-            string first = roomid.Substring(0, inx);
-            string second = roomid.Substring(inx, roomid.Length - inx);
+            int mid = roomid.Length / 2;
+            string first = roomid.Substring(0, mid);
+            string second = roomid.Substring(mid, roomid.Length - mid);
             roomid = first + "TC" + second;
         }
         else
@@ -523,10 +522,8 @@ public partial class Game : MonoBehaviour, GameCentre
     // timer
     public void UpdateTimer(int sec)
     {
-        // minutes and seconds are computed but the label shows the raw second count, padded to two
-        // digits, e.g. 7 gives "07" and 125 gives "125".
-        string minutes = Mathf.Floor(sec / 60).ToString("00");
-        string seconds = Mathf.Floor(sec % 60).ToString("00");
+        // The label shows the raw second count, padded to two digits, e.g. 7 gives "07" and 125
+        // gives "125".
 
         txtTimer.text = sec.ToString("D2");
 
@@ -546,24 +543,24 @@ public partial class Game : MonoBehaviour, GameCentre
         }
     }
     // to update message if bet play is disabled
-    public void UpdateMsg(bool flag)
+    public void UpdateMsg(bool bettingOpen)
     {
-        Debug.Log("UpdateMsg: " + flag);
-        UpdateStatusMsg(flag ? Constants.PLACE_YOUR_CHIPS : Constants.NO_MORE_PLAY);
+        Debug.Log("UpdateMsg: " + bettingOpen);
+        UpdateStatusMsg(bettingOpen ? Constants.PLACE_YOUR_CHIPS : Constants.NO_MORE_PLAY);
         // false means betting is closed: the timer turns red and both blockers cover the bet
         // controls.
-        if (!flag)
+        if (!bettingOpen)
         {
             txtTimer.color = Color.red;
-            ButtonBlocker.gameObject.SetActive(true);
-            ButtonBlocker2.gameObject.SetActive(true);
+            ButtonBlocker.SetActive(true);
+            ButtonBlocker2.SetActive(true);
         }
         else
         {
             AudioManager.Instance.PlayEffects(Effects.PLACE_BETS);
             txtTimer.color = new Color32(244, 208, 16, 255);
-            ButtonBlocker.gameObject.SetActive(false);
-            ButtonBlocker2.gameObject.SetActive(false);
+            ButtonBlocker.SetActive(false);
+            ButtonBlocker2.SetActive(false);
         }
     }
 
@@ -578,21 +575,21 @@ public partial class Game : MonoBehaviour, GameCentre
     {
         if (enabled)
         {
-            ButtonBlocker.gameObject.SetActive(true);
+            ButtonBlocker.SetActive(true);
             // ButtonBlocker2 is checked with Unity's null test before use, but ButtonBlocker is
             // assumed to exist.
             if (ButtonBlocker2)
             {
-                ButtonBlocker2.gameObject.SetActive(true);
+                ButtonBlocker2.SetActive(true);
             }
         }
         else
         {
             if (ButtonBlocker2)
             {
-                ButtonBlocker2.gameObject.SetActive(false);
+                ButtonBlocker2.SetActive(false);
             }
-            ButtonBlocker.gameObject.SetActive(false);
+            ButtonBlocker.SetActive(false);
         }
     }
 
@@ -869,7 +866,7 @@ public partial class Game : MonoBehaviour, GameCentre
         powerSpinValue = powerSpinV;
 
         //later for History
-        int mid = (int)(spinID.Length / 2);
+        int mid = spinID.Length / 2;
         string first = spinID.Substring(0, mid);
         string second = spinID.Substring(mid, spinID.Length-mid);
         switch (UIManager.Instance.gameType)
@@ -979,15 +976,15 @@ public partial class Game : MonoBehaviour, GameCentre
                 string[] seatsKey = obj.GetKeys();
                 // Each array element holds one key, the seat name, mapped to the seat's new chip
                 // total, e.g. {"47": 20}.
-                string seatType = seatsKey[0];
-                int updatedBetChips = obj.GetInt(seatType);
+                string seat = seatsKey[0];
+                int updatedBetChips = obj.GetInt(seat);
 
-                UpdateChipsOnSeat(seatType, updatedBetChips);
+                UpdateChipsOnSeat(seat, updatedBetChips);
 
                 // Remove then Add replaces the entry and also works when the seat was absent,
                 // where Add alone would throw on an existing key.
-                seatBetDict.Remove(seatType);
-                seatBetDict.Add(seatType, updatedBetChips);
+                seatBetDict.Remove(seat);
+                seatBetDict.Add(seat, updatedBetChips);
             }
         }
         UpdateBalance(bal);

@@ -118,17 +118,17 @@ public partial class GameDC : MonoBehaviour , GameCentre
 	/// true opens betting and removes both blockers. false shows no more play and blocks the
 	/// buttons.
 	/// </summary>
-	public void UpdateMsg(bool flag)
+	public void UpdateMsg(bool bettingOpen)
 	{
-		Debug.Log ("UpdateMsg: " + flag);
-		UpdateStatusMsg (flag ? Constants.PLACE_YOUR_CHIPS : Constants.NO_MORE_PLAY);
-		if (!flag) {
-			ButtonBlocker.gameObject.SetActive (true);
-			ButtonBlocker2.gameObject.SetActive (true);
+		Debug.Log ("UpdateMsg: " + bettingOpen);
+		UpdateStatusMsg (bettingOpen ? Constants.PLACE_YOUR_CHIPS : Constants.NO_MORE_PLAY);
+		if (!bettingOpen) {
+			ButtonBlocker.SetActive (true);
+			ButtonBlocker2.SetActive (true);
 		}else{
 			AudioManager.Instance.PlayEffects (Effects.PLACE_BETS);
-			ButtonBlocker.gameObject.SetActive (false);
-			ButtonBlocker2.gameObject.SetActive (false);
+			ButtonBlocker.SetActive (false);
+			ButtonBlocker2.SetActive (false);
 		}
 	}
 
@@ -136,15 +136,15 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		// ButtonBlocker2 is checked for presence here, but ButtonBlocker is assumed to exist. When
 		// enabling, the primary goes on first; when disabling, it goes off last.
 		if (enabled) {
-			ButtonBlocker.gameObject.SetActive (true);
+			ButtonBlocker.SetActive (true);
 			if (ButtonBlocker2) {
-				ButtonBlocker2.gameObject.SetActive (true);
+				ButtonBlocker2.SetActive (true);
 			}
 		} else {
 			if (ButtonBlocker2) {
-				ButtonBlocker2.gameObject.SetActive (false);
+				ButtonBlocker2.SetActive (false);
 			}
-			ButtonBlocker.gameObject.SetActive (false);
+			ButtonBlocker.SetActive (false);
 		}
 	}
 
@@ -903,7 +903,7 @@ public partial class GameDC : MonoBehaviour , GameCentre
 	}
 
 	//Highlight Wining numbers
-	public void HighlightWonNumber (string number, int totalWin, int s, int d, int t)
+	public void HighlightWonNumber (string number, int totalWin, int singleWin, int doubleWin, int tripleWin)
 	{
 		int multiplier = 1;
 		if (powerSpinMode) {
@@ -913,8 +913,8 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		// characters 1-2 name the double seat and character 2 the single seat.
 		string doubleNum = number.Substring (1, 2);
 		string singleNum = number.Substring (2, 1);
-		ShowSeatWin (singleNum, s, winSingleBetSlotInfoUI, 1);
-		ShowSeatWin (doubleNum, d, winDoubleBetSlotInfoUI, 2);
+		ShowSeatWin (singleNum, singleWin, winSingleBetSlotInfoUI, 1);
+		ShowSeatWin (doubleNum, doubleWin, winDoubleBetSlotInfoUI, 2);
 
 		if (totalWin > 0) {
 			ShowStartAnimPanel ();
@@ -927,10 +927,10 @@ public partial class GameDC : MonoBehaviour , GameCentre
 			if (multiplier > 1) {
 				windialog2X.GetComponent<Windialog2X> ().SetWinData (totalWin.ToString (), multiplier);
 			} else {
-				winDialog.GetComponent<WinDialog> ().SetWinData (totalWin.ToString (), s.ToString (), d.ToString (), t.ToString ());
+				winDialog.GetComponent<WinDialog> ().SetWinData (totalWin.ToString (), singleWin.ToString (), doubleWin.ToString (), tripleWin.ToString ());
 			}
 		}
-		ButtonBlocker2.gameObject.SetActive (false);
+		ButtonBlocker2.SetActive (false);
 		UIManager.Instance.header.EnableCloseGameBtn (true);
 		EnablePlayButton (ButtonType.INFO, true);
 	}
