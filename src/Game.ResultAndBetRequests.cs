@@ -40,7 +40,7 @@ public partial class Game : MonoBehaviour, GameCentre
     }
 
     /// <summary>
-    /// Hides the result text and sets it, then starts Res to reveal it and clear bets after a
+    /// Hides the result text and sets it, then starts RevealResult to reveal it and clear bets after a
     /// delay.
     /// </summary>
     void ShowResultTxt(string number, int totalWin)
@@ -48,10 +48,10 @@ public partial class Game : MonoBehaviour, GameCentre
         UIManager.Instance.GetResultTxt().gameObject.SetActive(false);
         UIManager.Instance.GetResultTxt().text = number;
         EnableWinLabel(false);
-        StartCoroutine(Res(number, totalWin));
+        StartCoroutine(RevealResult(number, totalWin));
     }
 
-    IEnumerator Res(string number,int totalWin)
+    IEnumerator RevealResult(string number,int totalWin)
     {
         
         // Realtime wait, so the result sequence keeps running when Time.timeScale is changed; the
@@ -223,7 +223,7 @@ public partial class Game : MonoBehaviour, GameCentre
 
                     wheel.GetComponent<WheelR1>().StopWheelSpin();
                     AudioManager.Instance.PlayEffects(Effects.NO_MORE_BET);
-                    UpdateStatusMsg(global::Constants.NO_MORE_PLAY);
+                    UpdateStatusMsg(Constants.NO_MORE_PLAY);
                 }
             }
 
@@ -254,7 +254,7 @@ public partial class Game : MonoBehaviour, GameCentre
                             break;
                         default:
                             AudioManager.Instance.PlayEffects(Effects.NO_MORE_BET);
-                            UpdateStatusMsg(global::Constants.NO_MORE_PLAY);
+                            UpdateStatusMsg(Constants.NO_MORE_PLAY);
                             break;
                     }
 
@@ -628,7 +628,7 @@ public partial class Game : MonoBehaviour, GameCentre
                 Galnevio.GameController.Instance.multiBetHistory.Clear();
                 int amount = 0;
                 int totalBet = 0;
-                List<string> odd = new List<string>();
+                List<string> seatToWithDrawOldBet = new List<string>();
                 List<string> groupCollection = new List<string>();
                 switch (UIManager.Instance.gameType)
                 {
@@ -638,15 +638,15 @@ public partial class Game : MonoBehaviour, GameCentre
                         foreach (KeyValuePair<string, int> seates in seatBetDict)
                         {
                             amount += seates.Value;
-                            odd.Add(seates.Key);
+                            seatToWithDrawOldBet.Add(seates.Key);
                         }
-                        foreach (string res in odd)
+                        foreach (string seat in seatToWithDrawOldBet)
                         {
                             // Each seat is set to zero before the dictionary is cleared, so its
-                            // chip display is reset. Keys are copied into odd first, because
+                            // chip display is reset. Keys are copied into seatToWithDrawOldBet first, because
                             // changing a value while enumerating the dictionary would throw.
-                            seatBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            seatBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
                         balance += amount;
                         inPlay -= amount;
@@ -675,12 +675,12 @@ public partial class Game : MonoBehaviour, GameCentre
                         foreach (KeyValuePair<string, int> seates in seatBetDict)
                         {
                             amount += seates.Value;
-                            odd.Add(seates.Key);
+                            seatToWithDrawOldBet.Add(seates.Key);
                         }
-                        foreach (string res in odd)
+                        foreach (string seat in seatToWithDrawOldBet)
                         {
-                            seatBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            seatBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
                         balance += amount;
                         inPlay -= amount;
@@ -703,12 +703,12 @@ public partial class Game : MonoBehaviour, GameCentre
                         foreach (KeyValuePair<string, int> seates in seatBetDict)
                         {
                             amount += seates.Value;
-                            odd.Add(seates.Key);
+                            seatToWithDrawOldBet.Add(seates.Key);
                         }
-                        foreach (string res in odd)
+                        foreach (string seat in seatToWithDrawOldBet)
                         {
-                            seatBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            seatBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
                         balance += amount;
                         inPlay -= amount;
@@ -732,12 +732,12 @@ public partial class Game : MonoBehaviour, GameCentre
                         foreach (KeyValuePair<string, int> seates in seatBetDict)
                         {
                             amount += seates.Value;
-                            odd.Add(seates.Key);
+                            seatToWithDrawOldBet.Add(seates.Key);
                         }
-                        foreach (string res in odd)
+                        foreach (string seat in seatToWithDrawOldBet)
                         {
-                            seatBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            seatBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
 
 
@@ -749,10 +749,10 @@ public partial class Game : MonoBehaviour, GameCentre
                             groupCollection.Add(seatGroups.Key);
 
                         }
-                        foreach (string res in groupCollection)
+                        foreach (string seat in groupCollection)
                         {
-                            groupBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            groupBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
 
 
@@ -788,12 +788,12 @@ public partial class Game : MonoBehaviour, GameCentre
                         foreach (KeyValuePair<string, int> seates in seatBetDict)
                         {
                             amount += seates.Value;
-                            odd.Add(seates.Key);
+                            seatToWithDrawOldBet.Add(seates.Key);
                         }
-                        foreach (string res in odd)
+                        foreach (string seat in seatToWithDrawOldBet)
                         {
-                            seatBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            seatBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
 
 
@@ -804,10 +804,10 @@ public partial class Game : MonoBehaviour, GameCentre
                             amount += seatGroups.Value;
                             groupCollection.Add(seatGroups.Key);
                         }
-                        foreach (string res in groupCollection)
+                        foreach (string seat in groupCollection)
                         {
-                            groupBetDict[res] = 0;
-                            UpdateChipsOnSeat(res, 0);
+                            groupBetDict[seat] = 0;
+                            UpdateChipsOnSeat(seat, 0);
                         }
 
 

@@ -25,12 +25,12 @@ public partial class Game : MonoBehaviour, GameCentre
 				// selects the tab. For example, seat "347" uses tab 3 and child "InnerFrame/347".
 				// That lookup is relative to the tab, so it works even when that tab is not the
 				// active one.
-				if(length == 3) {
+				if(length == Constants.THREE_DIGITS) {
 					var targetStr = Convert.ToString(Math.Floor(Convert.ToInt32(seatNo) / 100.0f) * 100);
 					var tabIndex = Convert.ToInt32(seatNo.Substring(0,1));
 					var rightPanel = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
-					var setNOTab = rightPanel.GetTabById(tabIndex);
-					var UIBets = setNOTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+					var tripleTab = rightPanel.GetTabById(tabIndex);
+					var UIBets = tripleTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
 					UIBets.OnUndo(chip);
 				} else {
 					if(GameObject.Find(seatNo).GetComponent<UISetup>()) {
@@ -55,12 +55,12 @@ public partial class Game : MonoBehaviour, GameCentre
 				break;
 			case GameType.DOUBLE_CHANCE:
 				length = seatNo.Length;
-				if(length == 3) {
+				if(length == Constants.THREE_DIGITS) {
 					var targetStr = Convert.ToString(Math.Floor(Convert.ToInt32(seatNo) / 100.0f) * 100);
 					var tabIndex = Convert.ToInt32(seatNo.Substring(0,1));
 					var rightPanel = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
-					var setNOTab = rightPanel.GetTabById(tabIndex);
-					var UIBets = setNOTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+					var tripleTab = rightPanel.GetTabById(tabIndex);
+					var UIBets = tripleTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
 					UIBets.OnUndo(chip);
 				} else {
 					if(GameObject.Find(seatNo).GetComponent<UISetup>()) {
@@ -172,12 +172,12 @@ public partial class Game : MonoBehaviour, GameCentre
 		switch(UIManager.Instance.gameType) {
 			case GameType.TC1:
 				int length = seatNo.Length;
-				if(length == 3) {
+				if(length == Constants.THREE_DIGITS) {
 					var targetStr = Convert.ToString(Math.Floor(Convert.ToInt32(seatNo) / 100.0f) * 100);
 					var tabIndex = Convert.ToInt32(seatNo.Substring(0,1));
 					var rightPanel = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
-					var setNOTab = rightPanel.GetTabById(tabIndex);
-					var UIBetsT = setNOTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+					var tripleTab = rightPanel.GetTabById(tabIndex);
+					var UIBetsT = tripleTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
 					UIBetsT.valueUpdates(chip);
 				} else {
 					if(GameObject.Find(seatNo).GetComponent<UISetup>()) {
@@ -255,10 +255,10 @@ public partial class Game : MonoBehaviour, GameCentre
         var totBets = 0;
 		switch(UIManager.Instance.gameType) {
 			default:
-				foreach (var clit in GameManager.clearbtn) {
-					clit.clear(dontChangeBg);
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtn) {
+					button.clear(dontChangeBg);
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
 				UIManager.Instance.OnClearLeftRandom();
@@ -271,10 +271,10 @@ public partial class Game : MonoBehaviour, GameCentre
 		        }
 				break;
 			case GameType.GameS2W2:
-				foreach (var clit in GameManager.clearbtnSTW) {
-                    clit.clear();
-                    if(seatBetDict.ContainsKey(clit.seat)) {
-                        totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtnSTW) {
+                    button.clear();
+                    if(seatBetDict.ContainsKey(button.seat)) {
+                        totBets += seatBetDict[button.seat];
                     }
                 }
                 if(totBets <= 0) {
@@ -284,16 +284,16 @@ public partial class Game : MonoBehaviour, GameCentre
                 }
 				break;
 			case GameType.GameJJ1:
-				foreach (var clit in GameManager.clearbtnJJ) {
-					clit.clear();
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtnJJ) {
+					button.clear();
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
-				foreach (var clit in GameManager.clearbtnCJJ) {
-					clit.clear();
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtnCJJ) {
+					button.clear();
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
                 // REPEAT depends on the previous round's bets, not the current ones. It stays
@@ -310,16 +310,16 @@ public partial class Game : MonoBehaviour, GameCentre
 		        }
 				break;
 			case GameType.Game16C:
-				foreach (var clit in GameManager.clearbtnJJ) {
-					clit.clear();
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtnJJ) {
+					button.clear();
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
-				foreach (var clit in GameManager.clearbtnCJJ) {
-					clit.clear();
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtnCJJ) {
+					button.clear();
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
 				if(previousBet.Count > 0 || previousGroupBet.Count > 0) {
@@ -334,10 +334,10 @@ public partial class Game : MonoBehaviour, GameCentre
 		        }
 				break;
 			case GameType.Game52C:
-				foreach (var clit in GameManager.clearbtn52c) {
-					clit.clear();
-					if(seatBetDict.ContainsKey(clit.seat)) {
-						totBets += seatBetDict[clit.seat];
+				foreach (var button in GameManager.clearbtn52c) {
+					button.clear();
+					if(seatBetDict.ContainsKey(button.seat)) {
+						totBets += seatBetDict[button.seat];
 					}
 				}
 				if(previousBet.Count > 0 || previousGroupBet.Count > 0) {
@@ -363,11 +363,11 @@ public partial class Game : MonoBehaviour, GameCentre
     /// </summary>
     public void DisablePlay(bool enable) {
         GameController gManager = GameController.Instance;
-        foreach(var clit in GameManager.clearbtnJJ) {
-			clit.clearPlay(enable);
+        foreach(var button in GameManager.clearbtnJJ) {
+			button.clearPlay(enable);
 		}
-		foreach (var clit in GameManager.clearbtnCJJ) {
-			clit.clearPlay(enable);
+		foreach (var button in GameManager.clearbtnCJJ) {
+			button.clearPlay(enable);
 		}
     }
 
@@ -389,12 +389,12 @@ public partial class Game : MonoBehaviour, GameCentre
 		int length = seatNo.Length;
 		// Same naming rule as for undo: three characters mean a tabbed seat whose first digit is
 		// the tab index.
-		if(length == 3) {
+		if(length == Constants.THREE_DIGITS) {
 			var targetStr = Convert.ToString(Math.Floor(Convert.ToInt32(seatNo) / 100.0f) * 100);
 			var tabIndex = Convert.ToInt32(seatNo.Substring(0,1));
 			var rightPanel = GameObject.Find("RightPanel").GetComponent<tripleNumberPanelSwitch>();
-			var setNOTab = rightPanel.GetTabById(tabIndex);
-			var UIBets = setNOTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
+			var tripleTab = rightPanel.GetTabById(tabIndex);
+			var UIBets = tripleTab.transform.Find("InnerFrame/" + seatNo).GetComponent<UISetup>();
 			UIBets.valueUpdates(value);
 		} else {
 			if(GameObject.Find(seatNo).GetComponent<UISetup>()) {
@@ -583,13 +583,13 @@ public partial class Game : MonoBehaviour, GameCentre
 	/// keys as slot positions. The dictionary is emptied first, so Add never meets a key left from
 	/// a previous list. An empty list leaves the history empty.
 	/// </summary>
-	private void UpdateSpinHistory(List<SpinHistory> objArray) {
+	private void UpdateSpinHistory(List<SpinHistory> spinHistories) {
         spinHistoryDict.Clear();
         int count = 0;
 		switch(UIManager.Instance.gameType) {
 			case GameType.TC1:
 				count = 0;
-		        foreach (var spinhistory in objArray)
+		        foreach (var spinhistory in spinHistories)
 		        {
 		            spinHistoryDict.Add(count, spinhistory);
 		            count++;
@@ -597,7 +597,7 @@ public partial class Game : MonoBehaviour, GameCentre
 				break;
 			case GameType.GameS2W1:
             case GameType.GameS2W2:
-                foreach (var spinhistory in objArray)
+                foreach (var spinhistory in spinHistories)
                 {
                     spinHistoryDict.Add(count, spinhistory);
                     count++;
@@ -605,7 +605,7 @@ public partial class Game : MonoBehaviour, GameCentre
                 break;
 			case GameType.DOUBLE_CHANCE:
 				count = 0;
-		        foreach (var spinhistory in objArray)
+		        foreach (var spinhistory in spinHistories)
 		        {
 		            spinHistoryDict.Add(count, spinhistory);
 		            count++;
@@ -613,7 +613,7 @@ public partial class Game : MonoBehaviour, GameCentre
 				break;
 			case GameType.GameJJ1:
 				count = 0;
-		        foreach (var spinhistory in objArray)
+		        foreach (var spinhistory in spinHistories)
 		        {
 		            spinHistoryDict.Add(count, spinhistory);
 		            count++;
@@ -622,7 +622,7 @@ public partial class Game : MonoBehaviour, GameCentre
 			case GameType.Game16C:
 			case GameType.Game52C:
                 count = 0;
-                foreach (var spinhistory in objArray)
+                foreach (var spinhistory in spinHistories)
                 {
                     spinHistoryDict.Add(count, spinhistory);
                     count++;
@@ -631,7 +631,7 @@ public partial class Game : MonoBehaviour, GameCentre
             case GameType.RT1:
                 spinHistoryDict.Clear();
                 count = 0;
-                foreach (var spinhistory in objArray)
+                foreach (var spinhistory in spinHistories)
                 {
                     spinHistoryDict.Add(count, spinhistory);
                     count++;
@@ -740,7 +740,7 @@ public partial class Game : MonoBehaviour, GameCentre
     public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError)
     {
         int totalAmt = 0;
-        ISFSArray arrayObj = new SFSArray();
+        ISFSArray betArray = new SFSArray();
         int curTotBetAmt = 0;
         // Spendable amount: the balance plus what the section already holds, taken before the
         // request below changes the balance.
@@ -786,10 +786,10 @@ public partial class Game : MonoBehaviour, GameCentre
                     ISFSObject obj = new SFSObject();
                     obj.PutText("seat", item);
                     obj.PutInt("bet", curChip);
-                    arrayObj.AddSFSObject(obj);
+                    betArray.AddSFSObject(obj);
                 }
             }
-            SendRandomBetRequest(section, arrayObj, tripleBetTabIndex, curTotBetAmt, randBetSlotList, totalAmt, curTotBetAmt);
+            SendRandomBetRequest(section, betArray, tripleBetTabIndex, curTotBetAmt, randBetSlotList, totalAmt, curTotBetAmt);
         }
         catch (Exception ex)
         {
@@ -802,7 +802,7 @@ public partial class Game : MonoBehaviour, GameCentre
         {
             return RandomBet.FULL;
         }
-        else if (arrayObj.Count > 0)
+        else if (betArray.Count > 0)
         {
             return RandomBet.PARTIAL;
         }

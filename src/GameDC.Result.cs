@@ -224,7 +224,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
     }
 
 	/// <summary>
-	/// Hides the result text and sets its text and colour, then starts Res to reveal it and clear
+	/// Hides the result text and sets its text and colour, then starts RevealResult to reveal it and clear
 	/// bets after a delay. The card games only update the result, after three seconds.
 	/// </summary>
 	void ShowResultTxt(string number, int totalWin)
@@ -234,34 +234,34 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
 			UIManager.Instance.GetResultTxt ().gameObject.SetActive (false);
 			UIManager.Instance.GetResultTxt().text = number.ToString ();
 			EnableWinLabel (false);
-			StartCoroutine (Res(number, totalWin));
+			StartCoroutine (RevealResult(number, totalWin));
 			break;
         case GameUtil.GameType.GameS2W1:
             UIManager.Instance.GetResultTxt().gameObject.SetActive(false);
             wheel.GetComponent<STW1.WheelSTW>().powerSpinImg.gameObject.SetActive(false);
             UIManager.Instance.GetResultTxt().text = number;
-            StartCoroutine(Res(number, totalWin));
+            StartCoroutine(RevealResult(number, totalWin));
             break;
         case GameUtil.GameType.GameS2W2:
             UIManager.Instance.GetResultTxt().gameObject.SetActive(false);
             wheel.GetComponent<STW2.WheelSTW>().powerSpinImg.gameObject.SetActive(false);
             UIManager.Instance.GetResultTxt().text = number;
-            StartCoroutine(Res(number, totalWin));
+            StartCoroutine(RevealResult(number, totalWin));
             break;
 		case GameUtil.GameType.DOUBLE_CHANCE:
 			UIManager.Instance.GetResultTxt ().gameObject.SetActive (false);
 			UIManager.Instance.GetResultTxt().text = number.ToString();
 			EnableWinLabel (false);
-			StartCoroutine (Res(number, totalWin));
+			StartCoroutine (RevealResult(number, totalWin));
 			break;
 		case GameUtil.GameType.GameJJ1:
-			StartCoroutine(resJJ(number));
+			StartCoroutine(RevealResultJJ(number));
 			break;
         case GameUtil.GameType.Game16C:
-            StartCoroutine(resJJ(number));
+            StartCoroutine(RevealResultJJ(number));
             break;
         case GameUtil.GameType.Game52C:
-            StartCoroutine(resJJ(number));
+            StartCoroutine(RevealResultJJ(number));
             break;
 		case GameUtil.GameType.RT1:
 			// The sprite is chosen before "37" is renamed to "00", so winImages has to hold an
@@ -297,7 +297,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
 			UIManager.Instance.GetResultTxt().gameObject.SetActive (false);
 			UIManager.Instance.GetResultTxt().text = number.ToString ();
 			EnableWinLabel (false);
-			StartCoroutine (Res(number, totalWin));
+			StartCoroutine (RevealResult(number, totalWin));
 			break;
 
 		default:
@@ -305,7 +305,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
 		}
 	}
 
-    IEnumerator resJJ(string number)
+    IEnumerator RevealResultJJ(string number)
     {
         yield return new WaitForSeconds(3.0f);
         UpdateResult(number);
@@ -316,7 +316,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
     /// the round's bets per game type, pops the result text in over 0.3 seconds, and refreshes the
     /// balance and in-play labels.
     /// </summary>
-    IEnumerator Res(string number, int totalWin)
+    IEnumerator RevealResult(string number, int totalWin)
     {
 		yield return new WaitForSecondsRealtime (8f);
 		switch (UIManager.Instance.gameType) {
@@ -439,7 +439,7 @@ public partial class GameDC : MonoBehaviour, GameUtil.GameCentre
 
 	/// <summary>
 	/// Blanks the win label and fills it in after eleven seconds, which places it after the result
-	/// reveal in Res.
+	/// reveal in RevealResult.
 	/// </summary>
 	IEnumerator updateWin(int win)
 	{

@@ -198,7 +198,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
         }
     }
 
-    private void UpdateSpinHistory(List<SpinHistory> objArray)
+    private void UpdateSpinHistory(List<SpinHistory> spinHistories)
     {
         // The dictionary is rebuilt from scratch on each update. Keys are the list positions 0 to
         // n-1 in the order received, which is the slot order that ShowSpinHistory uses.
@@ -208,7 +208,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
         {
             case GameType.TC1:
                 index = 0;
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -217,7 +217,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
             case GameType.GameS2W1:
             case GameType.GameS2W2:
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -226,7 +226,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
             case GameType.DOUBLE_CHANCE:
                 index = 0;
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -235,7 +235,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
             case GameType.GameJJ1:
                 index = 0;
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -245,7 +245,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
             case GameType.Game16C:
             case GameType.Game52C:
                 index = 0;
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -255,7 +255,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
             case GameType.RT1:
                 spinHistoryDict.Clear();
                 index = 0;
-                foreach (SpinHistory item in objArray)
+                foreach (SpinHistory item in spinHistories)
                 {
                     spinHistoryDict.Add(index, item);
                     index++;
@@ -695,9 +695,9 @@ public partial class GameDC : MonoBehaviour, GameCentre
     public RandomBet GenRandomBet(int section, int chip, Action<Exception> onError)
     {
         int totalAmt = 0;
-        ISFSArray arrayObj = new SFSArray();
+        ISFSArray betArray = new SFSArray();
         int curTotBetAmt = 0;
-        int startBalance = balance; // mend (B23): the request below changes balance before the result is judged
+        int startBalance = balance; // the request below changes balance before the result is judged
         try
         {
             ValidateRandBet(section, chip);
@@ -787,12 +787,12 @@ public partial class GameDC : MonoBehaviour, GameCentre
                     ISFSObject obj = new SFSObject();
                     obj.PutText("seat", item);
                     obj.PutInt("bet", curChip);
-                    arrayObj.AddSFSObject(obj);
+                    betArray.AddSFSObject(obj);
                 }
             }
             // curTotBetAmt is passed in two argument positions, and tripleBetTabIndex is passed
             // even for sections other than 3.
-            SendRandomBetRequest(section, arrayObj, tripleBetTabIndex, curTotBetAmt, randBetSlotList, totalAmt, curTotBetAmt);
+            SendRandomBetRequest(section, betArray, tripleBetTabIndex, curTotBetAmt, randBetSlotList, totalAmt, curTotBetAmt);
         }
         catch (Exception ex)
         {
@@ -807,7 +807,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
         {
             return RandomBet.FULL;
         }
-        else if (arrayObj.Count > 0)
+        else if (betArray.Count > 0)
         {
             return RandomBet.PARTIAL;
         }
@@ -859,12 +859,12 @@ public partial class GameDC : MonoBehaviour, GameCentre
     public void clrAction(bool timeOver = false, bool dontChangeBg = false)
     {
         int totBets = 0;
-        foreach (UISetup clit in GameManager.clearbtn)
+        foreach (UISetup button in GameManager.clearbtn)
         {
-            clit.clear(dontChangeBg);
-            if (seatBetDict.ContainsKey(clit.seat))
+            button.clear(dontChangeBg);
+            if (seatBetDict.ContainsKey(button.seat))
             {
-                totBets += seatBetDict[clit.seat];
+                totBets += seatBetDict[button.seat];
             }
         }
         OnClearLeftRandom();
@@ -879,13 +879,13 @@ public partial class GameDC : MonoBehaviour, GameCentre
     // the JJ buttons' play state (reached only from the card-game branches)
     public void DisablePlay(bool enable)
     {
-        foreach (var clit in GameManager.clearbtnJJ)
+        foreach (var button in GameManager.clearbtnJJ)
         {
-            clit.clearPlay(enable);
+            button.clearPlay(enable);
         }
-        foreach (var clit in GameManager.clearbtnCJJ)
+        foreach (var button in GameManager.clearbtnCJJ)
         {
-            clit.clearPlay(enable);
+            button.clearPlay(enable);
         }
     }
 
