@@ -289,7 +289,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                 }
                 Debug.Log("chipsRequired after: " + chipsRequired);
                 //double the bet values
-                int curSeatVal = 0;
+                int addedChips = 0;
                 bool maxExceedFlag = false;
                 foreach (string dSeat in doubleSeatListFinal)
                 {
@@ -340,7 +340,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                             // never checked against a limit.
                             switch (dSeat.Length)
                             {
-                                case 1:
+                                case Constants.SINGLE_DIGITS:
                                     {
                                         if (doubledChips > singleBetLimit)
                                         {
@@ -348,7 +348,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                                         }
                                         break;
                                     }
-                                case 2:
+                                case Constants.TWO_DIGITS:
                                     {
                                         if (doubledChips > doubleBetLimit)
                                         {
@@ -356,7 +356,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                                         }
                                         break;
                                     }
-                                case 3:
+                                case Constants.THREE_DIGITS:
                                     {
                                         if (doubledChips > tripleBetLimit)
                                         {
@@ -382,7 +382,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
                         // Only the added half is charged. A seat of 40 that becomes 80 takes 40
                         // from the balance.
-                        curSeatVal += val;
+                        addedChips += val;
                     }
                     else
                     {
@@ -403,8 +403,8 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                     UpdateStatusMsg(Constants.MAX_LIMIT_REACHED);
                 }
                 //UI events
-                balance -= curSeatVal;
-                inPlay += curSeatVal;
+                balance -= addedChips;
+                inPlay += addedChips;
                 UpdateBalance(balance);
                 UpdatePlayForChips(inPlay);
                 switch (UIManager.Instance.gameType)
@@ -860,7 +860,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                     // are still placed, and the balance is not checked again here.
                     switch (seat.Length)
                     {
-                        case 1:
+                        case Constants.SINGLE_DIGITS:
                             {
                                 if (amount > singleBetLimit)
                                 {
@@ -868,7 +868,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                                 }
                                 break;
                             }
-                        case 2:
+                        case Constants.TWO_DIGITS:
                             {
                                 if (amount > doubleBetLimit)
                                 {
@@ -876,7 +876,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                                 }
                                 break;
                             }
-                        case 3:
+                        case Constants.THREE_DIGITS:
                             {
                                 if (amount > tripleBetLimit)
                                 {
@@ -960,10 +960,10 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
             chipsReqtemp += d.Value;
         }
 
-        int chipsReqjJ = 0;
+        int prevBetSum = 0;
         foreach (KeyValuePair<string, int> d in previousBet)
         {
-            chipsReqjJ += d.Value;
+            prevBetSum += d.Value;
         }
 
         foreach (KeyValuePair<string, int> d in groupBetDict)
@@ -973,10 +973,10 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
         foreach (KeyValuePair<string, int> d in previousGroupBet)
         {
-            chipsReqjJ += d.Value;
+            prevBetSum += d.Value;
         }
 
-        if (chipsReqjJ > balance)
+        if (prevBetSum > balance)
         {
             throw new NotEnoughCoinsException();
         }
@@ -1226,7 +1226,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
         }
 
         int val = 0;
-        int totSum = 0;
+        int affordablePicks = 0;
         ISFSArray betArray = new SFSArray();
         foreach (string s1 in selectedItems)
         {
@@ -1235,11 +1235,11 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
             // replaces them. Example: balance 30, tSum 20 and a chip of 10 allows up to 5 picks.
             if (val <= (balance + tSum))
             {
-                totSum += 1;
+                affordablePicks += 1;
             }
         }
 
-        if (totSum <= 0)
+        if (affordablePicks <= 0)
         {
             throw new NotEnoughCoinsException();
         }
@@ -1354,7 +1354,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
             default:
                 switch (seat.Length)
                 {
-                    case 1:
+                    case Constants.SINGLE_DIGITS:
                         {
                             if (cAmount > singleBetLimit)
                             {
@@ -1362,7 +1362,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                             }
                             break;
                         }
-                    case 2:
+                    case Constants.TWO_DIGITS:
                         {
                             if (cAmount > doubleBetLimit)
                             {
@@ -1370,7 +1370,7 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
                             }
                             break;
                         }
-                    case 3:
+                    case Constants.THREE_DIGITS:
                         {
                             if (cAmount > tripleBetLimit)
                             {

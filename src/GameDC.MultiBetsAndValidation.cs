@@ -58,21 +58,21 @@ public partial class GameDC : MonoBehaviour, GameCentre
 
                 foreach (string seat in seatList)
                 {
-                    bool valid = false;
-                    int seatPriceWin = 0;
+                    bool overLimit = false;
+                    int currentBet = 0;
                     // A key present in both dictionaries is read from seatBetDict.
                     if (seatBetDict.ContainsKey(seat))
                     {
-                        seatPriceWin = seatBetDict[seat];
+                        currentBet = seatBetDict[seat];
                     }
                     else
                     {
-                        seatPriceWin = groupBetDict[seat];
+                        currentBet = groupBetDict[seat];
                     }
                     // doubledChips is the new total for the seat, and the extra cost is
-                    // seatPriceWin, which is what chipCount collects. Example: 50 becomes 100 and
+                    // currentBet, which is what chipCount collects. Example: 50 becomes 100 and
                     // 50 more leaves the balance.
-                    int doubledChips = seatPriceWin * 2;
+                    int doubledChips = currentBet * 2;
 
                     Debug.Log("doubledChips: " + doubledChips+ ",tripleBetLimit: " + tripleBetLimit);
 
@@ -84,19 +84,19 @@ public partial class GameDC : MonoBehaviour, GameCentre
                         case GameType.GameJJ1:
                             if (doubledChips > 10000)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
                         case GameType.Game16C:
                             if (doubledChips > 10000)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
                         case GameType.RT1:
                             if (doubledChips > 5000)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
                         // Limits depend on seat key length: one character uses singleBetLimit, two
@@ -105,31 +105,31 @@ public partial class GameDC : MonoBehaviour, GameCentre
                         default:
                             switch (seat.Length)
                             {
-                                case 1:
+                                case Constants.SINGLE_DIGITS:
                                     if (doubledChips > singleBetLimit)
                                     {
-                                        valid = true;
+                                        overLimit = true;
                                     }
                                     break;
-                                case 2:
+                                case Constants.TWO_DIGITS:
                                     if (doubledChips > doubleBetLimit)
                                     {
-                                        valid = true;
+                                        overLimit = true;
                                     }
                                     break;
-                                case 3:
+                                case Constants.THREE_DIGITS:
                                     if (doubledChips > tripleBetLimit)
                                     {
-                                        valid = true;
+                                        overLimit = true;
                                     }
                                     break;
                             }
                             break;
                     }
 
-                    // valid is true when the doubled amount is over the limit, so only seats
+                    // overLimit is true when the doubled amount is over the limit, so only seats
                     // within the limit are doubled.
-                    if (!valid)
+                    if (!overLimit)
                     {
                         UpdateChipsOnSeat(seat, doubledChips);
                         // The amount goes back where it was read from; isGroupKey also sends a
@@ -142,11 +142,11 @@ public partial class GameDC : MonoBehaviour, GameCentre
                         {
                             seatBetDict[seat] = doubledChips;
                         }
-                        chipCount += seatPriceWin;
+                        chipCount += currentBet;
                     }
                     else
                     {
-                        maxBetFlag = valid;
+                        maxBetFlag = overLimit;
                     }
                 }
 
@@ -195,7 +195,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
     /// </summary>
     private bool isGroupKey(string key)
     {
-        bool flag = false;
+        bool isGroup = false;
         switch (UIManager.Instance.gameType)
         {
             case GameType.GameJJ1:
@@ -205,11 +205,11 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 key.Equals("AH") || key.Equals("AD") || key.Equals("AC") ||
                 key.Equals("AS"))
                 {
-                    flag = true;
+                    isGroup = true;
                 }
                 else
                 {
-                    flag = false;
+                    isGroup = false;
                 }
                 break;
             case GameType.RT1:
@@ -227,15 +227,15 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 key.Equals("31") || key.Equals("32") || key.Equals("33") ||
                 key.Equals("34") || key.Equals("35") || key.Equals("36"))
                 {
-                    flag = false;
+                    isGroup = false;
                 }
                 else
                 {
-                    flag = true;
+                    isGroup = true;
                 }
                 break;
         }
-        return flag;
+        return isGroup;
     }
 
     /// <summary>
@@ -637,33 +637,33 @@ public partial class GameDC : MonoBehaviour, GameCentre
             {
                 foreach (SFSObject obj in betArray)
                 {
-                    bool valid = false;
+                    bool overLimit = false;
                     int bet = obj.GetInt("bet");
                     string seat = obj.GetText("seat");
                     // Limits here depend only on seat key length, with no per-game caps. A seat
                     // over its limit is skipped and raises the max-limit message.
                     switch (seat.Length)
                     {
-                        case 1:
+                        case Constants.SINGLE_DIGITS:
                             if (bet > singleBetLimit)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
-                        case 2:
+                        case Constants.TWO_DIGITS:
                             if (bet > doubleBetLimit)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
-                        case 3:
+                        case Constants.THREE_DIGITS:
                             if (bet > tripleBetLimit)
                             {
-                                valid = true;
+                                overLimit = true;
                             }
                             break;
                     }
-                    if (!valid)
+                    if (!overLimit)
                     {
                         // Assignment replaces whatever the seat held, and chipCount charges the
                         // full bet.
@@ -673,7 +673,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
                     }
                     else
                     {
-                        maxBetFlag = valid;
+                        maxBetFlag = overLimit;
                     }
                 }
             }
@@ -1041,8 +1041,8 @@ public partial class GameDC : MonoBehaviour, GameCentre
             throw new NotEnoughCoinsException();
         }
 
-        List<string> OArray = new List<string>();
-        OArray.Clear();
+        List<string> oddEvenSeats = new List<string>();
+        oddEvenSeats.Clear();
         for (int i = 0; i < 10; i++)
         {
             string seat = null;
@@ -1051,7 +1051,7 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 if (i % 2 == 0)
                 {
                     seat = i + "";
-                    OArray.Add(seat);
+                    oddEvenSeats.Add(seat);
                 }
             }
             else
@@ -1059,12 +1059,12 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 if (i % 2 != 0)
                 {
                     seat = i + "";
-                    OArray.Add(seat);
+                    oddEvenSeats.Add(seat);
                 }
             }
         }
 
-        foreach (string seat in OArray)
+        foreach (string seat in oddEvenSeats)
         {
             int existingChips = curChip;
             try
@@ -1132,21 +1132,21 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 // cap.
                 switch (seat.Length)
                 {
-                    case 1:
+                    case Constants.SINGLE_DIGITS:
                         //VALIDATING SEAT LIMIT
                         if (finalBet > singleBetLimit)
                         {
                             throw new MaxLimitReachedException();
                         }
                         break;
-                    case 2:
+                    case Constants.TWO_DIGITS:
                         //VALIDATING SEAT LIMIT
                         if (finalBet > doubleBetLimit)
                         {
                             throw new MaxLimitReachedException();
                         }
                         break;
-                    case 3:
+                    case Constants.THREE_DIGITS:
                         //VALIDATING SEAT LIMIT
                         if (finalBet > tripleBetLimit)
                         {
