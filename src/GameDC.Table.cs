@@ -348,13 +348,13 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 // TC1 reads one digit per wheel from positions 0, 1 and 2. luckyNo must be at
                 // least three digits, or int.Parse or Substring throws.
                 string subString = luckyNo.Substring(0, 1);
-                int c1 = int.Parse("" + subString);
+                int c1 = int.Parse(subString);
 
                 subString = luckyNo.Substring(1, 1);
-                int c2 = int.Parse("" + subString);
+                int c2 = int.Parse(subString);
 
                 subString = luckyNo.Substring(2, 1);
-                int c3 = int.Parse("" + subString);
+                int c3 = int.Parse(subString);
 
                 Galnevio.GameController.Instance.wheelSpinSound.Play();           //play spin sfx
                 ui.GetResultTxt().text = string.Empty;
@@ -390,13 +390,13 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 // DOUBLE_CHANCE reads character 0 into both c1 and c2, and character 1 into c3.
                 // Only wheels 2 and 3 are rotated, to the first and second digit.
                 subString = luckyNo.Substring(0, 1);
-                c1 = int.Parse("" + subString);
+                c1 = int.Parse(subString);
 
                 subString = luckyNo.Substring(0, 1);
-                c2 = int.Parse("" + subString);
+                c2 = int.Parse(subString);
 
                 subString = luckyNo.Substring(1, 1);
-                c3 = int.Parse("" + subString);
+                c3 = int.Parse(subString);
 
                 Galnevio.GameController.Instance.wheelSpinSound.Play();           //play spin sfx
                 ui.GetResultTxt().text = " ";
@@ -434,15 +434,15 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 Debug.Log(luckyNo + " : lucky number");
                 subString = luckyNo.Substring(0, 1);
                 Debug.Log("c1:" + subString);
-                c1 = int.Parse("" + subString);
+                c1 = int.Parse(subString);
 
                 // For GameJJ1, c3 is parsed from the same character as c2 and is not used
                 // afterwards in this case.
                 subString = luckyNo.Substring(1, 1);
 
-                c2 = int.Parse("" + subString);
+                c2 = int.Parse(subString);
 
-                c3 = int.Parse("" + subString);
+                c3 = int.Parse(subString);
 
                 Galnevio.GameController.Instance.wheelSpinSound.Play();           //play spin sfx
                 UpdateResult(string.Empty);
@@ -537,13 +537,13 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 Debug.Log(luckyNo + " : lucky number");
                 subString = luckyNo.Substring(0, 1);
                 Debug.Log("c1:" + subString);
-                c1 = int.Parse("" + subString);
+                c1 = int.Parse(subString);
 
                 subString = luckyNo.Substring(1, 1);
 
-                c2 = int.Parse("" + subString);
+                c2 = int.Parse(subString);
 
-                c3 = int.Parse("" + subString);
+                c3 = int.Parse(subString);
 
                 Galnevio.GameController.Instance.wheelSpinSound.Play();           //play spin sfx
 
@@ -634,17 +634,17 @@ public partial class GameDC : MonoBehaviour, GameCentre
                 // digit for a 2-character number, two digits for a 3-character number. For "312",
                 // c1 is 12 and c2 is 3.
                 subString = luckyNo.Substring(1, 1);
-                c1 = int.Parse("" + subString);
+                c1 = int.Parse(subString);
 
                 if (luckyNo.Length == 3)
                 {
                     subString = luckyNo.Substring(1, 2);
-                    c1 = int.Parse("" + subString);
+                    c1 = int.Parse(subString);
                 }
 
                 subString = luckyNo.Substring(0, 1);
 
-                c2 = int.Parse("" + subString);
+                c2 = int.Parse(subString);
 
                 spinScriptCS.temp = c1;
                 spinScriptCS2.temp = c2;

@@ -84,10 +84,10 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		// The id is split at half its length and "DC" goes in the middle. For example, "1234"
 		// becomes "12DC34". Ids shorter than 2 characters just get "DC" appended.
 		if (roomid.Length >= 2) {
-			int subStrLen = roomid.Length / 2;
-			string str1 = roomid.Substring (0, subStrLen);
-			string str2 = roomid.Substring (subStrLen, roomid.Length -  subStrLen);
-			roomid = str1 + "DC" + str2; 
+			int mid = roomid.Length / 2;
+			string first = roomid.Substring (0, mid);
+			string second = roomid.Substring (mid, roomid.Length -  mid);
+			roomid = first + "DC" + second; 
 		} else {
 			roomid = roomid + "DC";
 		}
@@ -389,31 +389,31 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		powerSpinValue = powerSpinV;
 		// The spin id is split at half its length, rounded down, and a two letter game tag is put
 		// between the halves. For example, "12345" with DC becomes "12DC345".
-		int len2 = spinID.Length / 2;
-		string str = spinID.Substring(0, len2);
-		string str3 = spinID.Substring(len2, spinID.Length - len2);
+		int mid = spinID.Length / 2;
+		string first = spinID.Substring(0, mid);
+		string second = spinID.Substring(mid, spinID.Length - mid);
 		switch (UIManager.Instance.gameType) {
 		case GameType.TC1:
-			spinID = str + "TC" + str3;
+			spinID = first + "TC" + second;
 			break;
 		case GameType.GameS2W1:
 		case GameType.GameS2W2:
-			spinID = str + "SW" + str3;
+			spinID = first + "SW" + second;
 			break;
 		case GameType.DOUBLE_CHANCE:
-			spinID = str + "DC" + str3;
+			spinID = first + "DC" + second;
 			break;
 		case GameType.GameJJ1:
-			spinID = str + "JJ" + str3;
+			spinID = first + "JJ" + second;
 			break;
 		case GameType.Game16C:
-			spinID = str + "SC" + str3;
+			spinID = first + "SC" + second;
 			break;
 		case GameType.Game52C:
-			spinID = str + "FC" + str3;
+			spinID = first + "FC" + second;
 			break;
 		case GameType.RT1:
-			spinID = str + "RT" + str3;
+			spinID = first + "RT" + second;
 			break;
 		default:
 			break;
@@ -530,37 +530,37 @@ public partial class GameDC : MonoBehaviour , GameCentre
 		}
 		countdownTimerCo = StartCountdown();
 		GameObject game = UIManager.Instance.game;
-		string spinID1 = rData.gameID;
-		int len2 = spinID1.Length / 2;
-		string str = spinID1.Substring(0, len2);
-		string str3 = spinID1.Substring(len2, spinID1.Length - len2);
+		string spinID = rData.gameID;
+		int mid = spinID.Length / 2;
+		string first = spinID.Substring(0, mid);
+		string second = spinID.Substring(mid, spinID.Length - mid);
 		switch (UIManager.Instance.gameType) {
 		case GameType.TC1:
-			spinID1 = str + "TC" + str3;
+			spinID = first + "TC" + second;
 			break;
 		case GameType.DOUBLE_CHANCE:
-			spinID1 = str + "DC" + str3;
+			spinID = first + "DC" + second;
 			break;
 			case GameType.GameS2W1:
 			case GameType.GameS2W2:
-			spinID1 = str + "SW" + str3;
+			spinID = first + "SW" + second;
 			break;
 		case GameType.GameJJ1:
-			spinID1 = str + "JJ" + str3;
+			spinID = first + "JJ" + second;
 			break;
 		case GameType.Game16C:
-			spinID1 = str + "SC" + str3;
+			spinID = first + "SC" + second;
 			break;
 		case GameType.Game52C:
-			spinID1 = str + "FC" + str3;
+			spinID = first + "FC" + second;
 			break;
 		case GameType.RT1:
-			spinID1 = str + "RT" + str3;
+			spinID = first + "RT" + second;
 			break;
 		default:
 			break;
 		}
-		Debug.Log (spinID1 + " new Spin id");
+		Debug.Log (spinID + " new Spin id");
 		// Uses the stored balance, since ResetData brings none.
 		UpdateBalance (balance);
 		UIManager.Instance.header.EnableCloseGameBtn (true);
@@ -897,7 +897,6 @@ public partial class GameDC : MonoBehaviour , GameCentre
 			}
 		}
 
-		string str = System.DateTime.Now.ToString("MM-dd-yyyy hh:mm tt");
 		this.balance = balance;
 		UpdateBalance (balance);
 	}
