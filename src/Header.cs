@@ -54,11 +54,11 @@ public class Header : MonoBehaviour {
 	public void Mute() {
 		// FindObjectsOfType returns only active sources. Sources created later keep their own
 		// enabled state.
-		AudioSource[] audio = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 		// muteB still holds the state before the toggle. Setting each source to it turns sound off
 		// when it was on, and back on when it was off.
-		foreach(AudioSource a in audio) {
-			a.enabled = muteB;
+		foreach(AudioSource source in sources) {
+			source.enabled = muteB;
 		}
 		muteB = !muteB;
 		if(muteB == true) {
@@ -185,8 +185,8 @@ public class Header : MonoBehaviour {
 		usernameTxt.text = uName; 
 	}
 
-	internal void UpdateBalance(string v) {
+	internal void UpdateBalance(string balance) {
 		// Writes to balChipTxt, not balTxt.
-		balChipTxt.text = v;
+		balChipTxt.text = balance;
 	}
 }

@@ -26,13 +26,13 @@ public class ImageHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 
 	public void OnPointerEnter(PointerEventData eventData) {
 		// text must be assigned here; unlike OnEnable, there is no null check.
-		text.text = gameNameC ();
+		text.text = gameCaption ();
 		text.gameObject.SetActive(true);
 	}
 
-	internal void MoveUp (bool v)
+	internal void MoveUp (bool up)
 	{
-		if(v) {
+		if(up) {
 			// Places the tile 105 units above or below its parent's origin, with X reset to 0.
 			transform.localPosition = new Vector3 (0, 105f, 0);
 		} else {
@@ -43,7 +43,7 @@ public class ImageHover : MonoBehaviour, IPointerEnterHandler, IPointerExitHandl
 	/// <summary>
 	/// Unknown codes give an empty caption.
 	/// </summary>
-	string gameNameC() {
+	string gameCaption() {
 		if(gameName == "TC1") {
 			return "TRIPLE CHANCE TIMER";
 		} else if(gameName == "DC1") {

@@ -55,11 +55,11 @@ public class Loader : MonoBehaviour {
             yield break;
         }
 
-        VersionObject j = JsonMapper.ToObject<VersionObject>(data);
+        VersionObject version = JsonMapper.ToObject<VersionObject>(data);
 
         // Any mismatch with the build's version, older or newer, shows the update panel and stops
         // before the scene load.
-        if (j.P != Application.version)
+        if (version.P != Application.version)
         {
             updatePanel.gameObject.SetActive(true);
             updatePanel.Upgrade();

@@ -27,7 +27,7 @@ public class UISetup : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
     public GameObject ChipContainer;
     public GameObject chipImage;
 
-    private int temp;
+    private int remainingValue;
 
     /// <summary>
     /// Holds the increments that built the current bet, oldest first. It is created in Start, so
@@ -218,11 +218,11 @@ public class UISetup : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
                             // For a three-digit name, the hundreds digit picks the tab header. For
                             // example, "742" gives 7, so the tab array needs an entry for each
                             // leading digit used.
-                            int multiplier = System.Convert.ToInt32 (this.name) / 100;
+                            int tabIndex = System.Convert.ToInt32 (this.name) / 100;
                             tripleNumberPanelSwitch tripleMode = UIManager.Instance.game.GetComponent<Game> ().tripleBetContainer.transform.parent.GetComponent<tripleNumberPanelSwitch> ();
-                            Tab tab = tripleMode.tripleBetTabHeader[multiplier].GetComponent<Tab> ();
+                            Tab tab = tripleMode.tripleBetTabHeader[tabIndex].GetComponent<Tab> ();
                             tab.tabState = tripleNumberPanelSwitch.TabState.BET;
-                            tripleMode.ChangeTabSprite (multiplier, tripleNumberPanelSwitch.TabState.BET);
+                            tripleMode.ChangeTabSprite (tabIndex, tripleNumberPanelSwitch.TabState.BET);
                         }
                         changeBtnBG ();
                         UIManager.Instance.EnablePlayButton (GameUtil.ButtonType.DOUBLE, true);
@@ -324,14 +324,11 @@ public class UISetup : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
                     {
                         if (this.name.Length == Constants.THREE_DIGITS)
                         {
-                            int multiplier = System.Convert.ToInt32 (this.name) / 100;
-                            // The new instance is replaced straight away by the component found on
-                            // the container.
-                            tripleNumberPanelSwitch tripleMode = new tripleNumberPanelSwitch ();
-                            tripleMode = UIManager.Instance.game.GetComponent<Game> ().tripleBetContainer.GetComponent<tripleNumberPanelSwitch> ();
-                            Tab tab = tripleMode.tripleBetTabHeader[multiplier].GetComponent<Tab> ();
+                            int tabIndex = System.Convert.ToInt32 (this.name) / 100;
+                            tripleNumberPanelSwitch tripleMode = UIManager.Instance.game.GetComponent<Game> ().tripleBetContainer.GetComponent<tripleNumberPanelSwitch> ();
+                            Tab tab = tripleMode.tripleBetTabHeader[tabIndex].GetComponent<Tab> ();
                             tab.tabState = tripleNumberPanelSwitch.TabState.BET;
-                            tripleMode.ChangeTabSprite (multiplier, tripleNumberPanelSwitch.TabState.BET);
+                            tripleMode.ChangeTabSprite (tabIndex, tripleNumberPanelSwitch.TabState.BET);
                         }
                         changeBtnBG ();
                         UIManager.Instance.EnablePlayButton (GameUtil.ButtonType.DOUBLE, true);
@@ -363,15 +360,15 @@ public class UISetup : MonoBehaviour, IPointerClickHandler, IPointerEnterHandler
     /// </summary>
     void BetButtonChipUpdate ()
     {
-        temp = chipValue;
+        remainingValue = chipValue;
         int[] chipsScore = new int[UIManager.Instance.selectedChip.Length];
 
         for (int i = UIManager.Instance.selectedChip.Length - 1; i > -1; i--)
         {
-            if (temp >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton> ().chips)
+            if (remainingValue >= UIManager.Instance.selectedChip[i].GetComponent<HoverButton> ().chips)
             {
                 chipsScore[i]++;
-                temp -= UIManager.Instance.selectedChip[i].GetComponent<HoverButton> ().chips;
+                remainingValue -= UIManager.Instance.selectedChip[i].GetComponent<HoverButton> ().chips;
             }
         }
 
