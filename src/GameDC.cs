@@ -110,8 +110,8 @@ public partial class GameDC : MonoBehaviour , GameCentre
 
 		// The bar fills over a 60 second round. For example, sec 45 gives (60-45)/60 = 0.25.
 		// Values over 60 give a negative fraction.
-		float timevar = 60 - sec;
-		UpdateTimerBar (timevar / 60);
+		float elapsed = 60 - sec;
+		UpdateTimerBar (elapsed / 60);
 	}
 
 	/// <summary>
