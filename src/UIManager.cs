@@ -2236,9 +2236,9 @@ public class UIManager : MonoBehaviour
         gc.UpdateGameTimer(seconds);
     }
 
-    internal void SendGroupBetRequest(string name1, string name2, Action<Exception> onError)
+    internal void SendGroupBetRequest(string seat, string groupName, Action<Exception> onError)
     {
-        gc.SendGroupBetRequest(name1, name2, onError);
+        gc.SendGroupBetRequest(seat, groupName, onError);
     }
 
     private delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);

@@ -85,9 +85,9 @@ namespace GameUtil
 		void UpdateBetNotSavedResponse(int balance);
 		void UpdateStopBettingResponse();
 		void SendBetRequest(string seatNo, Action<Exception> onError);
-		void SendClearSingleBetRequest(int lastBet, string seatNo, bool dontUpdate);
+		void SendClearSingleBetRequest(int lastBet, string seatNo, bool group);
 		void SendBetArrayRequest(int section, bool row, int tab, string name, Action<Exception> onError);
 		void SendUndoGroupBetRequest(ISFSArray bets);
-		void SendGroupBetRequest(string groupID, string seats, Action<Exception> onError);
+		void SendGroupBetRequest(string seat, string groupName, Action<Exception> onError);
 	}
 }
