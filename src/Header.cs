@@ -73,12 +73,12 @@ public class Header : MonoBehaviour {
 		Debug.Log ("OnSelectLobby");
         // The front panel is shown before the login/lobby reset and the tab switch.
         UIManager.Instance.frontPanel.SetActive(true);
-		UIManager.Instance.RestLoginAndLobby (false, true);
+		UIManager.Instance.ResetLoginAndLobby (false, true);
 		UIManager.Instance.SwitchTab (true);
     }
 
 	public void OnSelectTC() {
-		UIManager.Instance.RestLoginAndLobby (false, false);
+		UIManager.Instance.ResetLoginAndLobby (false, false);
 		UIManager.Instance.SwitchTab (false);
 	}
 

@@ -166,7 +166,7 @@ public class GameController : MonoBehaviour {
                 SFSConnect.Instance.CancelInvoke();
                 UIManager.Instance.lobby.GetComponent<LobbyCS>().showBanner = true;
                 UIManager.Instance.EnableHeader(false);
-                UIManager.Instance.RestLoginAndLobby(true, false);
+                UIManager.Instance.ResetLoginAndLobby(true, false);
                 UIManager.Instance.frontPanel.SetActive(true);
                 UIManager.Instance.retryConPanel.SetActive(true);
                 UIManager.Instance.alertDialog.GetComponent<AlertDialog>().SetText("Unable to connect server...");

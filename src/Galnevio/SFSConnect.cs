@@ -115,7 +115,7 @@ public class SFSConnect : MonoBehaviour {
         ui.ClearGame();
         ui.StopGame();
         ui.EnableHeader(false);
-        ui.RestLoginAndLobby(true, false);
+        ui.ResetLoginAndLobby(true, false);
         ui.frontPanel.SetActive(true);
         ui.retryConPanel.SetActive(true);
         ui.alertDialog.GetComponent<AlertDialog>().ButtonEnable(true);
@@ -145,7 +145,7 @@ public class SFSConnect : MonoBehaviour {
 
     void OnLogout(BaseEvent evt) {
         UIManager.Instance.EnableHeader(false);
-        UIManager.Instance.RestLoginAndLobby(true, false);
+        UIManager.Instance.ResetLoginAndLobby(true, false);
     }
 
     /// <summary>
