@@ -1259,7 +1259,6 @@ public partial class Game : MonoBehaviour,GameUtil.GameCentre
 
         //ValidateSeatsBetLimit
         List<string> selectedItems = new List<string>();
-        selectedItems.Clear();
 
         for (int i = 0; i < 10; i++)
         {

@@ -1042,7 +1042,6 @@ public partial class GameDC : MonoBehaviour, GameCentre
         }
 
         List<string> oddEvenSeats = new List<string>();
-        oddEvenSeats.Clear();
         for (int i = 0; i < 10; i++)
         {
             string seat = null;

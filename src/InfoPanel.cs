@@ -869,7 +869,7 @@ public class InfoPanel : MonoBehaviour
                         {
                             SFSObject claimSFS = new SFSObject();
                             claimSFS.PutUtfString("cmd", "claim_ticket");
-                            claimSFS.PutLong("ticket_id", System.Convert.ToInt64(history.ticketId.ToString()));
+                            claimSFS.PutLong("ticket_id", history.ticketId);
                             SFSConnect.Instance.SendExtensionRequest("PRINTER_CLAIM_TICKET", claimSFS);
                         }
                         else if (history.luckyNo == string.Empty)
